@@ -1,0 +1,7 @@
+namespace Velneto.RISr2.DataWindow.DataWindowBase.Interfaces
+{
+    public interface ILoadData
+    {
+        void LoadData(System.Collections.ICollection arrDataSets);
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Windows.Forms;
+
+namespace Test
+{
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            // Visual styles and text rendering must be set before the first form is created on the
+            // next line.
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new Velneto.RISr2.velvoNor.DefaultPrintersManagement.DefaultPrintersSettings());
+        }
+    }
+}

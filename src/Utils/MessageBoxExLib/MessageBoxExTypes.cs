@@ -1,0 +1,59 @@
+namespace Utils.MessageBoxExLib
+{
+    /// <summary>
+    /// Not marked Flags and Cancel is 1 rather than a power-of-two slot after Ok = 0, so Ok cannot
+    /// be combined bitwise.
+    /// </summary>
+    public enum MessageBoxExButtons
+    {
+        Ok = 0,
+        Cancel = 1,
+        Yes = 2,
+        No = 4,
+        Abort = 8,
+        Retry = 16,
+        Ignore = 32
+    }
+
+    /// <summary>
+    /// Unlike System.Windows.Forms.MessageBoxIcon, these values are a plain sequence from 0 to 8.
+    /// </summary>
+    public enum MessageBoxExIcon
+    {
+        None = 0,
+        Asterisk = 1,
+        Error = 2,
+        Exclamation = 3,
+        Hand = 4,
+        Information = 5,
+        Question = 6,
+        Stop = 7,
+        Warning = 8
+    }
+
+    /// <summary>
+    /// Results are strings, not an enum; compare against these constants, including Timeout, which
+    /// no button produces.
+    /// </summary>
+    public struct MessageBoxExResult
+    {
+        public const string Ok = "Ok";
+        public const string Cancel = "Cancel";
+        public const string Yes = "Yes";
+        public const string No = "No";
+        public const string Abort = "Abort";
+        public const string Retry = "Retry";
+        public const string Ignore = "Ignore";
+        public const string Timeout = "Timeout";
+    }
+
+    /// <summary>
+    /// Default is the zero value of this timeout outcome.
+    /// </summary>
+    public enum TimeoutResult
+    {
+        Default = 0,
+        Cancel = 1,
+        Timeout = 2
+    }
+}
