@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using Velneto.RISr2.Datastore.WebReference;
+
+namespace Velneto.RISr2.Datastore
+{
+    /// <summary>
+    /// The client's single data store: the web-service proxy plus a cache of lookup tables. A table is
+    /// fetched on first use and kept until the server's lookup control shows it updated; then it is dropped
+    /// and LookupTableChanged is raised with the upper-cased names of the changed tables.
+    /// </summary>
+    public class RISDataStore : ServiceWse
+    {
+        public delegate void LookupTableChangedHandler(List<string> lookups);
+        public event LookupTableChangedHandler LookupTableChanged;
+
+        private static RISDataStore mInstance;
+        private readonly Dictionary<string, DataSet> mCache = new Dictionary<string, DataSet>(StringComparer.OrdinalIgnoreCase);
+        private LookupTableControl mControl;
+
+        public bool ApplicationExiting { get; set; }
+
+        public static RISDataStore getInstance()
+        {
+            if (mInstance == null)
+                mInstance = new RISDataStore();
+            return mInstance;
+        }
+
+        public void Configure(string url)
+        {
+            Url = url;
+        }
+
+        /// <summary>The Windows user running the client, without its domain.</summary>
+        public string UserNameWithoutDomain
+        {
+            get { return Environment.UserName.Split('\\').Last(); }
+        }
+
+        public LookupTableControl getLookupTableControl()
+        {
+            return getLookupTableControl(true);
+        }
+
+        /// <summary>
+        /// Reads the server's lookup control. When a table's stamp differs from the last control read, the
+        /// cached copy is dropped and (if notifyChanges) LookupTableChanged is raised for the changed tables.
+        /// The same control object is returned while nothing has changed.
+        /// </summary>
+        public LookupTableControl getLookupTableControl(bool notifyChanges)
+        {
+            LookupTableControl fresh = base.getLookupTableControl();
+            if (mControl == null)
+            {
+                mControl = fresh;
+                return mControl;
+            }
+            List<string> changed = new List<string>();
+            foreach (LookupTableControl.LOOKUPTABLE_CONTROLRow row in fresh.LOOKUPTABLE_CONTROL)
+            {
+                var old = mControl.LOOKUPTABLE_CONTROL.FindByDATA_SET_NAME(row.DATA_SET_NAME);
+                if (old == null || old.LAST_UPDATED != row.LAST_UPDATED)
+                    changed.Add(row.DATA_SET_NAME.ToUpper());
+            }
+            if (changed.Count == 0 && fresh.LOOKUPTABLE_CONTROL.Count == mControl.LOOKUPTABLE_CONTROL.Count)
+                return mControl;
+            mControl = fresh;
+            foreach (string name in changed)
+                mCache.Remove(name);
+            if (notifyChanges && changed.Count > 0 && LookupTableChanged != null)
+                LookupTableChanged(changed);
+            return mControl;
+        }
+
+        public DateTime getLookupTableLastUpdated(string dataSetName)
+        {
+            return getLookupTableLastUpdatedTime(dataSetName);
+        }
+
+        /// <summary>The cached lookup table, fetched from the server on first use.</summary>
+        public DataSet getLookupTable(string dataSetName)
+        {
+            DataSet ds;
+            if (!mCache.TryGetValue(dataSetName, out ds))
+            {
+                if (mControl == null)
+                    getLookupTableControl(false);
+                ds = getLookupTableByName(dataSetName);
+                mCache[dataSetName] = ds;
+            }
+            return ds;
+        }
+
+        /// <summary>Fills ds with the rows of the cached lookup's table whose column holds value.</summary>
+        public void getLookupTable(DataSet ds, DataTable table, DataColumn column, string value)
+        {
+            DataTable source = getLookupTable(ds.DataSetName).Tables[table.TableName];
+            ds.Tables[table.TableName].Clear();
+            foreach (DataRow r in source.Select(column.ColumnName + " = '" + value.Replace("'", "''") + "'"))
+                ds.Tables[table.TableName].ImportRow(r);
+            ds.AcceptChanges();
+        }
+
+        public void GetLookupTables(string[] dataSetNames)
+        {
+            foreach (string name in dataSetNames)
+                getLookupTable(name);
+        }
+
+        /// <summary>Reloads ds from the server (whatever the cache holds) and refreshes the cache with it.</summary>
+        public void loadLookupTable(DataSet ds)
+        {
+            DataSet fresh = getLookupTableByName(ds.DataSetName);
+            ds.Clear();
+            ds.Merge(fresh);
+            ds.AcceptChanges();
+            mCache[ds.DataSetName] = fresh;
+        }
+
+        /// <summary>Sends ds's changes to the server, accepts them, and reports the update to the listeners.</summary>
+        public void updateLookupTable(DataSet ds)
+        {
+            updateLookupTableData(ds);
+            ds.AcceptChanges();
+            getLookupTableControl(true);
+        }
+    }
+}
