@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using Velneto.RISr2.Datastore;
+using Velneto.RISr2.Datastore.WebReference;
+using Xunit;
+
+namespace RIS.Tests.Data
+{
+    /// <summary>Each test gets its own server data folder, made through the typed DataSets.</summary>
+    [Collection("RIS data folder")]
+    public class DataStoreTests : IDisposable
+    {
+        protected readonly string Folder = Path.Combine(Path.GetTempPath(), "ris-data-" + Guid.NewGuid().ToString("N"));
+
+        public DataStoreTests()
+        {
+            Directory.CreateDirectory(Folder);
+            Environment.SetEnvironmentVariable("RIS_DATA_FOLDER", Folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(Folder, true);
+        }
+
+        protected static void SignIn(RISDataStore store, string user, string password)
+        {
+            CredentialCache cc = new CredentialCache();
+            cc.Add(new Uri(store.Url), "Basic", new NetworkCredential(user, password));
+            store.Credentials = cc;
+        }
+
+        protected void StoreUser(string userId, string passwordHash, string preferences = null)
+        {
+            ApplicationUser au = new ApplicationUser();
+            var u = au.APPLICATION_USER.NewAPPLICATION_USERRow();
+            u.PERSON_KEY = 7; u.APPLICATION_USER_KEY = 70; u.USERID = userId; u.PASSWORD = passwordHash; u.FILE_SCHEMA = 1;
+            if (preferences != null) u.PREFERENCES = preferences;
+            au.APPLICATION_USER.AddAPPLICATION_USERRow(u);
+            au.PERSON.AddPERSONRow(7, "Ann", null, "Lee", null);
+            au.USER_X_USER_GROUP.AddUSER_X_USER_GROUPRow(7, 3);
+            au.WriteXml(Path.Combine(Folder, au.DataSetName + ".xml"), System.Data.XmlWriteMode.WriteSchema);
+        }
+
+        [Fact]
+        public void LogonAcceptsTheStoredPasswordHashAndRefusesAnother()
+        {
+            StoreUser("ANN", "hash-of-secret");
+            RISDataStore store = new RISDataStore();
+
+            SignIn(store, "ann", "hash-of-secret");
+            ApplicationUser user = store.logon();
+            Assert.Equal("ANN", user.APPLICATION_USER[0].USERID);
+            Assert.Equal(1, user.USER_X_USER_GROUP.Count);
+
+            SignIn(store, "ann", "hash-of-wrong");
+            WebException refused = Assert.Throws<WebException>(() => store.logon());
+            Assert.Contains("401", refused.Message);
+            SignIn(store, "bob", "hash-of-secret");
+            Assert.Throws<WebException>(() => store.logon());
+        }
+
+        [Fact]
+        public void LookupUpdateIsWrittenToTheFolderAndRaisesLookupTableChanged()
+        {
+            UserGroup groups = new UserGroup();
+            groups.USER_GROUP.AddUSER_GROUPRow(1, "Radiologists");
+            groups.USER_GROUP.AddUSER_GROUPRow(2, "Clerks");
+            groups.WriteXml(Path.Combine(Folder, "UserGroup.xml"), System.Data.XmlWriteMode.WriteSchema);
+
+            RISDataStore writer = new RISDataStore(), other = new RISDataStore();
+            Assert.Equal("Clerks", ((UserGroup)other.getLookupTable("UserGroup")).USER_GROUP.FindByUSER_GROUP_KEY(2).NAME);
+            List<string> seenByWriter = null, seenByOther = null;
+            writer.LookupTableChanged += l => seenByWriter = l;
+            other.LookupTableChanged += l => seenByOther = l;
+
+            UserGroup ug = (UserGroup)writer.getLookupTable("UserGroup");
+            ug.USER_GROUP.FindByUSER_GROUP_KEY(2).NAME = "Front desk";
+            ug.USER_GROUP.FindByUSER_GROUP_KEY(1).Delete();
+            ug.USER_GROUP.AddUSER_GROUPRow(3, "Technologists");
+            writer.updateLookupTable(ug);
+
+            Assert.Equal(new[] { "USERGROUP" }, seenByWriter);
+            other.getLookupTableControl();
+            Assert.Equal(new[] { "USERGROUP" }, seenByOther);
+            UserGroup reread = (UserGroup)new RISDataStore().getLookupTable("UserGroup");
+            Assert.Null(reread.USER_GROUP.FindByUSER_GROUP_KEY(1));
+            Assert.Equal("Front desk", reread.USER_GROUP.FindByUSER_GROUP_KEY(2).NAME);
+            Assert.Equal("Technologists", ((UserGroup)other.getLookupTable("UserGroup")).USER_GROUP.FindByUSER_GROUP_KEY(3).NAME);
+        }
+    }
+}
