@@ -17,14 +17,6 @@ using Velneto.RISr2.velvoNor.Utils;
 
 namespace Velneto.RISr2.velvoNor.Scanning
 {
-    public delegate void ScanDocViewerClosingEventHandler(object sender, EventArgs e);
-
-    public delegate void ScanDocViewerDeleteImageEventHandler(ScanDocDeleteEventArgs e);
-
-    public delegate void ScanDocViewerAfterDeleteImageEventHandler(object sender, EventArgs e);
-
-    public delegate void ScanDocViewerShownEventHandler(object sender, EventArgs e);
-
     public partial class ScanDocViewer : FormCS
     {
         #region Private Members
