@@ -403,6 +403,7 @@ namespace Velneto.RISr2.velvoNor.Scanning
             previousToolStripMenuItem.Visible = false;
 
             ScanDocumentType = aScanDocType;
+            _ScanDocTypeKey = aScanDocType.Key;
             open(aBitmap);
         }
 
@@ -412,6 +413,7 @@ namespace Velneto.RISr2.velvoNor.Scanning
             _Apply_ScanDoc_Config = _ApplyScanDocTypeConfig;
 
             ScanDocumentType = aScanDocType;
+            _ScanDocTypeKey = aScanDocType.Key;
 
             CurrentDeviceDPI = aCurretnDeviceDPI;
 
@@ -1198,7 +1200,7 @@ namespace Velneto.RISr2.velvoNor.Scanning
                     // The handler is attached for each print and removes itself on the first
                     // ScanPrinted. If the editor never raises it, the handler stays and the next
                     // print adds a second one.
-                    _DocumentViewer.ScanPrinted += new EventHandler(_DocumentViewer_ScanPrinted);
+                    _DocumentViewer.ScanPrinted += new ScanPrintedHandler(_DocumentViewer_ScanPrinted);
                     _DocumentViewer.Print(_dlg.SelectedPrinter, _dlg.NumCopies);
                 }
             }
@@ -1214,9 +1216,9 @@ namespace Velneto.RISr2.velvoNor.Scanning
         /// The print log entry has an order key only when one is set. A zero order key is logged as
         /// patient-only, with null for the order.
         /// </summary>
-        private void _DocumentViewer_ScanPrinted(object sender, EventArgs e)
+        private void _DocumentViewer_ScanPrinted(object sender, EventArgs e, string PrinterName)
         {
-            _DocumentViewer.ScanPrinted -= new EventHandler(_DocumentViewer_ScanPrinted);
+            _DocumentViewer.ScanPrinted -= new ScanPrintedHandler(_DocumentViewer_ScanPrinted);
             ScanDocTypeDetail scandDocTypeLookup = new ScanDocTypeDetail();
             RISDataStore.getInstance().loadLookupTable(scandDocTypeLookup);
             Velneto.RISr2.Datastore.WebReference.ScanDocTypeDetail.SCAN_DOC_TYPESRow row
@@ -1539,7 +1541,7 @@ namespace Velneto.RISr2.velvoNor.Scanning
         /// <summary>
         /// After a removal the viewer moves to a neighbour. If Next is enabled, the index is
         /// stepped back and then forward again, so it lands on the entry that slid into the removed
-        /// slot. Otherwise it goes to the previous entry. If neither is possible, this was the last
+        /// slot (at the first slot that entry is loaded in place). Otherwise it goes to the previous entry. If neither is possible, this was the last
         /// document and the form closes.
         /// </summary>
         private void DropImageFromMemory(int img)
@@ -1552,8 +1554,12 @@ namespace Velneto.RISr2.velvoNor.Scanning
                 if (ImageIndex > 0)
                 {
                     ImageIndex--;
+                    btnNext_Click(null, null);
                 }
-                btnNext_Click(null, null);
+                else
+                {
+                    loadFileFromIndex(ImageIndex);
+                }
             }
             else if (this.btnPrev.Enabled)
             {
@@ -1592,8 +1598,8 @@ namespace Velneto.RISr2.velvoNor.Scanning
         static Hashtable openedViewersOrder = new Hashtable();
         static Hashtable openedViewersPatient = new Hashtable();
         static List<ScanDocViewer> openedViewersOrphant = new List<ScanDocViewer>();
-        public static Hashtable scanDocTypeToLocation = new Hashtable();
-        public static Hashtable scanDocTypeToSize = new Hashtable();
+        public static Hashtable scanDocTypeToLocation = ScanDocTypeHelper.scanDocTypeToLocation;
+        public static Hashtable scanDocTypeToSize = ScanDocTypeHelper.scanDocTypeToSize;
 
         #region Top
         public static void ToggleTopMost(bool topMost)
