@@ -11,7 +11,6 @@ using Velneto.RISr2.Lib;
 using Velneto.RISr2.Lib.Scanning;
 using Velneto.RISr2.velvoNor.Controls;
 using Velneto.RISr2.velvoNor.ControlIntercept;
-using Velneto.RISr2.velvoNor.FileUtilities;
 using Velneto.RISr2.velvoNor.Reporting;
 using Velneto.RISr2.velvoNor.Utils;
 
