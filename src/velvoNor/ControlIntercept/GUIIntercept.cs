@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using AxAcroPDFLib;
 using Infragistics.Win.UltraWinToolbars;
-using Infragistics.Win.UltraWinDock;
 using Velneto.RISr2.Datastore;
 using Velneto.RISr2.Datastore.WebReference;
 using Velneto.RISr2.velvoNor.Utils;

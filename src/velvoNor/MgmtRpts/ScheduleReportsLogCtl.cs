@@ -3,6 +3,7 @@ using System.Data;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 using Velneto.RISr2.velvoNor.ControlIntercept;
 using Velneto.RISr2.Datastore.WebReference;

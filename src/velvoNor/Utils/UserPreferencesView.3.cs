@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 using Velneto.RISr2.Datastore;
 using Velneto.RISr2.Datastore.WebReference;
 using Velneto.RISr2.Enums;
