@@ -97,6 +97,13 @@ namespace Infragistics.Win.UltraWinTabControl
             return null;
         }
 
+        protected override void OnContextMenuStripChanged(System.EventArgs e)
+        {
+            // The menu opens over the tabs too.
+            Inner.ContextMenuStrip = ContextMenuStrip;
+            base.OnContextMenuStripChanged(e);
+        }
+
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
     }

@@ -9,7 +9,7 @@ namespace Infragistics.Win
 {
     public enum DefaultableBoolean { Default, True, False }
     public enum HAlign { Default, Left, Center, Right }
-    public enum VAlign { Default, Top, Middle, Bottom }
+    public enum VAlign { Default, Middle }
     public enum UIElementBorderStyle { Default, None, Solid, Dotted }
     public enum TextTrimming { Default, EllipsisCharacter }
     public enum GradientStyle { Default, Vertical, Horizontal }
@@ -34,6 +34,7 @@ namespace Infragistics.Win
     public class Appearance
     {
         private Color foreColor, backColor;
+        private HAlign textHAlign;
         private object image;
         private FontData fontData;
 
@@ -44,7 +45,7 @@ namespace Infragistics.Win
         public GradientStyle BackGradientStyle { get; set; }
         public GradientAlignment BackGradientAlignment { get; set; }
         public TextTrimming TextTrimming { get; set; }
-        public HAlign TextHAlign { get; set; }
+        public HAlign TextHAlign { get { return textHAlign; } set { textHAlign = value; OnChanged(); } }
         public HAlign ImageHAlign { get; set; }
         public VAlign ImageVAlign { get; set; }
         /// <summary>An Image or an index into the owner's image list.</summary>
