@@ -49,7 +49,7 @@ namespace Infragistics.Win.Misc
                 default: p = new Point(r.Right, r.Top); break;
             }
             popup = new ToolStripDropDown { AutoClose = false, Padding = Padding.Empty };
-            popup.Items.Add(new ToolStripControlHost(Content) { Margin = Padding.Empty, Padding = Padding.Empty });
+            popup.Items.Add(new ToolStripControlHost(Content) { AutoSize = false, Size = size, Margin = Padding.Empty, Padding = Padding.Empty });
             popup.Show(p);
             if (AutoHideDelay > 0)
             {
