@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using Velneto.RISr2.velvoNor.Controls;
 using Velneto.RISr2.Logging;
-using Velneto.RISr2.velvoNor.Utilities;
 using log4net;
 using Velneto.RISr2.Lib.LogWriter;
 

@@ -16,19 +16,20 @@ namespace Utils.MessageBoxExLib
     }
 
     /// <summary>
-    /// Unlike System.Windows.Forms.MessageBoxIcon, these values are a plain sequence from 0 to 8.
+    /// The same values as System.Windows.Forms.MessageBoxIcon, so a MessageBoxIcon cast to this
+    /// type names the same icon.
     /// </summary>
     public enum MessageBoxExIcon
     {
         None = 0,
-        Asterisk = 1,
-        Error = 2,
-        Exclamation = 3,
-        Hand = 4,
-        Information = 5,
-        Question = 6,
-        Stop = 7,
-        Warning = 8
+        Asterisk = 64,
+        Error = 16,
+        Exclamation = 48,
+        Hand = 16,
+        Information = 64,
+        Question = 32,
+        Stop = 16,
+        Warning = 48
     }
 
     /// <summary>

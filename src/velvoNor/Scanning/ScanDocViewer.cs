@@ -11,20 +11,11 @@ using Velneto.RISr2.Lib;
 using Velneto.RISr2.Lib.Scanning;
 using Velneto.RISr2.velvoNor.Controls;
 using Velneto.RISr2.velvoNor.ControlIntercept;
-using Velneto.RISr2.velvoNor.FileUtilities;
 using Velneto.RISr2.velvoNor.Reporting;
 using Velneto.RISr2.velvoNor.Utils;
 
 namespace Velneto.RISr2.velvoNor.Scanning
 {
-    public delegate void ScanDocViewerClosingEventHandler(object sender, EventArgs e);
-
-    public delegate void ScanDocViewerDeleteImageEventHandler(ScanDocDeleteEventArgs e);
-
-    public delegate void ScanDocViewerAfterDeleteImageEventHandler(object sender, EventArgs e);
-
-    public delegate void ScanDocViewerShownEventHandler(object sender, EventArgs e);
-
     public partial class ScanDocViewer : FormCS
     {
         #region Private Members

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using Velneto.RISr2.Datastore;
 using Velneto.RISr2.Lib.Scanning;
-using System.Deployment.Application;
 using System.Reflection;
 using System.IO;
 using Velneto.RISr2.velvoNor.Controls;
@@ -16,10 +15,8 @@ using System.Drawing.Imaging;
 using System.Data;
 using Velneto.RISr2.Datastore.WebReference;
 using System.Drawing;
-using Velneto.RISr2.Datastore.RISDS.TableAdapters;
 using Velneto.RISr2.Logging;
 using log4net;
-using r2Win32API.Processes;
 
 namespace Velneto.RISr2.velvoNor.Scanning
 {

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win;
-using Velneto.RISr2.Lib.Config;
 
 using Velneto.RISr2.Lib.LogWriter;
 using log4net;

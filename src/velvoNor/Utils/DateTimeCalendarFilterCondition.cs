@@ -15,7 +15,6 @@ using Infragistics.Shared.Serialization;
 using Velneto.RISr2.Datastore;
 using Velneto.RISr2.Datastore.WebReference;
 using Velneto.RISr2.velvoNor.Utils;
-using Velneto.RISr2.velvoNor.Keyboard;
 
 namespace Velneto.RISr2.velvoNor.Utils
 {

@@ -1,15 +1,12 @@
 using Infragistics.Win.UltraWinGrid;
 using Velneto.RISr2.Datastore;
-using Velneto.RISr2.Datastore.Services;
 using Velneto.RISr2.Datastore.WebReference;
 using Velneto.RISr2.Lib.LogWriter;
-using Velneto.RISr2.UI.OrderDetail;
 using Velneto.RISr2.velvoNor;
 using Velneto.RISr2.velvoNor.ControlIntercept;
 using Velneto.RISr2.velvoNor.Controls;
 using Velneto.RISr2.velvoNor.Login;
 using Velneto.RISr2.velvoNor.Properties;
-using Velneto.RISr2.velvoNor.Rules;
 using log4net;
 using System;
 using System.Collections.Generic;

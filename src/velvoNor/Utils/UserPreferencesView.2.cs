@@ -2,14 +2,10 @@ using System;
 using System.Drawing;
 using System.Data;
 using System.Linq;
-using System.Management;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinTabControl;
-using Velneto.RISr2.Api;
-using Velneto.RISr2.BarcodeScanner.V1;
-using Velneto.RISr2.BarcodeScanner.Vm;
 using Velneto.RISr2.Datastore;
 using Velneto.RISr2.Datastore.WebReference;
 using Velneto.RISr2.Lib;
@@ -17,10 +13,7 @@ using Velneto.RISr2.Logging;
 using Velneto.RISr2.velvoNor.ControlIntercept;
 using Velneto.RISr2.velvoNor.Controls;
 using Velneto.RISr2.velvoNor.Utils;
-using Velneto.RISr2.SpeechMike;
 using Velneto.RISr2.UI.Utils;
-using RisServices.Proxy.Convert;
-using Velneto.RISr2.SharedFramelet;
 
 namespace Velneto.RISr2.velvoNor.Utils
 {

@@ -8,13 +8,11 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Velneto.RISr2.Datastore;
 using Velneto.RISr2.Datastore.WebReference;
-using Velneto.RISr2.Enums;
 using Velneto.RISr2.Lib;
 using Velneto.RISr2.Logging;
 using Velneto.RISr2.velvoNor.Controls;
 using Velneto.RISr2.velvoNor.ControlIntercept;
 using Velneto.RISr2.velvoNor.User_Preferences;
-using Velneto.RISr2.UI.Controls;
 using Velneto.RISr2.UI.Utils;
 using Utils.MessageBoxExLib;
 

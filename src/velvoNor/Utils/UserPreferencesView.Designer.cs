@@ -39,7 +39,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
             cbxWordDocumentLayout.SelectedIndex = (int)mPreferences.WordDocumentLayout;
             cbxWordDocumentLayout.SelectedItem = mPreferences.WordDocumentLayout;
             chkWebPreview.Checked = false;
-            if (mPreferences.WordDocumentLayout == WordDocumentLayoutTypes.Web) {
+            if (mPreferences.WordDocumentLayout == WordDocumentLayoutTypes.WebPreview) {
                 chkWebPreview.Checked = true;
             }
         }
@@ -129,7 +129,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
             Datastore.WebReference.WorklistSpec.WORKLIST_COLUMNRow[] colRows = (Datastore.WebReference.WorklistSpec.WORKLIST_COLUMNRow[])ds.WORKLIST_COLUMN.Select(ds.WORKLIST_COLUMN.MANDATORYColumn.ColumnName + "='Y' AND " +
                 ds.WORKLIST_COLUMN.ACTIVEColumn.ColumnName + "='Y'");
             foreach (Datastore.WebReference.WorklistSpec.WORKLIST_COLUMNRow row in colRows) {
-                comboTable.Rows.Add(new object[] { row[ds.WORKLIST_COLUMN.GRID_DISPLAY_NAMEColumn.ColumnName], Common.ControlIntercept.GUIIntercept.ApplyTranslation(row[ds.WORKLIST_COLUMN.GRID_DISPLAY_NAMEColumn.ColumnName].ToString()) });
+                comboTable.Rows.Add(new object[] { row[ds.WORKLIST_COLUMN.GRID_DISPLAY_NAMEColumn.ColumnName], ControlIntercept.GUIIntercept.ApplyTranslation(row[ds.WORKLIST_COLUMN.GRID_DISPLAY_NAMEColumn.ColumnName].ToString()) });
             }
             cmbBarcodeScanColumn.DataSource = comboTable;
             cmbBarcodeScanColumn.ValueMember = ds.WORKLIST_COLUMN.GRID_DISPLAY_NAMEColumn.ColumnName;
@@ -185,7 +185,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
             mPreferences.UseRibbon = this.chk_useRibbon.Checked;
             mPreferences.MinimizeRibbonOnStartup = this.chk_minimizeRibbonOnStartup.Checked;
 
-            if (cmbLanguage.SelectedValue == null) { throw new Exception(Common.ControlIntercept.GUIIntercept.ApplyTranslation("Please select a language")); }
+            if (cmbLanguage.SelectedValue == null) { throw new Exception(ControlIntercept.GUIIntercept.ApplyTranslation("Please select a language")); }
             if (mPreferences.LocalizationLanguageKey != decimal.Parse(this.cmbLanguage.SelectedValue.ToString())) {
                 string windowName = Datastore.RISDataStore.getInstance().UserNameWithoutDomain;
                 if (windowName.Trim().ToLower().Equals(mPreferences.mStoredDS.APPLICATION_USER[0].USERID.Trim().ToLower())) {
@@ -415,7 +415,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
 
             loadValues();
 
-            if (Configuration.GUIConfiguration.getInstance().UseExternalReporting == "Y") {
+            if (GUIConfiguration.getInstance().UseExternalReporting == "Y") {
                 RemoveSelfFromParent(tabPage1);
                 RemoveSelfFromParent(chkReportingOpenReportOnLoad);
                 RemoveSelfFromParent(label12);
@@ -438,7 +438,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
                 }
             }
 
-            if (Configuration.GUIConfiguration.getInstance().UseExternalReporting == "N") {
+            if (GUIConfiguration.getInstance().UseExternalReporting == "N") {
                 CheckListBoxItem found = null;
                 foreach (CheckListBoxItem thisItem in clbAutoPopupScanOrder.Items) {
                     if (thisItem.Identifier.Equals(VueReportingIdentifier)) {
@@ -449,7 +449,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
                     clbAutoPopupScanOrder.Items.Remove(found);
                 }
             }
-            if (Configuration.GUIConfiguration.getInstance().UseExternalReporting != "P") {
+            if (GUIConfiguration.getInstance().UseExternalReporting != "P") {
                 chkExternalReporting.Visible = false;
             } else {
                 if (chkExternalReporting.Checked) { chkExternalReporting.Enabled = false; }
@@ -483,7 +483,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
                     this.labelDefaultSchedulingGroupName.Text = modSchedRows[0].NAME;
                 }
 
-                bool filtersExits = Common.User_Preferences.SchedulingSettingsFormForUserPreferences.FiltersExist(DefaultSchedulingGroupStudyFilters, mPreferences.ProtocolingDefaultOrgStructure);
+                bool filtersExits = User_Preferences.SchedulingSettingsFormForUserPreferences.FiltersExist(DefaultSchedulingGroupStudyFilters, mPreferences.ProtocolingDefaultOrgStructure);
                 SetStudyFiltersIcon(filtersExits);
             }
         }

@@ -18,10 +18,8 @@ namespace Velneto.RISr2.velvoNor.Utils
     using Velneto.RISr2.r2Lib.util;
     using Velneto.RISr2.Datastore.WebReference;
     using Velneto.RISr2.Logging;
-    using Velneto.RISr2.ExceptionHandling;
     using Velneto.RISr2.velvoNor.Controls;
     using Velneto.RISr2.velvoNor.ControlIntercept;
-    using Velneto.RISr2.Common.Commands;
     #endregion
 
     public partial class UserPreferencesView : MirroredUserControl
@@ -298,7 +296,6 @@ namespace Velneto.RISr2.velvoNor.Utils
         private ToolTip cbxNetworkPrinterToolTip = new ToolTip();
         private Datastore.WebReference.ButtonGuiAction buttonGuiAction1;
         private CheckBox chkRecordingIcon;
-        public static readonly ILog userPreferencesViewLogger = LogManager.GetLogger(typeof(UserPreferencesView));
 
         private System.ComponentModel.IContainer components = null;
 

@@ -10,7 +10,6 @@ using System.ComponentModel;
 using Velneto.RISr2.Logging;
 using System.Drawing;
 using Velneto.RISr2.velvoNor;
-using System.Management;
 
 namespace Velneto.RISr2.velvoNor.WorkListIndicators
 {

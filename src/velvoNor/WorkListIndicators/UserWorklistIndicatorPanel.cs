@@ -78,7 +78,7 @@ namespace Velneto.RISr2.velvoNor.WorkListIndicators
                 
                 // Old groups and their indicator controls are disposed before rebuilding from
                 // freshly loaded lookup tables.
-                mWorklistIndicatorGroupsList.ClearControlsWithDispose();
+                ReflectionHelper.ClearControlsWithDispose(mWorklistIndicatorGroupsList);
                 mSectionCode = aSectionCode;
                 
                 IndicatorSet.INDICATOR_SETRow[] foundRIndSetRows;

@@ -175,7 +175,7 @@ namespace Velneto.RISr2.velvoNor.WorkListIndicators
         public void Dispose()
         {
             // Disposes all indicator controls of the group, including those not currently shown.
-            this.mListOfIndicators.ClearControlsWithDispose();
+            ReflectionHelper.ClearControlsWithDispose(this.mListOfIndicators);
         }
 
         #endregion

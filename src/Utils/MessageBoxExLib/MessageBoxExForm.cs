@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Utils.MessageBoxExLib
+{
+    /// <summary>
+    /// The window of a MessageBoxEx: icon and text, radio choices under the text, a Details
+    /// button that shows the exception, and the buttons along the bottom.
+    /// </summary>
+    internal class MessageBoxExForm : Form
+    {
+        private const int Margin8 = 12;
+        private const int DetailsHeight = 160;
+
+        private readonly List<RadioButton> mRadios = new List<RadioButton>();
+        private readonly MessageBoxExCustomButton mCancel;
+        private TextBox mDetails;
+
+        public string Result { get; private set; }
+
+        public MessageBoxExForm(MessageBoxEx box, List<MessageBoxExCustomButton> buttons, List<string> radios, int width)
+        {
+            Text = box.Caption ?? "";
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = false;
+            MinimizeBox = false;
+            ShowInTaskbar = false;
+            Font = SystemFonts.MessageBoxFont;
+            ToolTip tips = new ToolTip();
+
+            Icon icon = MessageBoxEx.SystemIconFor(box.Icon);
+            int textLeft = Margin8;
+            if (icon != null)
+            {
+                PictureBox pic = new PictureBox { Image = icon.ToBitmap(), Location = new Point(Margin8, Margin8), Size = new Size(32, 32), Name = "picIcon" };
+                Controls.Add(pic);
+                textLeft += 32 + Margin8;
+            }
+
+            // Buttons first: their widths set the least width of the box.
+            List<Button> btns = new List<Button>();
+            foreach (MessageBoxExCustomButton b in buttons)
+            {
+                Button btn = new Button { Text = b.Text, Tag = b, Name = "btn" + b.Value, AutoSize = true, MinimumSize = new Size(75, 25) };
+                btn.Click += (s, e) => Finish((MessageBoxExCustomButton)((Button)s).Tag);
+                if (!string.IsNullOrEmpty(b.HelpText))
+                    tips.SetToolTip(btn, b.HelpText);
+                btns.Add(btn);
+            }
+            Button btnDetails = null;
+            if (box.ExceptionData != null)
+            {
+                btnDetails = new Button { Text = "Details >>", Name = "btnDetails", AutoSize = true, MinimumSize = new Size(75, 25) };
+                btnDetails.Click += (s, e) => ToggleDetails(btnDetails);
+            }
+            int buttonsWidth = 0;
+            foreach (Button btn in btns)
+                buttonsWidth += btn.PreferredSize.Width + 6;
+            if (btnDetails != null)
+                buttonsWidth += btnDetails.PreferredSize.Width + Margin8;
+
+            int clientWidth = width > 0 ? width - (Width - ClientSize.Width) : 0;
+            int maxText = (width > 0 ? clientWidth : 520) - textLeft - Margin8;
+            Size textSize = TextRenderer.MeasureText(box.Text ?? "", Font, new Size(maxText, 0), TextFormatFlags.WordBreak);
+            Label lbl = new Label { Text = box.Text ?? "", Name = "lblText", Location = new Point(textLeft, Margin8), Size = new Size(Math.Min(maxText, textSize.Width + 4), textSize.Height + 4) };
+            Controls.Add(lbl);
+            if (width <= 0)
+                clientWidth = Math.Max(Math.Max(textLeft + lbl.Width + Margin8, buttonsWidth + 2 * Margin8), 240);
+
+            int y = Math.Max(lbl.Bottom, icon != null ? Margin8 + 32 : 0) + Margin8;
+            foreach (string r in radios)
+            {
+                RadioButton rb = new RadioButton { Text = r, AutoSize = true, Location = new Point(textLeft, y), Checked = mRadios.Count == 0 };
+                Controls.Add(rb);
+                mRadios.Add(rb);
+                y += rb.PreferredSize.Height + 4;
+            }
+            if (radios.Count > 0)
+                y += Margin8 - 4;
+
+            int x = clientWidth - Margin8;
+            for (int i = btns.Count - 1; i >= 0; i--)
+            {
+                x -= btns[i].PreferredSize.Width;
+                btns[i].Location = new Point(x, y);
+                x -= 6;
+                Controls.Add(btns[i]);
+            }
+            if (btnDetails != null)
+            {
+                btnDetails.Location = new Point(Margin8, y);
+                Controls.Add(btnDetails);
+                mDetails = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false, Name = "txtDetails",
+                    Text = box.ExceptionData.ToString(), Visible = false,
+                    Location = new Point(Margin8, y + 25 + Margin8), Size = new Size(clientWidth - 2 * Margin8, DetailsHeight) };
+                Controls.Add(mDetails);
+            }
+            ClientSize = new Size(clientWidth, y + 25 + Margin8);
+
+            // Esc and the close box stand for the cancel button; with a single button, for it.
+            foreach (MessageBoxExCustomButton b in buttons)
+                if (b.IsCancelButton)
+                    mCancel = b;
+            if (mCancel == null && buttons.Count == 1)
+                mCancel = buttons[0];
+            if (mCancel != null)
+                CancelButton = btns[buttons.IndexOf(mCancel)];
+            else
+                ControlBox = false;
+
+            int def = box.DefaultButton == MessageBoxDefaultButton.Button3 ? 2 : box.DefaultButton == MessageBoxDefaultButton.Button2 ? 1 : 0;
+            if (def < btns.Count)
+            {
+                AcceptButton = btns[def];
+                ActiveControl = btns[def];
+            }
+        }
+
+        private void ToggleDetails(Button btnDetails)
+        {
+            mDetails.Visible = !mDetails.Visible;
+            btnDetails.Text = mDetails.Visible ? "Details <<" : "Details >>";
+            ClientSize = new Size(ClientSize.Width, ClientSize.Height + (mDetails.Visible ? DetailsHeight + Margin8 : -(DetailsHeight + Margin8)));
+        }
+
+        private void Finish(MessageBoxExCustomButton button)
+        {
+            Result = button.Value;
+            if (button != mCancel || !button.IsCancelButton)
+            {
+                foreach (RadioButton rb in mRadios)
+                    if (rb.Checked)
+                        Result = rb.Text;
+            }
+            DialogResult = DialogResult.OK;
+            Close();
+        }
+
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (Result == null && mCancel != null)
+                Result = mCancel.Value;
+            base.OnFormClosing(e);
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Utils.MessageBoxExLib;
+using Xunit;
+
+namespace RIS.Tests.Core
+{
+    public class MessageBoxTests
+    {
+        /// <summary>Shows the box and, once it is up, clicks the named control of it.</summary>
+        internal static string ShowAndClick(Func<string> show, params string[] clicks)
+        {
+            Form shown = null;
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                shown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (shown == null)
+                    return;
+                timer.Stop();
+                foreach (string name in clicks)
+                    ((Button)shown.Controls.Find(name, false).Single()).PerformClick();
+            };
+            timer.Start();
+            string result = show();
+            timer.Dispose();
+            return result;
+        }
+
+        [Fact]
+        public void ReturnsTheButtonPressedAndTheChosenRadio()
+        {
+            MessageBoxEx box = new MessageBoxEx { Caption = "Vue RIS", Text = "Delete the report?", Icon = (MessageBoxExIcon)MessageBoxIcon.Warning };
+            box.AddButtons(MessageBoxButtons.YesNo);
+            Assert.Equal(MessageBoxExResult.No, ShowAndClick(box.Show, "btnNo"));
+
+            MessageBoxEx radios = new MessageBoxEx { Caption = "Vue RIS", Text = "Open as" };
+            radios.AddButtons(MessageBoxButtons.OKCancel);
+            radios.AddRadioButtons(new[] { "PDF", "Report viewer" });
+            Assert.Equal("PDF", ShowAndClick(radios.Show, "btnOk"));
+        }
+
+        [Fact]
+        public void MessageBoxIconValuesNameTheSameIcons()
+        {
+            Assert.Equal(MessageBoxExIcon.Warning, (MessageBoxExIcon)MessageBoxIcon.Warning);
+            Assert.Equal(MessageBoxExIcon.Error, (MessageBoxExIcon)MessageBoxIcon.Error);
+            Assert.Equal(MessageBoxExIcon.Information, (MessageBoxExIcon)MessageBoxIcon.Information);
+            Assert.Equal(MessageBoxExIcon.Question, (MessageBoxExIcon)MessageBoxIcon.Question);
+        }
+    }
+}
