@@ -1,8 +1,10 @@
 // Stands in for the SAP Crystal Reports runtime (CrystalDecisions.*), a report renderer that can't be had.
-// Only what the management reports call: ReportDocument.Load, CrystalReportViewer.ReportSource,
-// RemoteReportSource with its web proxy, ServerFileReport.ReportPath. The viewer shows the text of the
-// loaded report file instead of rendering a report layout.
+// Only what the management reports call: ReportDocument.Load and PrintToPrinter, CrystalReportViewer.ReportSource,
+// RemoteReportSource with its web proxy, ServerFileReport.ReportPath. The viewer shows, and the printer
+// gets, the text of the loaded report file instead of a rendered report layout.
 using System;
+using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Net;
 using System.Windows.Forms;
@@ -50,7 +52,38 @@ namespace CrystalDecisions.CrystalReports.Engine
             FileName = filename;
         }
 
+        public PrintOptions PrintOptions { get; } = new PrintOptions();
+
+        /// <summary>Prints the report's text to PrintOptions.PrinterName; pages 0 to 0 means all pages.</summary>
+        public void PrintToPrinter(int nCopies, bool collated, int startPageN, int endPageN)
+        {
+            string[] lines = Content.Replace("\r\n", "\n").Split('\n');
+            int next = 0;
+            using (PrintDocument pd = new PrintDocument())
+            using (Font font = new Font(FontFamily.GenericMonospace, 10))
+            {
+                pd.DocumentName = Path.GetFileName(FileName);
+                pd.PrinterSettings.PrinterName = PrintOptions.PrinterName;
+                pd.PrinterSettings.Copies = (short)nCopies;
+                pd.PrinterSettings.Collate = collated;
+                pd.PrintController = new StandardPrintController();
+                pd.PrintPage += (s, e) =>
+                {
+                    float y = e.MarginBounds.Top;
+                    for (; next < lines.Length && y + font.Height <= e.MarginBounds.Bottom; next++, y += font.Height)
+                        e.Graphics.DrawString(lines[next], font, Brushes.Black, e.MarginBounds.Left, y);
+                    e.HasMorePages = next < lines.Length;
+                };
+                pd.Print();
+            }
+        }
+
         public void Dispose() { }
+    }
+
+    public class PrintOptions
+    {
+        public string PrinterName { get; set; }
     }
 }
 

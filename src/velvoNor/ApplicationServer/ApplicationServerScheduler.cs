@@ -85,6 +85,8 @@ namespace Velneto.RISr2.velvoNor.ApplicationServer
         /// <param name="strTrigger">String with trigger data from the server</param>
         public void LoadFromString(string strTrigger)
         {
+            // Clears the days and months an earlier load or the user checked.
+            ResetScheduler();
             m_blnIsInUpdateMode = true;
             bool minuteInterval = false;
             m_trigger = AppServTriggerFactory.FromString(strTrigger);
@@ -165,21 +167,21 @@ namespace Velneto.RISr2.velvoNor.ApplicationServer
             DateTime dtNow = new DateTime(dpStart.Value.Year, dpStart.Value.Month, dpStart.Value.Day, tpStart.Value.Hour, tpStart.Value.Minute, tpStart.Value.Second, tpStart.Value.Millisecond);
             if (dtNow < DateTime.Now)
             {
-                if(blnShowMsg) MessageBoxCS.Show("The start time can not be in the past.", "Create\\Edit Schedule", MessageBoxButtons.OK, Utils.MessageBoxExLib.MessageBoxExIcon.Exclamation);
+                if(blnShowMsg) MessageBoxCS.Show("The start time can not be in the past.", "Create\\Edit Schedule", MessageBoxButtons.OK, global::Utils.MessageBoxExLib.MessageBoxExIcon.Exclamation);
                 dpStart.Focus();
                 return false;
             }
 
             if ((m_triggerType == AppServTriggerType.Weekly) && (cbWeekDays.CheckedItems.Count == 0))
             {
-                if (blnShowMsg) MessageBoxCS.Show("You have not selected any days. You must choose day(s) to schedule.", "Create\\Edit Schedule", MessageBoxButtons.OK, Utils.MessageBoxExLib.MessageBoxExIcon.Exclamation);
+                if (blnShowMsg) MessageBoxCS.Show("You have not selected any days. You must choose day(s) to schedule.", "Create\\Edit Schedule", MessageBoxButtons.OK, global::Utils.MessageBoxExLib.MessageBoxExIcon.Exclamation);
                 cbWeekDays.Focus();
                 return false;
             }
 
             if ((m_triggerType == AppServTriggerType.Monthly) && (cbMonths.CheckedItems.Count == 0))
             {
-                if (blnShowMsg) MessageBoxCS.Show("You have not selected any months. You must choose month(s) to schedule.", "Create\\Edit Schedule", MessageBoxButtons.OK, Utils.MessageBoxExLib.MessageBoxExIcon.Exclamation);
+                if (blnShowMsg) MessageBoxCS.Show("You have not selected any months. You must choose month(s) to schedule.", "Create\\Edit Schedule", MessageBoxButtons.OK, global::Utils.MessageBoxExLib.MessageBoxExIcon.Exclamation);
                 cbMonths.Focus();
                 return false;
             }
@@ -187,7 +189,7 @@ namespace Velneto.RISr2.velvoNor.ApplicationServer
             // This must run before the check below, because Max() on an empty day list throws.
             if ((m_triggerType == AppServTriggerType.Monthly) && (cbMonthDays.CheckedItems.Count == 0))
             {
-                if (blnShowMsg) MessageBoxCS.Show("You have not selected any days. You must choose day(s) in month.", "Create\\Edit Schedule", MessageBoxButtons.OK, Utils.MessageBoxExLib.MessageBoxExIcon.Exclamation);
+                if (blnShowMsg) MessageBoxCS.Show("You have not selected any days. You must choose day(s) in month.", "Create\\Edit Schedule", MessageBoxButtons.OK, global::Utils.MessageBoxExLib.MessageBoxExIcon.Exclamation);
                 cbMonthDays.Focus();
                 return false;
             }
@@ -200,7 +202,7 @@ namespace Velneto.RISr2.velvoNor.ApplicationServer
                 if (!cbMonths.CheckedItems.Cast<string>().Select(m => cbMonths.Items.IndexOf(m) + 1).Any(m => DateTime.DaysInMonth(dpStart.Value.Year, m) >=
                      cbMonthDays.CheckedItems.Cast<string>().Select(d => Int32.Parse(d)).Max()))
                 {
-                    if (blnShowMsg) MessageBoxCS.Show("You have selected a day that is not in any of the specified months. You must include at least one month that has all the selected days.", "Create\\Edit Schedule", MessageBoxButtons.OK, Utils.MessageBoxExLib.MessageBoxExIcon.Exclamation);
+                    if (blnShowMsg) MessageBoxCS.Show("You have selected a day that is not in any of the specified months. You must include at least one month that has all the selected days.", "Create\\Edit Schedule", MessageBoxButtons.OK, global::Utils.MessageBoxExLib.MessageBoxExIcon.Exclamation);
                     cbMonthDays.Focus();
                     return false;
                 }
@@ -392,7 +394,7 @@ namespace Velneto.RISr2.velvoNor.ApplicationServer
         {
             if (numInterval.Value > numInterval.Maximum || numInterval.Value < numInterval.Minimum)
             {
-                MessageBoxCS.Show("You must enter value between 1 to 100.", "Create\\Edit Schedule", MessageBoxButtons.OK, Utils.MessageBoxExLib.MessageBoxExIcon.Exclamation);
+                MessageBoxCS.Show("You must enter value between 1 to 100.", "Create\\Edit Schedule", MessageBoxButtons.OK, global::Utils.MessageBoxExLib.MessageBoxExIcon.Exclamation);
                 numInterval.Focus();
             }            
         }

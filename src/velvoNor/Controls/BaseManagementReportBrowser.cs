@@ -163,8 +163,6 @@ namespace Velneto.RISr2.velvoNor.Controls
 
             if (userMode)
             {
-                // Replacing _dsReports here does not update the dataset registered under
-                // IDENTIFIER in the constructor.
                 _dsReports = (Datastore.WebReference.ManagementReports)Datastore.RISDataStore.getInstance().getManagementReportListForUser();
                 _dsConfigFiles = null;
             }
@@ -174,6 +172,8 @@ namespace Velneto.RISr2.velvoNor.Controls
                 decimal fileSchemaKey = velvoNor.Utils.UserContext.getInstance().userDetail.APPLICATION_USER[0].FILE_SCHEMA;
                 _dsConfigFiles = Datastore.RISDataStore.getInstance().getConfigurationFileListByType("CrystalReport", fileSchemaKey);
             }
+            // The dataset registered under IDENTIFIER follows the one just loaded.
+            Datasets[IDENTIFIER] = _dsReports;
 
             Velneto.RISr2.Datastore.WebReference.ManagementReports.MANAGEMENT_REPORTSRow[] rows = (Velneto.RISr2.Datastore.WebReference.ManagementReports.MANAGEMENT_REPORTSRow[])_dsReports.MANAGEMENT_REPORTS.Select(_dsReports.MANAGEMENT_REPORTS.PARENT_REPORT_NODE_KEYColumn.ColumnName + " is null");
             List<UltraTreeNode> nodes = new List<UltraTreeNode>();
@@ -221,6 +221,8 @@ namespace Velneto.RISr2.velvoNor.Controls
             ultraTree1.Nodes.AddRange(nodes.ToArray());
             ultraTree1.Override.Sort = SortType.Ascending;
             ultraTree1.Override.SortComparer = TreeLevelSortComparer;
+            // A reload shows the scheduled runs loaded before again.
+            LoadScheduledReports(m_dsScheduled);
         }
 
         TreeSortComparer TreeLevelSortComparer = new TreeSortComparer();
@@ -288,7 +290,7 @@ namespace Velneto.RISr2.velvoNor.Controls
                 return isCnfgFileLocked;
 
             // find the report row in the 'all' dataset
-            string configFileFilter = String.Format("{0} = '{1}' AND {2} = {3}",
+            string configFileFilter = String.Format("{0} = '{1}' AND {2} <> {3}",
                 _dsConfigFiles.CONFIGURATION_FILE.NAMEColumn.ColumnName,
                 (reportConfigFilename ?? "").Replace("'", "''"),
                 _dsConfigFiles.CONFIGURATION_FILE.LOCKED_BY_PERSON_KEYColumn.ColumnName,
@@ -342,14 +344,19 @@ namespace Velneto.RISr2.velvoNor.Controls
             {
                 _AddingNodeInProgress = true;
                 UltraTreeNode activeNode = ultraTree1.ActiveNode;
+                // A scheduled run stands for its report.
+                if (activeNode != null
+                    && NodeIdentifier.ScheduledReport == (NodeIdentifier)(Enum.Parse(typeof(NodeIdentifier), ((TreeNodeInfo)activeNode.Tag).Identifier)))
+                    activeNode = activeNode.Parent;
                 // A new item cannot go under a report, so when a report is active its parent
-                // folder becomes the target. A report at the root has no parent, so
-                // activeNode.Parent is null here.
+                // folder becomes the target. A report at the root has no parent, so the new item
+                // goes at the root.
                 if (activeNode != null
                     && NodeIdentifier.Report == (NodeIdentifier)(Enum.Parse(typeof(NodeIdentifier), ((TreeNodeInfo)activeNode.Tag).Identifier)))
                 {
                     activeNode = activeNode.Parent;
-                    activeNode.Selected = true;
+                    if (activeNode != null)
+                        activeNode.Selected = true;
                 }
 
                 TreeNodesCollection nodes;
@@ -443,12 +450,11 @@ namespace Velneto.RISr2.velvoNor.Controls
                 foreach (Velneto.RISr2.Datastore.WebReference.ManagementReports.MANAGEMENT_REPORTSRow row in _dsReports.MANAGEMENT_REPORTS)
                 {
                     // Rows marked Deleted are skipped, so a name freed by a pending delete can be
-                    // reused. Under a parent the compare is case sensitive. At the root it ignores
-                    // case, which differs from IsNameUnique, where every level ignores case.
+                    // reused. The compare ignores case at every level, as IsNameUnique does.
                     if (((row.RowState != DataRowState.Deleted
                         && !row.IsPARENT_REPORT_NODE_KEYNull()
                         && row.PARENT_REPORT_NODE_KEY == parentKey)
-                        && row.NODE_NAME.CompareTo(nodeName) == 0)
+                        && row.NODE_NAME.ToLower().CompareTo(nodeName.ToLower()) == 0)
                         || (row.RowState != DataRowState.Deleted
                             && row.IsPARENT_REPORT_NODE_KEYNull()
                             && !parentKey.HasValue
@@ -485,6 +491,9 @@ namespace Velneto.RISr2.velvoNor.Controls
 
         protected override void deleteToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            // A scheduled run is not a MANAGEMENT_REPORTS row, so it is not deleted here.
+            if (GetNodeId(ultraTree1.ActiveNode) == NodeIdentifier.ScheduledReport)
+                return;
             // Only leaf nodes can be deleted. A folder with children is refused before any
             // confirmation prompt.
             if (ultraTree1.ActiveNode.HasNodes)

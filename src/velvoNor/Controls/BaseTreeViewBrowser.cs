@@ -40,10 +40,10 @@ namespace Velneto.RISr2.velvoNor.Controls
                 if (IdX == BaseManagementReportBrowser.NodeIdentifier.ScheduledReport.ToString())
                 {
                     // Scheduled reports with the same Identifier sort by the date/time after the
-                    // first "at " in their text. For example, "Weekly at 08:30" yields "08:30".
+                    // last " at " in their text. For example, "Stat check at 08:30" yields "08:30".
                     // The text after it must parse with DateTime.Parse, or the comparison throws.
-                    string scheduledTimeX = treeNodeX.Text.Substring(treeNodeX.Text.IndexOf("at ") + 3);
-                    string scheduledTimeY = treeNodeY.Text.Substring(treeNodeY.Text.IndexOf("at ") + 3);
+                    string scheduledTimeX = treeNodeX.Text.Substring(treeNodeX.Text.LastIndexOf(" at ") + 4);
+                    string scheduledTimeY = treeNodeY.Text.Substring(treeNodeY.Text.LastIndexOf(" at ") + 4);
                     return (DateTime.Parse(scheduledTimeX)).CompareTo(DateTime.Parse(scheduledTimeY));
                 }
                 else

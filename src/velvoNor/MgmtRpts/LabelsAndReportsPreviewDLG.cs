@@ -102,7 +102,7 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
 			try
 			{
 				//save the report from the database to the local system
-				string filePath = MgmtRptsUtils.SaveReportToFile(m_rptName, m_rptName, parameters, MRFormatType.PDF);
+				string filePath = MgmtRptsUtils.SaveReportToFile(m_rptName, m_rptName, parameters, MRFormatType.Crv);
 
 				//if the file exists and is a valid size, display it in SAP Crystal Reports
 				if ((File.Exists(filePath)) &&

@@ -127,6 +127,8 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
 				switch (mrParameter.ValueType)
 				{
 					case MRParameterValueType.Number:
+					case MRParameterValueType.Int:
+					case MRParameterValueType.Long:
 					case MRParameterValueType.String:
 					case MRParameterValueType.StringArray:
 						// Multi-value? If multi-value and AvailableValues is not null, we can
@@ -164,6 +166,9 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
 					case MRParameterValueType.DateTime:
 					case MRParameterValueType.Date:
 					case MRParameterValueType.DateTimeArray:
+					case MRParameterValueType.DateRange:
+					case MRParameterValueType.DateTimeRange:
+					case MRParameterValueType.DateTimeRangeExtended:
 						if (mrParameter.PromptingType == MRParameterPromptingType.Range)
 						{
 							parmPromptCtrl = new ParmDateRangeCtrl(mrParameter);

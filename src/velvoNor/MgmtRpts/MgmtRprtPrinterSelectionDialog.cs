@@ -69,8 +69,8 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
 			foreach (string name in PrinterSettings.InstalledPrinters)
 			{
 				this.printerSelectionCB.Items.Add(name);
-				// Exact, case-sensitive match; if a preferred name is set but not installed,
-				// nothing is selected and the selected printer stays empty.
+				// Exact, case-sensitive match; a preferred name that is not installed selects
+				// nothing here.
 				if ((printerName != null) && (name == printerName))
 				{
 					printerSelectionCB.SelectedIndex =
@@ -78,8 +78,8 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
 				}
 			}
 
-			// no preferred printer ... choose the first one if available
-			if ((printerName == null) && (printerSelectionCB.Items.Count > 0))
+			// no preferred printer installed ... choose the first one if available
+			if ((printerSelectionCB.SelectedIndex < 0) && (printerSelectionCB.Items.Count > 0))
 			{
 				printerSelectionCB.SelectedIndex = 0;
 			}

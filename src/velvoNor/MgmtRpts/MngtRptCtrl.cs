@@ -166,8 +166,8 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts {
         private void baseManagementReportBrowser1_ScheduleReportNodeDoubleClick(object sender, NodeEventArgs e) {
             ScheduleManagementReport.SCHEDULE_MGMT_REPORTSRow thisRow = this.baseManagementReportBrowser1.ActiveDatarow as ScheduleManagementReport.SCHEDULE_MGMT_REPORTSRow;
             // Only runs whose STATUS parses to Completed are fetched; other runs do nothing on
-            // double-click. Enum.Parse throws if STATUS is not an AppServTaskStatus name.
-            if ((AppServTaskStatus)Enum.Parse(typeof(AppServTaskStatus), thisRow.STATUS) == AppServTaskStatus.Completed) {
+            // double-click. STATUS is read ignoring case, as the tree reads it.
+            if ((AppServTaskStatus)Enum.Parse(typeof(AppServTaskStatus), thisRow.STATUS, true) == AppServTaskStatus.Completed) {
                 string ext = string.Empty;
                 string filter = string.Empty;
                 // Picks the server file extension and the save-dialog filter from the run's
@@ -191,11 +191,11 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts {
                         break;
                     case MRFormatType.Excel:
                         ext += ".xls";
-                        filter = "Mircosoft Excel|*.xls";
+                        filter = "Microsoft Excel|*.xls";
                         break;
                     case MRFormatType.Word:
                         ext += ".doc";
-                        filter = "Mircosoft Word|*.doc";
+                        filter = "Microsoft Word|*.doc";
                         break;
                     case MRFormatType.XML:
                         ext += ".xml";

@@ -223,10 +223,10 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
         {
             bool rVal = false;
 
-            // An empty end picker is an open end, so it never makes the range invalid. Only the
+            // An empty picker is an open end, so it never makes the range invalid. Only the
             // fixed pickers are checked, whatever mode is selected.
-            if ((DateTime)this.startDateTimeSlicker.Value >
-                (DateTime)this.endDateTimeSlicker.Value && this.endDateTimeSlicker.Text != "")
+            if (this.startDateTimeSlicker.Text != "" && this.endDateTimeSlicker.Text != "" &&
+                (DateTime)this.startDateTimeSlicker.Value > (DateTime)this.endDateTimeSlicker.Value)
             {
                 rVal = true;
             }
@@ -353,7 +353,14 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
             // month step below does not move it again.
             if (dtFactorRange >= new DateTime(1, 1, 2, 0, 0, 0, 0))
             {
-                if (dtFactorRange.Day != 1)
+                if (this.cbLast.Text == DateType.Week.ToString())
+                {
+                    // N weeks are N*7 days, which spill into the month field from N = 5, so the
+                    // whole day count is used. Weeks align to Sunday as below.
+                    dtStart = dtStart.AddDays(-(dtFactorRange - new DateTime()).Days - (int)FutureParamGenerateDateTime.DayOfWeek);
+                    dtEnd = dtEnd.AddDays((int)FutureParamGenerateDateTime.DayOfWeek * -1);
+                }
+                else if (dtFactorRange.Day != 1)
                 {
                     dtStart = dtStart.AddDays((dtFactorRange.Day - 1) * -1);
 
@@ -364,9 +371,6 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
                     }
                     else
                     {
-                        // This test only sees a week count while N*7 stays inside the day field,
-                        // which holds up to 4 weeks (day 29). Beyond that the count spills into
-                        // the month field.
                         if ((dtFactorRange.Day - 1) % 7 == 0)
                         {
                             // DayOfWeek counts from Sunday = 0, so weeks align to Sunday. For
@@ -386,7 +390,7 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
             //If Last, Subtract one month from the immediate start and end.
             if (dtFactorRange >= new DateTime(1, 2, 1, 0, 0, 0, 0))
             {
-                if (dtFactorRange.Month != 1)
+                if (dtFactorRange.Month != 1 && this.cbLast.Text != DateType.Week.ToString())
                 {
                     if (this.cbLast.Text == DateType.Day.ToString())
                     {
@@ -411,7 +415,7 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
             //If Last, Subtract one year from the immediate start and end.
             if (dtFactorRange >= new DateTime(2, 1, 1, 0, 0, 0, 0))
             {
-                if (dtFactorRange.Year != 1)
+                if (dtFactorRange.Year != 1 && this.cbLast.Text != DateType.Week.ToString())
                 {
                     // Example for Last 1 Year: the start is 1 January of the previous year and the
                     // end is 31 December of that year.

@@ -105,6 +105,7 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
             this.AccessibleName = "UI.Misc.MgtReports.Parameters.OpenForm";
             this.Controls.Add(this.dateRangeGroup);
             this.Name = "ParmTextBoxRangeCtrl";
+            this.Load += new System.EventHandler(this.ParmDateRange_Load);
             this.Size = new System.Drawing.Size(478, 122);
             this.dateRangeGroup.ResumeLayout(false);
             this.dateRangeGroup.PerformLayout();

@@ -107,7 +107,7 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
                 {
                     try
                     {
-                        int.Parse(startTextBox.Text);
+                        long.Parse(startTextBox.Text);
                     }
                     catch
                     {
@@ -137,7 +137,7 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
                 {
                     try
                     {
-                        int.Parse(endTextBox.Text);
+                        long.Parse(endTextBox.Text);
                     }
                     catch
                     {
