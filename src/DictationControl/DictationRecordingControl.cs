@@ -240,10 +240,10 @@ namespace Velneto.RISr2.DictationControl
         protected virtual void RaiseOnClearEvent()
         {
             // Copy to a temporary variable to be thread-safe.
-            RecordingSystemEvents OnPlay = this.OnPlay;
-            // This raises the OnPlay handlers.
-            if(OnPlay != null)
-                OnPlay() ;
+            // A clear empties the stream and moves the position to 0, so it is reported as a seek.
+            RecordingSystemEvents OnSeek = this.OnSeek;
+            if(OnSeek != null)
+                OnSeek() ;
         }
         // Protected ref – Derived classes can override these event 
         // invocation methods if they want to.
