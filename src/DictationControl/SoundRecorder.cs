@@ -333,7 +333,7 @@ namespace Velneto.RISr2.DictationControl
 		/// <summary>
 		/// Setting the engine raises BeforeRecordingSystemChanged, then the engine is initialised.
 		/// Only after that is its WindingSpeed used as the seek timer interval and its events
-		/// hooked up. Setting null unhooks the old engine.
+		/// hooked up. Any old engine is unhooked first, so its events no longer reach this recorder.
 		/// </summary>
 		public IRecordingSystem recordingSystem
 		{
@@ -343,6 +343,8 @@ namespace Velneto.RISr2.DictationControl
 				if(BeforeRecordingSystemChanged != null)
 					BeforeRecordingSystemChanged(this, null);
 
+				if(mRecordingSystem != null)
+					UnsubscriveToEvents();
 				if(value != null)
 				{
 					mRecordingSystem = value;
@@ -352,7 +354,6 @@ namespace Velneto.RISr2.DictationControl
 				}
 				else
 				{
-					UnsubscriveToEvents();
 					mRecordingSystem = null;
 				}
 

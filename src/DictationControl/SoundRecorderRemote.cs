@@ -11,7 +11,7 @@ namespace Velneto.RISr2.DictationControl
     public SoundRecorderRemote()
     {
       //For debug
-      Logger.Log(102044, "Load Start: " + DateTime.Today.TimeOfDay);
+      Logger.Log(102044, "Load Start: " + DateTime.Now.TimeOfDay);
 
       InitializeComponent();
     }
@@ -39,7 +39,7 @@ namespace Velneto.RISr2.DictationControl
 
     private void RemoteControl_Load(object sender, EventArgs e)
     {
-      foreach(Control c in pnlInner.Controls)
+      foreach(Control c in panel2.Controls)
       {
         if (c is Button)
         {
@@ -78,7 +78,7 @@ namespace Velneto.RISr2.DictationControl
         
         firstTimeOfLoad = false;
       }
-      Logger.Log(102045, "Load End: " + DateTime.Today.TimeOfDay);
+      Logger.Log(102045, "Load End: " + DateTime.Now.TimeOfDay);
     }
 
     public void RefreshRemote(bool aIsRwdable, bool aIsPlayable, bool aIsStopable, bool aIsFwdable, bool aIsRecordable, bool aIsRecording, int aPosition, int aLenght, RecordMode aRecordMode)

@@ -547,7 +547,8 @@ namespace Velneto.RISr2.DictationControl
 		}
 
 		/// <summary>
-		/// Turns a millisecond position into "mm:ss.cc" text for the position and length labels.
+		/// Turns a millisecond position into "mm:ss.cc" text for the position and length labels,
+		/// with "hh:" in front from one hour on.
 		/// </summary>
 		internal static string PosToTime(int aPos)
 		{
@@ -573,6 +574,8 @@ namespace Velneto.RISr2.DictationControl
 			_CentiSeconds = (_Temp >= 10) ? _Temp.ToString() : "0" + _Temp.ToString();
 
 			_Result = _Minutes + ":" + _Seconds + "." + _CentiSeconds;
+			if (_Hours != "00")
+				_Result = _Hours + ":" + _Result;
 
 			return _Result;
 		}
