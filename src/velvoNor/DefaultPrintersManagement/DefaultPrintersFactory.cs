@@ -27,9 +27,7 @@ namespace Velneto.RISr2.velvoNor.DefaultPrintersManagement
                 if (!_loadedCosumers.ContainsKey(Id))
                 {
                     IDefaultPrinter defaultPrinter = (IDefaultPrinter)getObject(Id);
-                    // Keyed by the object's own identifier, not Id; creation is skipped only when
-                    // the two match.
-                    _loadedCosumers.TryAdd(defaultPrinter.getFactoryIdentifier(), defaultPrinter);
+                    _loadedCosumers.TryAdd(Id, defaultPrinter);
                 }
             });
 
