@@ -14,7 +14,7 @@ namespace Velneto.RISr2.velvoNor.Utils
 
         public WordDocumentLayoutTypes WordDocumentLayout
         {
-            get { return (WordDocumentLayoutTypes)Enum.Parse(typeof(WordDocumentLayoutTypes), Get("WordDocumentLayout", WordDocumentLayoutTypes.Web.ToString())); }
+            get { return (WordDocumentLayoutTypes)Enum.Parse(typeof(WordDocumentLayoutTypes), Get("WordDocumentLayout", WordDocumentLayoutTypes.PrintLayout.ToString())); }
             set { Set("WordDocumentLayout", value.ToString()); }
         }
     }
