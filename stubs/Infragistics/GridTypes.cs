@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
-using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinGrid
 {
@@ -56,16 +55,16 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridLayout Layout { get; }
     }
 
-    /// <summary>A row of the grid, over the DataGridView row that shows it.</summary>
+    /// <summary>A row of the grid: one item of its data source.</summary>
     public class UltraGridRow
     {
-        internal readonly DataGridViewRow Row;
+        internal readonly object Item;
         internal readonly UltraGridBand Band;
 
-        internal UltraGridRow(UltraGridBand band, DataGridViewRow row)
+        internal UltraGridRow(UltraGridBand band, object item)
         {
             Band = band;
-            Row = row;
+            Item = item;
             Cells = new CellsCollection(this);
         }
 
@@ -90,12 +89,15 @@ namespace Infragistics.Win.UltraWinGrid
 
         internal UltraGridRow Row { get; }
         public UltraGridColumn Column { get; }
-        private DataGridViewCell Cell { get { return Row.Row.Cells[Column.GridColumn.Index]; } }
 
         public object Value
         {
-            get { object v = Cell.Value; return v is DBNull ? null : v; }
-            set { Cell.Value = value ?? DBNull.Value; }
+            get { object v = Column.Field.GetValue(Row.Item); return v is DBNull ? null : v; }
+            set
+            {
+                Column.Field.SetValue(Row.Item, value ?? (Row.Item is System.Data.DataRowView ? DBNull.Value : null));
+                Row.Band.Layout.Grid?.Invalidate();
+            }
         }
 
         /// <summary>The value as the cell shows it (with the column's format).</summary>
@@ -103,8 +105,8 @@ namespace Infragistics.Win.UltraWinGrid
         {
             get
             {
-                object v = Cell.Value;
-                if (v == null || v is DBNull) return "";
+                object v = Value;
+                if (v == null) return "";
                 IFormattable f = v as IFormattable;
                 return f != null && !string.IsNullOrEmpty(Column.Format) ? f.ToString(Column.Format, CultureInfo.CurrentCulture) : v.ToString();
             }
@@ -116,7 +118,7 @@ namespace Infragistics.Win.UltraWinGrid
             get
             {
                 UltraGrid grid = Row.Band.Layout.Grid;
-                return grid != null && grid.EditOrigin == Cell ? grid.EditOriginalValue : Value;
+                return grid != null && grid.EditItem == Row.Item && grid.EditColumn == Column ? grid.EditOriginalValue : Value;
             }
         }
 
