@@ -34,7 +34,7 @@ namespace Infragistics.Win
     public class Appearance
     {
         private Color foreColor, backColor;
-        private HAlign textHAlign;
+        private HAlign textHAlign, imageHAlign;
         private object image;
         private FontData fontData;
 
@@ -46,7 +46,7 @@ namespace Infragistics.Win
         public GradientAlignment BackGradientAlignment { get; set; }
         public TextTrimming TextTrimming { get; set; }
         public HAlign TextHAlign { get { return textHAlign; } set { textHAlign = value; OnChanged(); } }
-        public HAlign ImageHAlign { get; set; }
+        public HAlign ImageHAlign { get { return imageHAlign; } set { imageHAlign = value; OnChanged(); } }
         public VAlign ImageVAlign { get; set; }
         /// <summary>An Image or an index into the owner's image list.</summary>
         public object Image { get { return image; } set { image = value; OnChanged(); } }
@@ -61,17 +61,16 @@ namespace Infragistics.Win
         internal event EventHandler Changed;
         internal void OnChanged() { Changed?.Invoke(this, EventArgs.Empty); }
 
-        internal DataGridViewContentAlignment Alignment
+        internal DataGridViewContentAlignment Alignment { get { return Align(TextHAlign); } }
+
+        internal static DataGridViewContentAlignment Align(HAlign align)
         {
-            get
+            switch (align)
             {
-                switch (TextHAlign)
-                {
-                    case HAlign.Left: return DataGridViewContentAlignment.MiddleLeft;
-                    case HAlign.Center: return DataGridViewContentAlignment.MiddleCenter;
-                    case HAlign.Right: return DataGridViewContentAlignment.MiddleRight;
-                    default: return DataGridViewContentAlignment.NotSet;
-                }
+                case HAlign.Left: return DataGridViewContentAlignment.MiddleLeft;
+                case HAlign.Center: return DataGridViewContentAlignment.MiddleCenter;
+                case HAlign.Right: return DataGridViewContentAlignment.MiddleRight;
+                default: return DataGridViewContentAlignment.NotSet;
             }
         }
     }
