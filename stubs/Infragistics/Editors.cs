@@ -1,12 +1,11 @@
 // Stands in for Infragistics (Infragistics.Win.UltraWinEditors): a date editor with a calendar drop-down,
 // built on Windows Forms (TextBox, MonthCalendar in a ToolStripDropDown).
 using System;
-using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinEditors
 {
-    public class UltraDateTimeEditor : Control, ISupportInitialize
+    public class UltraDateTimeEditor : Control
     {
         private readonly TextBox box = new TextBox { Dock = DockStyle.Fill };
         private readonly Button button = new Button { Dock = DockStyle.Right, Width = 20, Text = "v" };
@@ -56,8 +55,5 @@ namespace Infragistics.Win.UltraWinEditors
 
         protected virtual void OnAfterDropDown(EventArgs args) { }
         protected virtual void OnAfterCloseUp(EventArgs args) { }
-
-        void ISupportInitialize.BeginInit() { }
-        void ISupportInitialize.EndInit() { }
     }
 }

@@ -212,6 +212,7 @@ namespace Infragistics.Win.UltraWinTree
     public class SelectedNodesCollection
     {
         private readonly List<UltraTreeNode> nodes = new List<UltraTreeNode>();
+        internal SelectedNodesCollection() { }
 
         public int Count { get { return nodes.Count; } }
         public void Clear() { nodes.Clear(); }
@@ -321,8 +322,11 @@ namespace Infragistics.Win.UltraWinTree
             LabelEdit = treeOverride.LabelEdit == DefaultableBoolean.True;
             if (treeOverride.Sort == SortType.Ascending)
                 TreeViewNodeSorter = treeOverride.SortComparer ?? new NodeTextComparer();
-            else if (TreeViewNodeSorter != null)
+            else
+            {
                 TreeViewNodeSorter = null;
+                Sorted = false;
+            }
         }
 
         private class NodeTextComparer : IComparer
