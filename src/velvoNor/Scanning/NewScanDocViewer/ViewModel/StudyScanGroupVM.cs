@@ -31,7 +31,7 @@ namespace Velneto.RISr2.velvoNor.Scanning.NewScanDocViewer.ViewModel
             StudyName = row.IsSTUDY_NAMENull() ? string.Empty : row.STUDY_NAME;
             Status = row.IsSTATUSNull() ? string.Empty : row.STATUS;
             RelevantDate = row.IsSTUDY_RELEVANT_TIMENull() ? DateTime.MaxValue : row.STUDY_RELEVANT_TIME;
-            ModalityType = row.IsMODALITY_TYPENull() ? string.Empty : row.MODALITY_TYPE;
+            ModalityType = row.IsMODALITYNull() ? string.Empty : row.MODALITY;
             BodyParts = row.IsBODY_PART_KEYSNull() ? string.Empty : row.BODY_PART_KEYS;
         }
 
