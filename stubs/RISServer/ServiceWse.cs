@@ -257,7 +257,7 @@ namespace Velneto.RISr2.Datastore.WebReference
         }
         #endregion
 
-        #region scan documents
+        #region scan document contents
         /// <summary>A stored scan document of the person, with its contents (Server/ScanDocumentDetail.xml).</summary>
         public ScanDocumentDetail getScanDocument(decimal personKey, decimal scanDocumentKey)
         {
@@ -269,42 +269,6 @@ namespace Velneto.RISr2.Datastore.WebReference
             return one;
         }
 
-        /// <summary>Marks the person's stored scan document deleted (ACTIVE = 'N').</summary>
-        public void deleteScanDocument(decimal personKey, decimal scanDocumentKey, string description)
-        {
-            lock (StoreLock)
-            {
-                DataSet all = ReadServer("ScanDocumentDetail");
-                DataRow[] rows = all.Tables["SCAN_DOCUMENT"].Select("PERSON_KEY = " + Quote(personKey) + " AND SCAN_DOCUMENT_KEY = " + Quote(scanDocumentKey));
-                if (rows.Length == 0)
-                    throw Refusal(500, "Internal Server Error (no scan document " + scanDocumentKey + ")");
-                rows[0]["ACTIVE"] = "N";
-                all.AcceptChanges();
-                WriteFile(all, ServerPath("ScanDocumentDetail.xml"));
-            }
-        }
-
-        /// <summary>Adds a row to the scanned-document print log (Server/ScanDocumentPrintLog.xml).</summary>
-        public void logScannedDocPrint(string scanDocTypeName, string description, string printerName, decimal personKey, decimal? visitKey, decimal? orderKey, decimal? spsId, decimal? ppsId)
-        {
-            lock (StoreLock)
-            {
-                DataSet log = ReadServer("ScanDocumentPrintLog");
-                if (!log.Tables.Contains("PRINT_LOG"))
-                {
-                    DataTable t = log.Tables.Add("PRINT_LOG");
-                    t.Columns.Add("PRINTED_DATE", typeof(DateTime));
-                    foreach (string c in new[] { "SCAN_DOC_TYPE_NAME", "DESCRIPTION", "PRINTER_NAME" })
-                        t.Columns.Add(c, typeof(string));
-                    foreach (string c in new[] { "PERSON_KEY", "VISIT_KEY", "ORDER_KEY", "SPS_ID", "PPS_ID" })
-                        t.Columns.Add(c, typeof(decimal));
-                }
-                log.Tables["PRINT_LOG"].Rows.Add(DateTime.Now, scanDocTypeName, description, printerName, personKey,
-                    (object)visitKey ?? DBNull.Value, (object)orderKey ?? DBNull.Value, (object)spsId ?? DBNull.Value, (object)ppsId ?? DBNull.Value);
-                log.AcceptChanges();
-                WriteFile(log, ServerPath("ScanDocumentPrintLog.xml"));
-            }
-        }
         #endregion
     }
 }
