@@ -85,6 +85,8 @@ namespace Velneto.RISr2.velvoNor.ApplicationServer
         /// <param name="strTrigger">String with trigger data from the server</param>
         public void LoadFromString(string strTrigger)
         {
+            // Clears the days and months an earlier load or the user checked.
+            ResetScheduler();
             m_blnIsInUpdateMode = true;
             bool minuteInterval = false;
             m_trigger = AppServTriggerFactory.FromString(strTrigger);
