@@ -394,9 +394,18 @@ namespace Velneto.RISr2.UI.Utils
 						{
 							// For date-only columns an Equals filter becomes a whole-day range,
 							// for example 2024-03-05 becomes from 00:00:00 to 23:59:59 on that
-							// day. Other operators on such columns add no filter at all.
+							// day.
 							helper.addFilterValue(dsFilter, aFilterColumn.Key, DateTime.Parse(aFilterValue.ToString()).Date, FilterComparisionOperator.GreaterThanOrEqualTo.ToString());
 							helper.addFilterValue(dsFilter, aFilterColumn.Key, DateTime.Parse(aFilterValue.ToString()).Date.Add(new TimeSpan(23, 59, 59)), FilterComparisionOperator.LessThanOrEqualTo.ToString());
+						}
+						else
+						{
+							// Other operators compare whole days too: "after" and "up to" a day
+							// take its last second, the rest its midnight.
+							DateTime day = DateTime.Parse(aFilterValue.ToString()).Date;
+							if (aComparisonOperator == FilterComparisionOperator.GreaterThan || aComparisonOperator == FilterComparisionOperator.LessThanOrEqualTo)
+								day = day.Add(new TimeSpan(23, 59, 59));
+							helper.addFilterValue(dsFilter, aFilterColumn.Key, day, aComparisonOperator.ToString());
 						}
 					}
 					else

@@ -76,6 +76,7 @@ namespace Velneto.RISr2.velvoNor.Utils
                 }
             }
 
+            this.mColName = columnName;
             if (columnName != string.Empty)
             {
                 WorklistSpec worklistSpec = new WorklistSpec();

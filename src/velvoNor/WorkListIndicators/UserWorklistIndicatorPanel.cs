@@ -303,7 +303,7 @@ namespace Velneto.RISr2.velvoNor.WorkListIndicators
                         // UserState holds a Stopwatch timestamp only when logging was on at
                         // request time; otherwise it is a plain object and the elapsed time is
                         // skipped.
-                        System.Text.StringBuilder message = new System.Text.StringBuilder(string.Format("WorklistsCount response took {0}ms for worklists:", System.TimeSpan.FromTicks(System.Diagnostics.Stopwatch.GetTimestamp() - (long)e.UserState).Milliseconds));
+                        System.Text.StringBuilder message = new System.Text.StringBuilder(string.Format("WorklistsCount response took {0}ms for worklists:", (System.Diagnostics.Stopwatch.GetTimestamp() - (long)e.UserState) * 1000 / System.Diagnostics.Stopwatch.Frequency));
                         foreach (WorklistCountResponse t in tempResult)
                         {
                             message.Append(t.WorklistCountRequestForCurrentCount.WorkListName);

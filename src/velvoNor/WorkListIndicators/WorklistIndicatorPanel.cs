@@ -8,9 +8,7 @@ using Velneto.RISr2.Datastore;
 using Velneto.RISr2.Datastore.WebReference;
 using Velneto.RISr2.Lib.util;
 using Velneto.RISr2.velvoNor.Utils;
-using Velneto.RISr2.r2Lib.common;
 using Velneto.RISr2.r2Lib.util;
-using Velneto.RISr2.Wrappers;
 
 namespace Velneto.RISr2.velvoNor.WorkListIndicators
 {
@@ -267,7 +265,7 @@ namespace Velneto.RISr2.velvoNor.WorkListIndicators
                     if (e.UserState is long)
                     {
                         WorklistCountResponse[] results = e.Result;
-                        StringBuilder str = new StringBuilder(string.Format("WorklistsCount response took {0}ms for worklists:", TimeSpan.FromTicks(System.Diagnostics.Stopwatch.GetTimestamp() - (long)e.UserState).Milliseconds));
+                        StringBuilder str = new StringBuilder(string.Format("WorklistsCount response took {0}ms for worklists:", (System.Diagnostics.Stopwatch.GetTimestamp() - (long)e.UserState) * 1000 / System.Diagnostics.Stopwatch.Frequency));
                         foreach (var item in results)
                         {
                             str.Append(item.WorklistCountRequestForCurrentCount.WorkListName);
