@@ -1,6 +1,7 @@
 using Velneto.RISr2.Datastore;
 using Velneto.RISr2.Datastore.WebReference;
 using System.Data;
+using System.Linq;
 
 namespace Velneto.RISr2.velvoNor.DataSetItems
 {
@@ -18,13 +19,18 @@ namespace Velneto.RISr2.velvoNor.DataSetItems
         }
 
         /// <summary>
-        /// Returns every org structure row; the parameter p is not used.
+        /// Returns the org structure rows at depth p; the root is level 1.
         /// </summary>
         public static DataRow[] GetRowsAtLevel(int p)
         {
             OrganizationStructure os = new OrganizationStructure();
             os = (OrganizationStructure)RISDataStore.getInstance().getLookupTable(os.DataSetName);
-            return os.ORG_STRUCTURE.Select();
+            return os.ORG_STRUCTURE.Select().Where(row => Level((OrganizationStructure.ORG_STRUCTURERow)row, os) == p).ToArray();
+        }
+
+        private static int Level(OrganizationStructure.ORG_STRUCTURERow row, OrganizationStructure os)
+        {
+            return row.IsPARENT_ORG_STRUCTURE_KEYNull() ? 1 : 1 + Level(os.ORG_STRUCTURE.FindByORG_STRUCTURE_KEY(row.PARENT_ORG_STRUCTURE_KEY), os);
         }
     }
 }

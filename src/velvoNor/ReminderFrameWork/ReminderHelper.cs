@@ -1,6 +1,5 @@
 using Velneto.RISr2.Lib.LogWriter;
 using Velneto.RISr2.Lib.ReminderFramework;
-using Velneto.RISr2.Lib.ReminderFramework.ReminderDeliverers;
 using Velneto.RISr2.Lib.util;
 using Velneto.RISr2.velvoNor.ControlIntercept;
 using Velneto.RISr2.velvoNor.Utils;
@@ -80,9 +79,6 @@ namespace Velneto.RISr2.velvoNor.ReminderFrameWork
                     resultPopulatedFields[ReminderEnums.ReminderMessageFields.MessageText.ToString()] = resultPopulatedFields[ReminderEnums.ReminderMessageFields.MessageText.ToString()].Replace(currMsgField, missingDataString);
 
                     Logger.Error(String.Format("PopulateFieldContentAndTitleForRecipient- Can't find value to field {0} of recipient key {1}", currMsgField, sKey));
-                    // Returning here leaves any matching placeholder in TitleText unreplaced for
-                    // this column and skips the end debug line.
-                    return;
                 }
             }
 
@@ -115,9 +111,9 @@ namespace Velneto.RISr2.velvoNor.ReminderFrameWork
             // retrieve all the org structures keys.
             string orgHeirarchy = OrganizationStructureHelper.GetOrgHeirarchyFromParent(orgFilter);
 
-            // Keys are compared as text with no trimming. "10,11,12" gives "10", "11" and "12",
+            // The hierarchy string is joined with ", ": "10, 11, 12" gives "10", "11" and "12",
             // and the row value's ToString must equal one of them exactly.
-            List<string> lstOrgKeys = orgHeirarchy.Split(',').ToList();
+            List<string> lstOrgKeys = orgHeirarchy.Split(',').Select(k => k.Trim()).ToList();
 
             // Iterate over a copy, because removing rows from dtRecipients.Rows while enumerating
             // it would break the enumeration.

@@ -103,7 +103,7 @@ namespace Velneto.RISr2.velvoNor.Utils
         /// <param name="spsCodeKeysList">The SPS code keys list.</param>
         /// <param name="orgStructures">The org structures.</param>
         /// <returns></returns>
-        public static DataSet GetProtocolsByStudiesAndLocation(List<decimal> spsCodeKeysList, List<decimal> orgStructures, bool showOnlyFavorites)
+        public static System.Data.DataSet GetProtocolsByStudiesAndLocation(List<decimal> spsCodeKeysList, List<decimal> orgStructures, bool showOnlyFavorites)
         {
             int startTickCount = Environment.TickCount;
 
@@ -125,7 +125,7 @@ namespace Velneto.RISr2.velvoNor.Utils
                 protTable.Columns.Add("FAV", typeof(Image));
                 protTable.Columns.Add("FAV_CHECK_STATE", typeof(Boolean));
 
-                var protDS = new DataSet();
+                var protDS = new System.Data.DataSet();
 
                 if (orgStructures.Count == 0)
                 {
@@ -149,7 +149,7 @@ namespace Velneto.RISr2.velvoNor.Utils
                         && (orgStructures.Contains(protocolsAndStudies.p.ORG_STRUCTURE))
                         && (spsCodeKeysList.Contains(protocolsAndStudies.ps.SPS_CODE_KEY))
                     group protocolsAndStudies.p by new { protocolsAndStudies.p.PROTOCOL_KEY, protocolsAndStudies.p.LOCAL_DESCRIPTION } into protocolGrp
-                    where protocolGrp.Count() == spsCodeKeysList.Count
+                    where protocolGrp.Count() == spsCodeKeysList.Distinct().Count()
                     orderby protocolGrp.Key.LOCAL_DESCRIPTION
                     select protocolGrp;
 
@@ -570,6 +570,7 @@ namespace Velneto.RISr2.velvoNor.Utils
                 if (IsNewProtocolDataRow(wrkCurrentProtocolDataRow))
                 {
                     ((System.Data.DataRow)wrkCurrentProtocolDataRow).Delete();
+                    return;
                 }
                 else
                 {
@@ -1211,7 +1212,7 @@ namespace Velneto.RISr2.velvoNor.Utils
             List<Velneto.RISr2.UI.Main_Components.DataWindowViewers.RISContext> contextsWithHolds = new List<Velneto.RISr2.UI.Main_Components.DataWindowViewers.RISContext>();
             foreach (Velneto.RISr2.UI.Main_Components.DataWindowViewers.RISContext context in CurrentContexts)
             {
-                DataSet siteWorklist = RISDataStore.getInstance().getSiteWorklistBySiteWLKey(context.SiteWorklistKey);
+                System.Data.DataSet siteWorklist = RISDataStore.getInstance().getSiteWorklistBySiteWLKey(context.SiteWorklistKey);
                 if (siteWorklist != null && siteWorklist.Tables.Count > 0
                     && siteWorklist.Tables[0].Rows.Count > 0
                     && siteWorklist.Tables[0].Rows[0]["PROT_HOLD_BY_PERSON_KEY"] != DBNull.Value
@@ -1422,7 +1423,7 @@ namespace Velneto.RISr2.velvoNor.Utils
 
             foreach (Velneto.RISr2.UI.Main_Components.DataWindowViewers.RISContext context in CurrentContexts)
             {
-                DataSet siteWorklist = RISDataStore.getInstance().getSiteWorklistBySiteWLKey(context.SiteWorklistKey);
+                System.Data.DataSet siteWorklist = RISDataStore.getInstance().getSiteWorklistBySiteWLKey(context.SiteWorklistKey);
                 if (siteWorklist != null && siteWorklist.Tables.Count > 0
                     && siteWorklist.Tables[0].Rows.Count > 0
                     && siteWorklist.Tables[0].Rows[0]["PROT_HOLD_BY_PERSON_KEY"] != DBNull.Value
@@ -1501,10 +1502,9 @@ namespace Velneto.RISr2.velvoNor.Utils
 
             foreach (ProtocolDetail.CURRENT_PROTOCOL_DATARow cpd in protocolDetail.CURRENT_PROTOCOL_DATA.Rows)
             {
-                // A row with a null SPS_ID ends the whole method at once. Rows not yet checked are
-                // left as they are, and the rows already gathered for deletion are not deleted.
+                // A row with a null SPS_ID is passed over.
                 if(cpd.IsSPS_IDNull())
-                    return;//not possible
+                    continue;//not possible
 
                 List<DataRow> lstOfSPS = (spsDetail.SPS.Select(string.Format("{0} = {1}", spsDetail.SPS.SPS_IDColumn.ColumnName, cpd.SPS_ID))).ToList();
                 if (lstOfSPS.Count == 0)
