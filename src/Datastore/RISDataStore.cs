@@ -19,6 +19,7 @@ namespace Velneto.RISr2.Datastore
         private static RISDataStore mInstance;
         private readonly Dictionary<string, DataSet> mCache = new Dictionary<string, DataSet>(StringComparer.OrdinalIgnoreCase);
         private LookupTableControl mControl;
+        private readonly object mLock = new object();
 
         public bool ApplicationExiting { get; set; }
 
@@ -53,23 +54,26 @@ namespace Velneto.RISr2.Datastore
         public LookupTableControl getLookupTableControl(bool notifyChanges)
         {
             LookupTableControl fresh = base.getLookupTableControl();
-            if (mControl == null)
-            {
-                mControl = fresh;
-                return mControl;
-            }
             List<string> changed = new List<string>();
-            foreach (LookupTableControl.LOOKUPTABLE_CONTROLRow row in fresh.LOOKUPTABLE_CONTROL)
+            lock (mLock)
             {
-                var old = mControl.LOOKUPTABLE_CONTROL.FindByDATA_SET_NAME(row.DATA_SET_NAME);
-                if (old == null || old.LAST_UPDATED != row.LAST_UPDATED)
-                    changed.Add(row.DATA_SET_NAME.ToUpper());
+                if (mControl == null)
+                {
+                    mControl = fresh;
+                    return mControl;
+                }
+                foreach (LookupTableControl.LOOKUPTABLE_CONTROLRow row in fresh.LOOKUPTABLE_CONTROL)
+                {
+                    var old = mControl.LOOKUPTABLE_CONTROL.FindByDATA_SET_NAME(row.DATA_SET_NAME);
+                    if (old == null || old.LAST_UPDATED != row.LAST_UPDATED)
+                        changed.Add(row.DATA_SET_NAME.ToUpper());
+                }
+                if (changed.Count == 0 && fresh.LOOKUPTABLE_CONTROL.Count == mControl.LOOKUPTABLE_CONTROL.Count)
+                    return mControl;
+                mControl = fresh;
+                foreach (string name in changed)
+                    mCache.Remove(name);
             }
-            if (changed.Count == 0 && fresh.LOOKUPTABLE_CONTROL.Count == mControl.LOOKUPTABLE_CONTROL.Count)
-                return mControl;
-            mControl = fresh;
-            foreach (string name in changed)
-                mCache.Remove(name);
             if (notifyChanges && changed.Count > 0 && LookupTableChanged != null)
                 LookupTableChanged(changed);
             return mControl;
@@ -83,15 +87,18 @@ namespace Velneto.RISr2.Datastore
         /// <summary>The cached lookup table, fetched from the server on first use.</summary>
         public DataSet getLookupTable(string dataSetName)
         {
-            DataSet ds;
-            if (!mCache.TryGetValue(dataSetName, out ds))
+            if (mControl == null)
+                getLookupTableControl(false);
+            lock (mLock)
             {
-                if (mControl == null)
-                    getLookupTableControl(false);
-                ds = getLookupTableByName(dataSetName);
-                mCache[dataSetName] = ds;
+                DataSet ds;
+                if (!mCache.TryGetValue(dataSetName, out ds))
+                {
+                    ds = getLookupTableByName(dataSetName);
+                    mCache[dataSetName] = ds;
+                }
+                return ds;
             }
-            return ds;
         }
 
         /// <summary>Fills ds with the rows of the cached lookup's table whose column holds value.</summary>
@@ -117,7 +124,8 @@ namespace Velneto.RISr2.Datastore
             ds.Clear();
             ds.Merge(fresh);
             ds.AcceptChanges();
-            mCache[ds.DataSetName] = fresh;
+            lock (mLock)
+                mCache[ds.DataSetName] = fresh;
         }
 
         /// <summary>Sends ds's changes to the server, accepts them, and reports the update to the listeners.</summary>
