@@ -4,6 +4,8 @@ using System.IO;
 using System.Net;
 using Velneto.RISr2.Datastore;
 using Velneto.RISr2.Datastore.WebReference;
+using Velneto.RISr2.Lib;
+using Velneto.RISr2.velvoNor.Utils;
 using Xunit;
 
 namespace RIS.Tests.Data
@@ -89,6 +91,32 @@ namespace RIS.Tests.Data
             Assert.Null(reread.USER_GROUP.FindByUSER_GROUP_KEY(1));
             Assert.Equal("Front desk", reread.USER_GROUP.FindByUSER_GROUP_KEY(2).NAME);
             Assert.Equal("Technologists", ((UserGroup)other.getLookupTable("UserGroup")).USER_GROUP.FindByUSER_GROUP_KEY(3).NAME);
+        }
+    
+        [Fact]
+        public void UserPreferencesAreSavedInTheUserAndReadBack()
+        {
+            StoreUser("ANN", "hash-of-secret");
+            RISDataStore store = new RISDataStore();
+            SignIn(store, "ann", "hash-of-secret");
+            UserPreferenceContainer upc = UserPreferenceContainer.getInstance(store.logon());
+            upc.FavoriteProtocols = "12,15";
+            upc.DocumentZoom = 150;
+            upc.RightToLeftSetting = true;
+            upc.SavedScanTypeZoom.AddScanDeviceRow("Requisition", "75", "10", "20", "600", "400");
+            upc.UpdateDefaultModalityGroupAndStudyFilters(4, "ORG=1");
+            upc.saveUserPreferences(false);
+
+            ApplicationUser reread = new RISDataStore().getUserDetailByUserID("ann", true);
+            Assert.Equal("Y", reread.USER_X_MOD_SCHED_GROUP.FindByAPPLICATION_USER_KEYMODALITY_SCHEDULE_GROUP_KEY(70, 4).IS_DEFAULT);
+            UserPreferencesDS stored = new UserPreferencesDS();
+            stored.ReadXml(new StringReader(reread.APPLICATION_USER[0].PREFERENCES));
+            Assert.True(stored.GUI[0].RightToLeft);
+            upc.setStoredDS(reread);
+            Assert.Equal("12,15", upc.FavoriteProtocols);
+            Assert.Equal(150, upc.DocumentZoom);
+            Assert.Equal("75", upc.SavedScanTypeZoom[0].DEFAULT_ZOOM);
+            Assert.Equal(decimal.MinValue, upc.DefaultPatientClass);
         }
     }
 }

@@ -27,12 +27,6 @@ namespace Velneto.RISr2.velvoNor.Utils
         /// <summary>Shows untranslated texts marked with '*' instead of looking them up (not saved).</summary>
         public bool deLocalize { get; set; }
 
-        /// <summary>The logged-in user's preferences.</summary>
-        public static UserPreferenceContainer getInstance()
-        {
-            return getInstance(UserContext.getInstance().userDetail);
-        }
-
         /// <summary>The preferences of the user with that user ID, or null when the server has no such user.</summary>
         public static UserPreferenceContainer getInstance(string userKey)
         {
