@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Velneto.RISr2.Datastore;
 using Velneto.RISr2.Datastore.WebReference;
-using Velneto.RISr2.velvoNor.Utils;
 
 namespace Velneto.RISr2.velvoNor.Login
 {
@@ -25,16 +24,15 @@ namespace Velneto.RISr2.velvoNor.Login
         private static readonly AuthLevelEnum[] Restriction = { AuthLevelEnum.Full, AuthLevelEnum.Disabled, AuthLevelEnum.DisabledWithPasswordChars, AuthLevelEnum.Hidden };
 
         /// <summary>
-        /// The current user's level for the item. Each of the user's groups has the level assigned to it for
+        /// The user's level for the item. Each of the user's groups has the level assigned to it for
         /// the item (Full when none is), and the user gets the least restrictive of them; an item that is not
         /// secured is Full.
         /// </summary>
-        public static AuthLevelEnum GetAuthLevelCurrentUser(string authItemName)
+        private static AuthLevelEnum GetAuthLevel(ApplicationUser user, string authItemName)
         {
             RISDataStore store = RISDataStore.getInstance();
             AuthItem items = (AuthItem)store.getLookupTable(new AuthItem().DataSetName);
             var item = items.AUTH_ITEM.FirstOrDefault(i => !i.IsNAMENull() && i.NAME == authItemName);
-            ApplicationUser user = UserContext.getInstance().userDetail;
             if (item == null || user == null || user.USER_X_USER_GROUP.Count == 0)
                 return AuthLevelEnum.Full;
 
