@@ -20,11 +20,16 @@ namespace Infragistics.Win.UltraWinExplorerBar
 
     public class UltraExplorerBarGroup
     {
-        public UltraExplorerBarGroup() { AccessibilityObject = new AccessibleObject(); }
-        public AccessibleObject AccessibilityObject { get; }
+        public AccessibleObject AccessibilityObject { get; } = new GroupAccessibleObject();
         public List<UltraExplorerBarItem> Items { get; } = new List<UltraExplorerBarItem>();
         public bool Visible { get; set; } = true;
         public bool Enabled { get; set; } = true;
+    }
+
+    /// <summary>The accessible object of a group; its name is the group's accessible name.</summary>
+    internal class GroupAccessibleObject : AccessibleObject
+    {
+        public override string Name { get; set; }
     }
 
     public class UltraExplorerBar : Control
