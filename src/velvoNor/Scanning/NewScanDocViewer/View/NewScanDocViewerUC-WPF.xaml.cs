@@ -10,6 +10,7 @@ using Velneto.RISr2.velvoNor.ControlIntercept;
 using Velneto.RISr2.velvoNor.Controls;
 using Velneto.RISr2.velvoNor.Scanning.NewScanDocViewer.ViewModel;
 using Velneto.RISr2.velvoNor.Utils;
+using Keyboard = System.Windows.Input.Keyboard;
 
 namespace Velneto.RISr2.velvoNor.Scanning.NewScanDocViewer.View
 {
