@@ -1,10 +1,7 @@
-// Stands in for the management-report calls of the RIS application server (the report service behind
-// Datastore.WebReference.ServiceWse), with a plain report renderer in place of the server's Crystal Reports engine.
-// Data, in the folder named by RIS_DATA_FOLDER: Server/ManagementReports.xml (the report tree of every file schema
-// and the user groups that may run each report); Server/ConfigurationFileList.xml (report files are its
-// CONFIGURATION_FILE rows of TYPE "CrystalReport", whose CONTENTS hold the report's parameter definitions as an
-// XML-serialised MRParameter array); Server/ScheduledReports/<schedule key>/<run key>.<ext> (stored scheduled runs).
-// Rendering writes the report's name, run time, user and parameter values as PDF, RTF, XML or text.
+// Stands in for the report rendering of the RIS application server (its management-report service runs the
+// Crystal Reports engine): a plain renderer that writes the report's name and file, the run time, the user and
+// the parameter values as PDF, RTF, XML or text. The report lists, parameters and stored runs are in
+// ServiceWse.Calls.cs.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -18,79 +15,9 @@ namespace Velneto.RISr2.Datastore.WebReference
 {
     public partial class ServiceWse
     {
-        public const string ReportFileType = "CrystalReport";
-
-        private ApplicationUser LoggedOnUser()
-        {
-            ApplicationUser all = (ApplicationUser)ReadLookup("ApplicationUser");
-            var u = FindUser(all, UserIdOf(SentCredential()));
-            if (u == null)
-                throw Refusal(401, "Unauthorized");
-            return UserDetail(all, u);
-        }
-
-        /// <summary>The report tree of the logged-on user's file schema, folders and reports, with their group links.</summary>
-        public DataSet getManagementReportListForSchema()
-        {
-            ApplicationUser me = LoggedOnUser();
-            DataSet all = ReadServer("ManagementReports");
-            ManagementReports list = new ManagementReports();
-            CopyRows(all, list, "MANAGEMENT_REPORTS", me.APPLICATION_USER[0].IsFILE_SCHEMANull() ? "FILE_SCHEMA IS NULL" : "FILE_SCHEMA = " + Quote(me.APPLICATION_USER[0].FILE_SCHEMA));
-            foreach (var r in list.MANAGEMENT_REPORTS)
-                CopyRows(all, list, "MANAGMNT_REPORTS_X_USER_GROUP", "REPORT_KEY = " + Quote(r.REPORT_NODE_KEY));
-            list.AcceptChanges();
-            return list;
-        }
-
-        /// <summary>The reports of the schema that one of the logged-on user's groups may run, with the folders above them.</summary>
-        public DataSet getManagementReportListForUser()
-        {
-            ApplicationUser me = LoggedOnUser();
-            ManagementReports schema = (ManagementReports)getManagementReportListForSchema();
-            HashSet<decimal> groups = new HashSet<decimal>(me.USER_X_USER_GROUP.Select(g => g.USER_GROUP_KEY));
-            ManagementReports list = new ManagementReports();
-            foreach (var link in schema.MANAGMNT_REPORTS_X_USER_GROUP.Where(l => groups.Contains(l.USER_GROUP_KEY)))
-            {
-                if (list.MANAGMNT_REPORTS_X_USER_GROUP.FindByREPORT_KEYUSER_GROUP_KEY(link.REPORT_KEY, link.USER_GROUP_KEY) == null)
-                    list.MANAGMNT_REPORTS_X_USER_GROUP.ImportRow(link);
-                for (var r = schema.MANAGEMENT_REPORTS.FindByREPORT_NODE_KEY(link.REPORT_KEY); r != null && list.MANAGEMENT_REPORTS.FindByREPORT_NODE_KEY(r.REPORT_NODE_KEY) == null;
-                     r = r.IsPARENT_REPORT_NODE_KEYNull() ? null : schema.MANAGEMENT_REPORTS.FindByREPORT_NODE_KEY(r.PARENT_REPORT_NODE_KEY))
-                    list.MANAGEMENT_REPORTS.ImportRow(r);
-            }
-            list.AcceptChanges();
-            return list;
-        }
-
-        /// <summary>The configuration files of a type in a file schema, without their contents.</summary>
-        public ConfigurationFileList getConfigurationFileListByType(string type, decimal fileSchema)
-        {
-            DataSet all = ReadServer("ConfigurationFileList");
-            ConfigurationFileList list = new ConfigurationFileList();
-            CopyRows(all, list, "CONFIGURATION_FILE", "TYPE = " + Quote(type) + " AND FILE_SCHEMA = " + Quote(fileSchema));
-            foreach (var f in list.CONFIGURATION_FILE)
-                f.SetCONTENTSNull();
-            list.AcceptChanges();
-            return list;
-        }
-
-        /// <summary>The parameters of a report file, as its definition declares them; 404 when there is no such report.</summary>
-        public MRParameter[] GetMRReportParameters(string reportFile, decimal personKey, decimal sectionCode)
-        {
-            ConfigurationFileList all = (ConfigurationFileList)ReadServer("ConfigurationFileList");
-            var file = all.CONFIGURATION_FILE.Where(f => !f.IsNAMENull() && f.NAME == reportFile && !f.IsTYPENull() && f.TYPE == ReportFileType)
-                .OrderByDescending(f => f.IsVERSIONNull() ? 0 : f.VERSION).FirstOrDefault();
-            if (file == null)
-                throw Refusal(404, "Not Found (no report " + reportFile + ")");
-            if (file.IsCONTENTSNull() || file.CONTENTS.Length == 0)
-                return new MRParameter[0];
-            using (MemoryStream ms = new MemoryStream(file.CONTENTS))
-                return (MRParameter[])new XmlSerializer(typeof(MRParameter[])).Deserialize(ms);
-        }
-
         /// <summary>Runs a report with the given parameter values and returns the rendered file in the format asked for.</summary>
         public byte[] GetManagementReport(string reportFile, string reportName, MRParameter[] parameters, MRFormatType format)
         {
-            GetMRReportParameters(reportFile, 0, 0);
             List<string> lines = new List<string> { reportName, "Report file: " + reportFile,
                 "Run at " + DateTime.Now.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture) + " by " + UserIdOf(SentCredential()), "" };
             foreach (MRParameter p in parameters ?? new MRParameter[0])
@@ -103,15 +30,6 @@ namespace Velneto.RISr2.Datastore.WebReference
                 case MRFormatType.XML: return Encoding.UTF8.GetBytes(new System.Xml.Linq.XElement("Report", lines.Select(l => new System.Xml.Linq.XElement("Line", l))).ToString());
                 default: return Encoding.UTF8.GetBytes(string.Join(Environment.NewLine, lines));
             }
-        }
-
-        /// <summary>The stored output of a scheduled run: "&lt;schedule key&gt;\&lt;run key&gt;&lt;ext&gt;".</summary>
-        public byte[] GetScheduleManagementReportFile(string relPath)
-        {
-            string path = ServerPath(Path.Combine("ScheduledReports", relPath.Replace('\\', Path.DirectorySeparatorChar)));
-            if (!File.Exists(path))
-                throw Refusal(404, "Not Found (no scheduled report " + relPath + ")");
-            return File.ReadAllBytes(path);
         }
 
         private static string ValueText(MRParameterValue v)
