@@ -55,7 +55,11 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
         public ParmDateRangeCtrl(MRParameter mrParameter) : base(mrParameter)
         {
             InitializeComponent();
+            m_rangeType = mrParameter.ValueType;
         }
+
+        /// <summary>The parameter's own range type; inputSaved starts from it, whatever an earlier save changed it to.</summary>
+        private readonly MRParameterValueType m_rangeType;
 
         private void ParmDateRange_Load(object sender, EventArgs e)
         {
@@ -152,6 +156,7 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
             // Any earlier values are replaced by exactly one value. It stays null only if no radio
             // button is checked.
             Parameter.Values = new MRParameterValue[1];
+            Parameter.ValueType = m_rangeType;
             MRParameterValue paramValue = null;
 
             if (rbFixed.Checked)
