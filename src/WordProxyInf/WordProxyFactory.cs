@@ -64,7 +64,7 @@ namespace WordProxyInf
 
         [DllImport("shell32.dll", EntryPoint = "FindExecutable")]
         [SuppressUnmanagedCodeSecurity]
-        public static extern long FindExecutableA(string lpFile,
+        public static extern IntPtr FindExecutableA(string lpFile,
                                                   string lpDirectory, StringBuilder lpResult);
 
         public static List<String> GetAllGlobalSchemaNodes()
@@ -133,7 +133,7 @@ namespace WordProxyInf
 
             // Results from 0 to 31 are errors and yield text such as "Error: (2)" instead of a
             // path. For example, "C:\r\a.docx" is split into "a.docx" and "C:\r".
-            lngResult = FindExecutableA(strFilename, strPathname, sb);
+            lngResult = FindExecutableA(strFilename, strPathname, sb).ToInt64();
 
             // 0-31 denote error values
             if (lngResult >= 32)

@@ -1,15 +1,28 @@
+using System;
 using System.IO;
 
 namespace Velneto.RISr2.velvoNor.Reporting
 {
     /// <summary>
-    /// Reporting settings shared by the report editor and the viewers.
+    /// Settings of the report editor, and the folder reports are written to on the workstation.
     /// </summary>
-    public static partial class ReportingSettings
+    public static class ReportingSettings
     {
         /// <summary>
-        /// Folder (ending with a separator) for the temporary files of reports and viewed PDFs.
+        /// The folder for report documents and their temporary copies, ending in a separator so a
+        /// file name can be added to it. It lies under RIS_DATA_ROOT when that is set (as for the
+        /// other RIS folders), else under the user's local application data, and is made on first use.
         /// </summary>
-        public static string ReportingPath = Path.GetTempPath();
+        public static string ReportingPath
+        {
+            get
+            {
+                string root = Environment.GetEnvironmentVariable("RIS_DATA_ROOT")
+                    ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "RIS");
+                string path = Path.Combine(root, "Reporting");
+                Directory.CreateDirectory(path);
+                return path + Path.DirectorySeparatorChar;
+            }
+        }
     }
 }
