@@ -6,6 +6,7 @@ using Xunit;
 
 namespace RIS.Tests.Dictation
 {
+    [Collection("RIS data folder")]
     public class ReportEditorTests
     {
         static readonly string TestDir = Path.GetDirectoryName(new Uri(typeof(ReportEditorTests).Assembly.CodeBase).LocalPath);
@@ -55,6 +56,19 @@ class Host { [STAThread] static void Main(string[] a) {
         {
             string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "noeditor-" + Guid.NewGuid().ToString("N"))).FullName;
             Assert.Equal("null", RunHost(dir, "unused"));
+        }
+
+        [Fact]
+        public void GlobalSchemaNodesAreTheServerReportSchemaElementNames()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ris-data-" + Guid.NewGuid().ToString("N"))).FullName;
+            Environment.SetEnvironmentVariable("RIS_DATA_FOLDER", folder);
+            var rse = new Velneto.RISr2.Datastore.WebReference.ReportSchemaElement();
+            rse.REPORT_SCHEMA_ELEMENT.AddREPORT_SCHEMA_ELEMENTRow(2, "Impression");
+            rse.REPORT_SCHEMA_ELEMENT.AddREPORT_SCHEMA_ELEMENTRow(1, "Findings");
+            rse.WriteXml(Path.Combine(folder, rse.DataSetName + ".xml"), System.Data.XmlWriteMode.WriteSchema);
+            Assert.Equal(new[] { "Impression", "Findings" }, WordProxyInf.WordProxyFactory.GetAllGlobalSchemaNodes());
+            Directory.Delete(folder, true);
         }
     }
 }
