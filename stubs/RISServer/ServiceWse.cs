@@ -256,19 +256,5 @@ namespace Velneto.RISr2.Datastore.WebReference
             return UserDetail(all, u);
         }
         #endregion
-
-        #region scan document contents
-        /// <summary>A stored scan document of the person, with its contents (Server/ScanDocumentDetail.xml).</summary>
-        public ScanDocumentDetail getScanDocument(decimal personKey, decimal scanDocumentKey)
-        {
-            ScanDocumentDetail one = new ScanDocumentDetail();
-            CopyRows(ReadServer("ScanDocumentDetail"), one, "SCAN_DOCUMENT", "PERSON_KEY = " + Quote(personKey) + " AND SCAN_DOCUMENT_KEY = " + Quote(scanDocumentKey));
-            one.AcceptChanges();
-            if (one.SCAN_DOCUMENT.Count == 0)
-                throw Refusal(500, "Internal Server Error (no scan document " + scanDocumentKey + ")");
-            return one;
-        }
-
-        #endregion
     }
 }
