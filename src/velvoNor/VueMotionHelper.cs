@@ -1,6 +1,5 @@
 using Velneto.RISr2.Lib.util;
 using Velneto.RISr2.velvoNor.Utils;
-using Velneto.RISr2.UI.Main_Components;
 using System;
 using System.Text;
 using System.Web;

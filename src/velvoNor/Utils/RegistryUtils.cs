@@ -43,6 +43,20 @@ namespace Velneto.RISr2.velvoNor.Utils
             return RegistryUtils.ReadRegistry_FailSafe(RISRegistryPath + "ReportPrinters\\", reportFile);
         }
 
+        /// <summary>
+        /// The default printer of a printing consumer (IDefaultPrinter), under DefaultPrinters: the
+        /// value name is the consumer's identifier. "" when nothing has been stored.
+        /// </summary>
+        public static void setDefaultPrinter(string consumer, string printer)
+        {
+            RegistryUtils.WriteToRegistry_FailSafe(RISRegistryPath + "DefaultPrinters\\", consumer, printer);
+        }
+
+        public static string getDefaultPrinter(string consumer)
+        {
+            return RegistryUtils.ReadRegistry_FailSafe(RISRegistryPath + "DefaultPrinters\\", consumer);
+        }
+
         #endregion
 
         #region DeleteRegistryKey

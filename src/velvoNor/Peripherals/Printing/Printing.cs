@@ -7,6 +7,8 @@ using System.Collections.Generic;
 using Velneto.RISr2.velvoNor.Controls;
 
 using Velneto.RISr2.velvoNor.Login;
+using Velneto.RISr2.velvoNor.Utils;
+using Velneto.RISr2.velvoNor.DefaultPrintersManagement;
 
 namespace Velneto.RISr2.velvoNor.Peripherals.Printing
 {
@@ -228,7 +230,7 @@ namespace Velneto.RISr2.velvoNor.Peripherals.Printing
         public string extra;
     }
 
-    public class PrintDialog : FormCS
+    public class PrintDialog : FormCS, IDefaultPrinter
     {
         private ComboBox cmbPrinters;
         private NumericUpDown nudNumCopies;
@@ -252,6 +254,17 @@ namespace Velneto.RISr2.velvoNor.Peripherals.Printing
         }
 
         public bool bDistribute = false;
+
+        public string getFactoryIdentifier()
+        {
+            return "Print Setup";
+        }
+
+        public string DefaultPrinter
+        {
+            get { return RegistryUtils.getDefaultPrinter(getFactoryIdentifier()); }
+            set { RegistryUtils.setDefaultPrinter(getFactoryIdentifier(), value); }
+        }
 
         private System.ComponentModel.IContainer components = null;
         public PrintDialog()
@@ -290,8 +303,12 @@ namespace Velneto.RISr2.velvoNor.Peripherals.Printing
 
         private void PopulatePrinters()
         {
-            string defPrinter = PrintEngine.GetDefaultPrinter();
-            foreach (string printerName in PrintEngine.GetInstalledPrinters())
+            string[] installed = PrintEngine.GetInstalledPrinters();
+            // The choice made in the default-printers settings comes first, then the system's default.
+            string defPrinter = DefaultPrinter;
+            if (Array.IndexOf(installed, defPrinter) < 0)
+                defPrinter = PrintEngine.GetDefaultPrinter();
+            foreach (string printerName in installed)
             {
                 cmbPrinters.Items.Add(printerName);
                 // If there is no default printer name, nothing matches, so nothing is preselected.
