@@ -81,12 +81,14 @@ namespace Velneto.RISr2.velvoNor.Controls
             }
 
 
-            // This depends on non-public ErrorProvider members found by name. If they are absent,
-            // GetMethod or GetField returns null and the calls below throw. Nothing is sent while
-            // the icon window or its tooltip window does not yet exist.
+            // This depends on non-public .NET Framework ErrorProvider members found by name. Mono's
+            // ErrorProvider has none (its tooltips need no fix), so nothing more is done there. Nothing
+            // is sent while the icon window or its tooltip window does not yet exist.
             BindingFlags bindingFlags = BindingFlags.Instance | BindingFlags.NonPublic;
 
             MethodInfo ensureControlItem = typeof(ErrorProvider).GetMethod("EnsureControlItem", bindingFlags);
+            if (ensureControlItem == null)
+                return;
             object controlItem = ensureControlItem.Invoke(this, new object[] { ctl });
 
             FieldInfo window = controlItem.GetType().GetField("window", bindingFlags);
