@@ -668,10 +668,9 @@ namespace Velneto.RISr2.UI.Main_Components.DataWindowViewers
 
                 wNode = wXMLDocument.CreateElement("VisitID");
                 wRootNode.AppendChild(wNode);
-                // InnerXml parses the value as markup, so a value holding characters such as '<'
-                // or '&' is read as XML rather than text. A null VisitID or PatientID leaves the
-                // element empty.
-                wNode.InnerXml = this.VisitID;
+                // The free-text values go in as text, so '<' or '&' in them is escaped. A null
+                // VisitID or PatientID leaves the element empty.
+                wNode.InnerText = this.VisitID;
 
                 wNode = wXMLDocument.CreateElement("PatientPK");
                 wRootNode.AppendChild(wNode);
@@ -705,11 +704,11 @@ namespace Velneto.RISr2.UI.Main_Components.DataWindowViewers
 
                 wNode = wXMLDocument.CreateElement("PatientID");
                 wRootNode.AppendChild(wNode);
-                wNode.InnerXml = this.PatientID;
+                wNode.InnerText = this.PatientID;
 
                 wNode = wXMLDocument.CreateElement("PatientFullName");
                 wRootNode.AppendChild(wNode);
-                wNode.InnerXml = this.PatientFullName;
+                wNode.InnerText = this.PatientFullName;
 
                 wNode = wXMLDocument.CreateElement("ReportKey");
                 wRootNode.AppendChild(wNode);
