@@ -11,6 +11,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Net;
+using Velneto.RISr2.Lib.util;
 
 namespace Velneto.RISr2.Datastore.WebReference
 {
@@ -225,14 +226,17 @@ namespace Velneto.RISr2.Datastore.WebReference
 
         /// <summary>
         /// Checks the Basic credentials against the stored user: a local user sends the PasswordGenerator hash,
-        /// which must equal the stored PASSWORD. An unknown user or a wrong password is refused with 401.
+        /// which must equal the stored PASSWORD; a domain user (user@domain) sends the password itself, which is
+        /// hashed here the same way in place of the directory's check. An unknown user or a wrong password is
+        /// refused with 401.
         /// </summary>
         public ApplicationUser logon()
         {
             NetworkCredential nc = SentCredential();
             ApplicationUser all = (ApplicationUser)ReadLookup("ApplicationUser");
             var u = FindUser(all, UserIdOf(nc));
-            if (u == null || u.IsPASSWORDNull() || !string.IsNullOrEmpty(nc.Domain) || u.PASSWORD != nc.Password)
+            string sent = string.IsNullOrEmpty(nc.Domain) ? nc.Password : PasswordGenerator.GeneratePassword(nc.UserName, nc.Password);
+            if (u == null || u.IsPASSWORDNull() || u.PASSWORD != sent)
                 throw Refusal(401, "Unauthorized");
             return UserDetail(all, u);
         }

@@ -5,6 +5,7 @@ using System.Net;
 using Velneto.RISr2.Datastore;
 using Velneto.RISr2.Datastore.WebReference;
 using Velneto.RISr2.Lib;
+using Velneto.RISr2.Lib.util;
 using Velneto.RISr2.velvoNor.Utils;
 using Xunit;
 
@@ -47,20 +48,20 @@ namespace RIS.Tests.Data
         }
 
         [Fact]
-        public void LogonAcceptsTheStoredPasswordHashAndRefusesAnother()
+        public void LogonAcceptsTheRightPasswordAndRefusesAWrongOne()
         {
-            StoreUser("ANN", "hash-of-secret");
+            StoreUser("ANN", PasswordGenerator.GeneratePassword("ANN", "Secret1"));
             RISDataStore store = new RISDataStore();
 
-            SignIn(store, "ann", "hash-of-secret");
+            SignIn(store, "ann", PasswordGenerator.GeneratePassword("ann", "Secret1"));
             ApplicationUser user = store.logon();
             Assert.Equal("ANN", user.APPLICATION_USER[0].USERID);
             Assert.Equal(1, user.USER_X_USER_GROUP.Count);
 
-            SignIn(store, "ann", "hash-of-wrong");
+            SignIn(store, "ann", PasswordGenerator.GeneratePassword("ann", "secret1"));
             WebException refused = Assert.Throws<WebException>(() => store.logon());
             Assert.Contains("401", refused.Message);
-            SignIn(store, "bob", "hash-of-secret");
+            SignIn(store, "bob", PasswordGenerator.GeneratePassword("bob", "Secret1"));
             Assert.Throws<WebException>(() => store.logon());
         }
 
