@@ -101,13 +101,27 @@ namespace Velneto.RISr2.Datastore
             }
         }
 
-        /// <summary>Fills ds with the rows of the cached lookup's table whose column holds value.</summary>
+        /// <summary>
+        /// Fills ds with the rows of the cached lookup's table whose column holds value, and with the rows of its
+        /// other tables that share a key (a *_KEY column) with them, e.g. a user's PERSON row.
+        /// </summary>
         public void getLookupTable(DataSet ds, DataTable table, DataColumn column, string value)
         {
-            DataTable source = getLookupTable(ds.DataSetName).Tables[table.TableName];
-            ds.Tables[table.TableName].Clear();
-            foreach (DataRow r in source.Select(column.ColumnName + " = '" + value.Replace("'", "''") + "'"))
+            DataSet source = getLookupTable(ds.DataSetName);
+            ds.Clear();
+            DataRow[] rows = source.Tables[table.TableName].Select(column.ColumnName + " = '" + value.Replace("'", "''") + "'");
+            foreach (DataRow r in rows)
                 ds.Tables[table.TableName].ImportRow(r);
+            foreach (DataTable other in source.Tables)
+            {
+                if (other.TableName == table.TableName || !ds.Tables.Contains(other.TableName))
+                    continue;
+                var keys = other.Columns.Cast<DataColumn>().Select(c => c.ColumnName)
+                    .Where(c => c.EndsWith("_KEY") && source.Tables[table.TableName].Columns.Contains(c)).ToList();
+                foreach (DataRow o in other.Rows)
+                    if (keys.Any(k => o[k] != DBNull.Value && rows.Any(r => o[k].Equals(r[k]))))
+                        ds.Tables[other.TableName].ImportRow(o);
+            }
             ds.AcceptChanges();
         }
 
