@@ -204,11 +204,20 @@ namespace Velneto.RISr2.Datastore.WebReference
             return string.IsNullOrEmpty(nc.Domain) ? nc.UserName : nc.UserName + "@" + nc.Domain;
         }
 
-        /// <summary>The user's own rows of the user table: user, person, resources, groups and scheduling groups.</summary>
+        /// <summary>
+        /// The user's own rows of the user table: user, person, resources, groups and scheduling groups. A user
+        /// who has never saved preferences gets the default ones (a preferences document with one empty GUI row).
+        /// </summary>
         private static ApplicationUser UserDetail(ApplicationUser all, ApplicationUser.APPLICATION_USERRow u)
         {
             ApplicationUser one = new ApplicationUser();
             one.APPLICATION_USER.ImportRow(u);
+            if (u.IsPREFERENCESNull() || u.PREFERENCES.Trim().Length == 0)
+            {
+                Velneto.RISr2.Lib.UserPreferencesDS defaults = new Velneto.RISr2.Lib.UserPreferencesDS();
+                defaults.GUI.AddGUIRow(defaults.GUI.NewGUIRow());
+                one.APPLICATION_USER[0].PREFERENCES = defaults.GetXml();
+            }
             string byPerson = "PERSON_KEY = " + Quote(u.PERSON_KEY);
             CopyRows(all, one, "PERSON", byPerson);
             CopyRows(all, one, "RESOURCE_ID", byPerson);
