@@ -1,0 +1,20 @@
+using System;
+using Velneto.RISr2.velvoNor.ControlIntercept;
+using Velneto.RISr2.velvoNor.Utils;
+
+namespace Velneto.RISr2.velvoNor.Controls
+{
+    public partial class FormCS
+    {
+        /// <summary>
+        /// Before the form first shows, its texts are translated into the user's language and a
+        /// right-to-left user gets its right-to-left layout (GUIIntercept).
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            if (!DesignTime.Check)
+                GUIIntercept.BeforeGUIObjectDisplayed(this);
+            base.OnLoad(e);
+        }
+    }
+}
