@@ -155,8 +155,7 @@ namespace Velneto.RISr2.velvoNor.Utils
         }
 
         /// <summary>
-        /// Returns true or throws from the HKCU attempt. aKey is passed to CreateSubKey as given,
-        /// relative to the hive root.
+        /// Creates aBranch + aKey. Returns true or throws from the HKCU attempt.
         /// </summary>
         public static bool CreateRegistryKey_FailSafe(string aBranch, string aKey)
         {
@@ -166,13 +165,13 @@ namespace Velneto.RISr2.velvoNor.Utils
             try
             {
                 lKey = Registry.LocalMachine.OpenSubKey(aBranch);
-                lKey = Registry.LocalMachine.CreateSubKey(aKey);
+                lKey = Registry.LocalMachine.CreateSubKey(aBranch + aKey);
                 lRetVal = true;
             }
             catch
             {
                 lKey = Registry.CurrentUser.OpenSubKey(aBranch);
-                lKey = Registry.CurrentUser.CreateSubKey(aKey);
+                lKey = Registry.CurrentUser.CreateSubKey(aBranch + aKey);
                 lRetVal = true;
             }
             return lRetVal;
@@ -334,11 +333,7 @@ namespace Velneto.RISr2.velvoNor.Utils
 
                 if (lKey == null)
                 {
-                    // success becomes true only when RISRegistryPath was missing in HKLM. When the
-                    // path already exists, the values are written to HKCU below as well.
                     Registry.LocalMachine.CreateSubKey(RISRegistryPath + "WebServers\\");
-
-                    success = true;
                 }
 
                 RegistryKey key = Registry.LocalMachine.OpenSubKey(RISRegistryPath + "WebServers\\", true);
@@ -348,6 +343,7 @@ namespace Velneto.RISr2.velvoNor.Utils
                     {
                         key.SetValue("Name", wsName);
                         key.SetValue("URL", wsURL);
+                        success = true;
                     }
                 }
                 finally
@@ -447,6 +443,7 @@ namespace Velneto.RISr2.velvoNor.Utils
                             if (URL == null) URL = "";
                             retVal.Add(name, URL);
                         }
+                        success = true;
                     }
                 }
                 catch
