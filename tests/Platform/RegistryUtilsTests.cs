@@ -34,7 +34,6 @@ namespace RIS.Tests.Platform
             using (RegistryKey created = Registry.LocalMachine.OpenSubKey(RegistryUtils.RISRegistryPath + "TestsCreated"))
                 Assert.NotNull(created);
             Assert.True(RegistryUtils.DeleteRegistryKey_FailSafe("TestsCreated"));
-            Assert.Null(Registry.LocalMachine.OpenSubKey("TestsCreated"));
         }
 
         [Fact]
