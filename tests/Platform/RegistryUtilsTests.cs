@@ -40,6 +40,7 @@ namespace RIS.Tests.Platform
         public void LastWebServerIsKeptInOnePlaceAndReadBackOnce()
         {
             Registry.LocalMachine.DeleteSubKeyTree(RegistryUtils.RISRegistryPath + "WebServers", false);
+            Registry.CurrentUser.DeleteSubKeyTree(RegistryUtils.RISRegistryPath + "WebServers", false);
             Registry.CurrentUser.CreateSubKey(RegistryUtils.RISRegistryPath + "WebServers").Close();
             Assert.Equal("", RegistryUtils.getLastUsedWebServerNameAndURL()[""]);
 
