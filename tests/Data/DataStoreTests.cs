@@ -100,7 +100,8 @@ namespace RIS.Tests.Data
             StoreUser("ANN", "hash-of-secret");
             RISDataStore store = new RISDataStore();
             SignIn(store, "ann", "hash-of-secret");
-            UserPreferenceContainer upc = UserPreferenceContainer.getInstance(store.logon());
+            UserContext.getInstance().userDetail = store.logon();
+            UserPreferenceContainer upc = UserPreferenceContainer.getInstance();
             upc.FavoriteProtocols = "12,15";
             upc.DocumentZoom = 150;
             upc.RightToLeftSetting = true;
@@ -118,6 +119,7 @@ namespace RIS.Tests.Data
             Assert.Equal(150, upc.DocumentZoom);
             Assert.Equal("75", upc.SavedScanTypeZoom[0].DEFAULT_ZOOM);
             Assert.Equal(decimal.MinValue, upc.DefaultPatientClass);
+            UserContext.getInstance().userDetail = null;
         }
     }
 }

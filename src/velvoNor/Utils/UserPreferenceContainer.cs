@@ -34,18 +34,20 @@ namespace Velneto.RISr2.velvoNor.Utils
             return user.APPLICATION_USER.Count == 0 ? null : getInstance(user);
         }
 
-        /// <summary>The preferences of that user, loaded from its details the first time.</summary>
+        /// <summary>
+        /// The preferences of that user. They are loaded from the details given the first time and whenever other
+        /// details of the user are given (e.g. at the next login); with the same details, the container keeps its
+        /// unsaved changes.
+        /// </summary>
         public static UserPreferenceContainer getInstance(ApplicationUser user)
         {
-            decimal key = user == null || user.APPLICATION_USER.Count == 0 ? decimal.MinValue : user.APPLICATION_USER[0].PERSON_KEY;
+            bool hasUser = user != null && user.APPLICATION_USER.Count > 0;
+            decimal key = hasUser ? user.APPLICATION_USER[0].PERSON_KEY : decimal.MinValue;
             UserPreferenceContainer upc;
             if (!mInstances.TryGetValue(key, out upc))
-            {
-                upc = new UserPreferenceContainer();
-                if (user != null && user.APPLICATION_USER.Count > 0)
-                    upc.setStoredDS(user);
-                mInstances[key] = upc;
-            }
+                mInstances[key] = upc = new UserPreferenceContainer();
+            if (hasUser && !ReferenceEquals(upc.mStoredDS, user))
+                upc.setStoredDS(user);
             return upc;
         }
 
