@@ -6,6 +6,7 @@ using Velneto.RISr2.Datastore;
 using Velneto.RISr2.Datastore.WebReference;
 using Velneto.RISr2.Lib;
 using Velneto.RISr2.Lib.util;
+using Velneto.RISr2.velvoNor.Login;
 using Velneto.RISr2.velvoNor.Utils;
 using Xunit;
 
@@ -119,6 +120,36 @@ namespace RIS.Tests.Data
             Assert.Equal(150, upc.DocumentZoom);
             Assert.Equal("75", upc.SavedScanTypeZoom[0].DEFAULT_ZOOM);
             Assert.Equal(decimal.MinValue, upc.DefaultPatientClass);
+            UserContext.getInstance().userDetail = null;
+        }
+    
+        [Fact]
+        public void AuthLevelIsTheLeastRestrictiveOfTheUsersGroups()
+        {
+            void Write(System.Data.DataSet ds) => ds.WriteXml(Path.Combine(Folder, ds.DataSetName + ".xml"), System.Data.XmlWriteMode.WriteSchema);
+            AuthItem items = new AuthItem();
+            items.AUTH_ITEM.AddAUTH_ITEMRow(1, "UI.Misc.Locks.ViewLockHolder", null, 0);
+            items.AUTH_ITEM.AddAUTH_ITEMRow(2, "UI.SPS.Protocoling.OverrideProtocolHold", null, 0);
+            Write(items);
+            AuthLevel levels = new AuthLevel();
+            levels.AUTH_LEVEL.AddAUTH_LEVELRow(10, "Hidden");
+            levels.AUTH_LEVEL.AddAUTH_LEVELRow(11, "Disabled");
+            Write(levels);
+            AuthAssignment assigned = new AuthAssignment();
+            assigned.AUTH_ASSIGNMENT.AddAUTH_ASSIGNMENTRow(1, 1, 3, 10);
+            assigned.AUTH_ASSIGNMENT.AddAUTH_ASSIGNMENTRow(2, 1, 5, 11);
+            assigned.AUTH_ASSIGNMENT.AddAUTH_ASSIGNMENTRow(3, 2, 3, 10);
+            Write(assigned);
+            StoreUser("ANN", "h");
+            RISDataStore.getInstance().getLookupTableControl();
+            ApplicationUser user = RISDataStore.getInstance().getUserDetailByUserID("ann", true);
+            UserContext.getInstance().userDetail = user;
+
+            Assert.Equal(AuthLevelEnum.Hidden, AuthorizationManager.GetAuthLevelCurrentUser("UI.Misc.Locks.ViewLockHolder"));
+            user.USER_X_USER_GROUP.AddUSER_X_USER_GROUPRow(7, 5);
+            Assert.Equal(AuthLevelEnum.Disabled, AuthorizationManager.GetAuthLevelCurrentUser("UI.Misc.Locks.ViewLockHolder"));
+            Assert.Equal(AuthLevelEnum.Full, AuthorizationManager.GetAuthLevelCurrentUser("UI.SPS.Protocoling.OverrideProtocolHold"));
+            Assert.Equal(AuthLevelEnum.Full, AuthorizationManager.GetAuthLevelCurrentUser("UI.Not.Secured"));
             UserContext.getInstance().userDetail = null;
         }
     }
