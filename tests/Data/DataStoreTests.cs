@@ -101,6 +101,7 @@ namespace RIS.Tests.Data
             StoreUser("ANN", "hash-of-secret");
             RISDataStore store = new RISDataStore();
             SignIn(store, "ann", "hash-of-secret");
+            ApplicationUser previous = UserContext.getInstance().userDetail;
             UserContext.getInstance().userDetail = store.logon();
             UserPreferenceContainer upc = UserPreferenceContainer.getInstance();
             upc.FavoriteProtocols = "12,15";
@@ -120,7 +121,7 @@ namespace RIS.Tests.Data
             Assert.Equal(150, upc.DocumentZoom);
             Assert.Equal("75", upc.SavedScanTypeZoom[0].DEFAULT_ZOOM);
             Assert.Equal(decimal.MinValue, upc.DefaultPatientClass);
-            UserContext.getInstance().userDetail = null;
+            UserContext.getInstance().userDetail = previous;
         }
     
         [Fact]
@@ -141,16 +142,17 @@ namespace RIS.Tests.Data
             assigned.AUTH_ASSIGNMENT.AddAUTH_ASSIGNMENTRow(3, 2, 3, 10);
             Write(assigned);
             StoreUser("ANN", "h");
-            RISDataStore.getInstance().getLookupTableControl();
+            ApplicationUser previous = UserContext.getInstance().userDetail;
             ApplicationUser user = RISDataStore.getInstance().getUserDetailByUserID("ann", true);
             UserContext.getInstance().userDetail = user;
+            RISDataStore.getInstance().getLookupTableControl();
 
             Assert.Equal(AuthLevelEnum.Hidden, AuthorizationManager.GetAuthLevelCurrentUser("UI.Misc.Locks.ViewLockHolder"));
             user.USER_X_USER_GROUP.AddUSER_X_USER_GROUPRow(7, 5);
             Assert.Equal(AuthLevelEnum.Disabled, AuthorizationManager.GetAuthLevelCurrentUser("UI.Misc.Locks.ViewLockHolder"));
             Assert.Equal(AuthLevelEnum.Full, AuthorizationManager.GetAuthLevelCurrentUser("UI.SPS.Protocoling.OverrideProtocolHold"));
             Assert.Equal(AuthLevelEnum.Full, AuthorizationManager.GetAuthLevelCurrentUser("UI.Not.Secured"));
-            UserContext.getInstance().userDetail = null;
+            UserContext.getInstance().userDetail = previous;
         }
     }
 }
