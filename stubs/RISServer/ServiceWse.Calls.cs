@@ -272,6 +272,17 @@ namespace Velneto.RISr2.Datastore.WebReference
             }
         }
 
+        /// <summary>A stored scan document of the person, with its contents (Server/ScanDocumentDetail.xml); 500 when there is none.</summary>
+        public ScanDocumentDetail getScanDocument(decimal personKey, decimal scanDocumentKey)
+        {
+            ScanDocumentDetail one = new ScanDocumentDetail();
+            CopyRows(ReadServer("ScanDocumentDetail"), one, "SCAN_DOCUMENT", "PERSON_KEY = " + Quote(personKey) + " AND SCAN_DOCUMENT_KEY = " + Quote(scanDocumentKey));
+            one.AcceptChanges();
+            if (one.SCAN_DOCUMENT.Count == 0)
+                throw Refusal(500, "Internal Server Error (no scan document " + scanDocumentKey + ")");
+            return one;
+        }
+
         /// <summary>Adds a row to the scanned-document print log (Server/ScanDocumentLog.xml).</summary>
         public void logScannedDocPrint(string scanDocTypeName, string description, string printerName, decimal personKey, object scanDocumentKey, decimal? orderKey, decimal? spsId, object reserved)
         {

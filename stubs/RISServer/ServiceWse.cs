@@ -1,8 +1,11 @@
 // Stands in for the RIS application server: the SOAP web service (…/WS/Service.asmx) behind the generated
 // proxy class Datastore.WebReference.ServiceWse. This in-process replacement does the server's work on
 // DataSet XML files in a data folder named by the app setting or environment variable RIS_DATA_FOLDER:
-// each lookup table is <DataSetName>.xml at the top of the folder; other server data (worklist rows,
-// scan documents, configuration-file contents, report files, logs) lives under Server/.
+// each lookup table is <DataSetName>.xml at the top of the folder (ApplicationUser holds every user with the
+// PasswordGenerator hash and PREFERENCES; ConfigurationFileList the configuration files with their CONTENTS;
+// LookupTableControl.xml the update stamps); other server data lives under Server/ (SiteWorklist.xml,
+// DrFirstNotifications.xml, ScanDocumentList.xml, ScanDocumentDetail.xml, SPSDetail/OrderDetail/PPSDetail/
+// ProtocolDetail.xml, ScheduledReports/, SMUsers.txt, and the logs it writes).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
