@@ -7,7 +7,10 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
+using System.Xml.Serialization;
+using Velneto.RISr2.Datastore.WebReference;
 using Velneto.RISr2.velvoNor.Utils;
+using Velneto.RISr2.velvoNor.Utils.DataSet;
 using Xunit;
 
 namespace RIS.Tests.Worklist
@@ -146,6 +149,22 @@ namespace RIS.Tests.Worklist
             Assert.Equal("06 09,05 16", Shown(g));
             Assert.IsType<DateTimeCalendarFilterCondition>(g.DisplayLayout.Bands[0].ColumnFilters[0].FilterConditions.Cast<FilterCondition>().Single());
             Assert.Equal(SortIndicator.Descending, g.DisplayLayout.Bands[0].Columns["START_DATETIME"].SortIndicator);
+        }
+
+        [Fact]
+        public void BoolExpressionsReachTheServiceWithUpperCasedColumns()
+        {
+            BaseBoolExpression e = BoolExpressionFactory.GetMultiExpression(
+                BoolExpressionFactory.GetValueExpression("status_key", 5m, ValComparisonType.NoConstraint, true),
+                BoolExpressionFactory.GetMatchNon(), BoolComparisonType.Or);
+            XmlSerializer xs = new XmlSerializer(typeof(BaseBoolExpression));
+            StringWriter sw = new StringWriter();
+            xs.Serialize(sw, e);
+            MultiBoolExpression sent = (MultiBoolExpression)xs.Deserialize(new StringReader(sw.ToString()));
+            ValueBoolExpression v = (ValueBoolExpression)sent.E1;
+            Assert.Equal(new object[] { "STATUS_KEY", 5m, true }, new object[] { v.ValName, v.Val, v.StringCaseInvariant });
+            Assert.Equal(ValComparisonType.MatchNone, ((ValueBoolExpression)sent.E2).Comparison);
+            Assert.Equal(BoolComparisonType.Or, sent.CompType);
         }
     }
 }
