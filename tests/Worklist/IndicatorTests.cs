@@ -117,5 +117,31 @@ namespace RIS.Tests.Worklist
             Assert.Equal("My drafts for ANN: 2 rows", Shown(panel).ToolTip);
             Assert.False(new UserWorklistIndicatorPanel(78, null).HasUserWorklistIndicators);
         }
+
+        [Fact]
+        public void CountAnswerLogsTheWholeRoundTrip()
+        {
+            UseIndicatorData();
+            var log = (log4net.Repository.Hierarchy.Logger)log4net.LogManager.GetLogger(typeof(WorklistIndicatorPanel).Assembly, "VSDebug").Logger;
+            var mem = new log4net.Appender.MemoryAppender();
+            log.AddAppender(mem);
+            log.Level = log4net.Core.Level.Debug;
+            log.Hierarchy.Configured = true;
+            try
+            {
+                WorklistIndicatorPanel panel = new WorklistIndicatorPanel("5", 1);
+                System.Threading.Thread.Sleep(1300);
+                WaitFor(() => Shown(panel) != null);
+                // Panels of earlier tests still listen to the shared data store, and log the answer too.
+                var took = mem.GetEvents().Select(e => e.RenderedMessage).Where(m => m.StartsWith("WorklistsCount response took")).ToList();
+                Assert.NotEmpty(took);
+                Assert.All(took, m => Assert.InRange(long.Parse(m.Split(' ')[3].Replace("ms", "")), 1300, 9999));
+            }
+            finally
+            {
+                log.RemoveAppender(mem);
+                log.Level = null;
+            }
+        }
     }
 }
