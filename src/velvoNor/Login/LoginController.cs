@@ -222,7 +222,7 @@ namespace Velneto.RISr2.velvoNor.Login
                     UserHasGroups = false;
                     throw new Exception("No User Group");
                 }
-                UserHasGroups = false;
+                UserHasGroups = true;
                 
                 mView.Invoke((Action)(() => mView.Cursor = Cursors.Default));
             }
@@ -254,7 +254,7 @@ namespace Velneto.RISr2.velvoNor.Login
                 wsurl = mView.txtWebServer.Text;
             }
 
-            LoginClick(sUser, sPassword, wsurl, sDomain);
+            LoginClick(sUser, sPassword, wsurl, sDomain, mView.chkCompression.Checked);
         }
         private static void Application_ApplicationExit(object sender, EventArgs e)
         {

@@ -58,6 +58,7 @@ namespace Velneto.RISr2.velvoNor.Login
     public PasswordChange(bool bFastUserSwitch, bool bPreLogin)
     {
       InitializeComponent();
+      mFastUserSwitch = bFastUserSwitch;
       mPreLogin = bPreLogin;
     }
 
@@ -319,6 +320,7 @@ namespace Velneto.RISr2.velvoNor.Login
 
     private void PasswordChange_Load(object sender, System.EventArgs e)
     {
+      PasswordTools.LoadProperties();
       this.lblPasswordRules.Text = GUIIntercept.ApplyTranslation("All new passwords must conform to the following criteria:") + "\n\n";
 
       if (PasswordTools.PasswordMinLength > 0)
