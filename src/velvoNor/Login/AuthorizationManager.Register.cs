@@ -8,6 +8,7 @@ namespace Velneto.RISr2.velvoNor.Login
         /// Applies the current user's rights to the form and its controls, by each one's authorization name
         /// (CmHelper): a Hidden form is refused; Hidden controls are hidden, Disabled ones disabled, and
         /// DisabledWithPasswordChars ones disabled with their text masked. The states are kept while the form lives.
+        /// Each control is handed to GCTracker, which reports it if it outlives its disposal.
         /// </summary>
         public static void Register(Form form)
         {
@@ -17,6 +18,7 @@ namespace Velneto.RISr2.velvoNor.Login
 
         private static void Apply(Control control)
         {
+            GCTracker.MemMon(control);
             string item = CmHelper.GetAuthItemString(control);
             if (item.Length > 0)
             {

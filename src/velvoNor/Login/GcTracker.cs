@@ -17,7 +17,7 @@ namespace Velneto.RISr2.velvoNor.Login
     //  Used for seeing what objects are not GCed when objects do not have a dispose/ete calling removeHandler
     //  Make sure that have code, such as ControlOverride.ctrOverriden_Disposed, in projects control base
     //  To see all objects that are not GCed and what parent objects refer to them
-    //  Call addForMonitoring and removeFromMonitoring to track .net memory leaks
+    //  AuthorizationManager.Register hands each control to MemMon to track .net memory leaks
     /// </summary>
     public class GCTracker
     {
@@ -36,6 +36,8 @@ namespace Velneto.RISr2.velvoNor.Login
         /// <param name="cm"></param>
         public static void MemMon(object cm)
         {
+            weekRefs.Add(new WeakReference(cm));
+            weakRefsAltData.Add(GetControlString(cm));
         }
 
         private static string GetControlString(object cm)

@@ -610,7 +610,7 @@ namespace Velneto.RISr2.velvoNor.Login
             {
                 Form activeShell = null;
 
-                foreach (Form f in Application.OpenForms)
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
                     if (f.Name == "RISShellView")
                     {

@@ -71,7 +71,8 @@ namespace Velneto.RISr2.velvoNor.Login
         {
             mController.LoginClick();
             // A user whose password has expired changes it before going on (cancelling ends the program).
-            if (DialogResult == DialogResult.OK && PasswordTools.PasswordExpired)
+            var user = DialogResult == DialogResult.OK ? UserContext.getInstance().userDetail.APPLICATION_USER[0] : null;
+            if (user != null && !user.IsLAST_PASSWORD_CHANGE_DATENull() && (user.IsPASSWORD_NEVER_EXPIRENull() || user.PASSWORD_NEVER_EXPIRE != "Y") && PasswordTools.PasswordExpired)
                 new PasswordChange(false, true).ShowDialog(this);
         }
 
