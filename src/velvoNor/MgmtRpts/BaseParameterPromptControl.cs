@@ -1,4 +1,5 @@
 using Velneto.RISr2.Datastore.WebReference;
+using Velneto.RISr2.velvoNor.Controls;
 
 using System;
 using System.ComponentModel;
