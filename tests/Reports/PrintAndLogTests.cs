@@ -1,0 +1,73 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Drawing.Printing;
+using System.Linq;
+using System.Windows.Forms;
+using CrystalDecisions.CrystalReports.Engine;
+using CrystalDecisions.Windows.Forms;
+using Infragistics.Win.UltraWinGrid;
+using Velneto.RISr2.velvoNor.MgmtRpts;
+using Velneto.RISr2.velvoNor.Utils;
+using Xunit;
+
+namespace RIS.Tests.Reports
+{
+    public class PrintAndLogTests
+    {
+        [Fact]
+        public void ThePrinterIsTheLastOneUsedElseTheManagementReportsDefault()
+        {
+            string report = "R" + Guid.NewGuid().ToString("N");
+            string saved = RegistryUtils.getDefaultPrinter("Management Reports");
+            try
+            {
+                RegistryUtils.setDefaultPrinter("Management Reports", "PDF");
+                Assert.Equal("PDF", MgmtRptsUtils.GetPreferredPrinter(report));
+                RegistryUtils.setLastReportPrinter(report, "Gone");
+                Assert.Equal("Gone", MgmtRptsUtils.GetPreferredPrinter(report));
+
+                // A preferred printer that is not installed: the first installed one is offered.
+                var dlg = new MgmtRprtPrinterSelectionDialog(report);
+                dlg.Show();
+                Assert.Equal(PrinterSettings.InstalledPrinters[0], dlg.getSelectedPrinter());
+                Assert.Equal(1, dlg.getNumCopies());
+                dlg.Close();
+            }
+            finally
+            {
+                RegistryUtils.setDefaultPrinter("Management Reports", saved);
+            }
+        }
+
+        [Fact]
+        public void ThePreviewShowsTheReportForTheSteps()
+        {
+            ReportsData.LogOn();
+            var dlg = new LabelsAndReportsPreviewDLG("zeta.rpt", new ArrayList { 11m, 12m });
+            dlg.Show();
+            var viewer = (CrystalReportViewer)dlg.Controls[0];
+            Assert.Contains("Exam dates: 11, 12", ((ReportDocument)viewer.ReportSource).Content);
+            dlg.Close();
+        }
+
+        [Fact]
+        public void TheScheduleLogShowsRunsAndAudit()
+        {
+            var ds = ReportsData.Schedules();
+            var log = new ScheduleReportsLogCtl(ds);
+            var form = new Form();
+            form.Controls.Add(log);
+            form.Show();
+            var runs = (UltraGrid)ReportPanelTests.Field(log, "ultraGridLog");
+            var audit = (UltraGrid)ReportPanelTests.Field(log, "ultraGridAudit");
+            Assert.Equal(4, ((DataView)runs.DataSource).Count);
+            Assert.Equal("Nightly", ((DataView)runs.DataSource)[0]["SCHEDULE_NAME"]);
+            Assert.Equal("Schedule Name", runs.DisplayLayout.Bands[0].Columns["SCHEDULE_NAME"].Header.Caption);
+            Assert.True(runs.DisplayLayout.Bands[0].Columns["SCHEDULE_MGMT_REPORTS_KEY"].Hidden);
+            Assert.Single(((DataView)audit.DataSource).Cast<DataRowView>());
+            Assert.Equal("User", audit.DisplayLayout.Bands[0].Columns["MODIFIED_BY_PERSON"].Header.Caption);
+            form.Close();
+        }
+    }
+}
