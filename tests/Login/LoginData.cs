@@ -38,7 +38,7 @@ namespace RIS.Tests.Login
             UserContext.getInstance().userDetail = null; // nobody logged in
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 f.Dispose();
