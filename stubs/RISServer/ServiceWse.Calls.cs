@@ -160,11 +160,14 @@ namespace Velneto.RISr2.Datastore.WebReference
         #endregion
 
         #region configuration files
+        /// <summary>The matching rows of the ConfigurationFileList lookup, without their contents.</summary>
         private static ConfigurationFileList ConfigurationFiles(string filter)
         {
             ConfigurationFileList all = (ConfigurationFileList)ReadLookup("ConfigurationFileList");
             ConfigurationFileList result = new ConfigurationFileList();
             CopyRows(all, result, "CONFIGURATION_FILE", filter);
+            foreach (var f in result.CONFIGURATION_FILE)
+                f.SetCONTENTSNull();
             result.AcceptChanges();
             return result;
         }
@@ -180,10 +183,14 @@ namespace Velneto.RISr2.Datastore.WebReference
             return ConfigurationFiles("NAME = " + Quote(fileName));
         }
 
-        /// <summary>The contents of one version of a configuration file (Server/ConfigurationFiles/&lt;name&gt;/&lt;version&gt;).</summary>
+        /// <summary>The contents of one version of a configuration file.</summary>
         public byte[] getConfigurationFile(string name, decimal version)
         {
-            return File.ReadAllBytes(ServerPath(Path.Combine("ConfigurationFiles", name, version.ToString(System.Globalization.CultureInfo.InvariantCulture))));
+            ConfigurationFileList all = (ConfigurationFileList)ReadLookup("ConfigurationFileList");
+            var file = all.CONFIGURATION_FILE.FirstOrDefault(f => !f.IsNAMENull() && f.NAME == name && !f.IsVERSIONNull() && f.VERSION == version);
+            if (file == null)
+                throw Refusal(404, "Not Found (no configuration file " + name + " version " + version + ")");
+            return file.IsCONTENTSNull() ? new byte[0] : file.CONTENTS;
         }
         #endregion
 
@@ -202,16 +209,6 @@ namespace Velneto.RISr2.Datastore.WebReference
                 WriteFile(docs, ServerPath("ScanDocumentList.xml"));
                 AppendLog("ScanDocumentLog", "DELETE", description, null, personKey, scanDocumentKey, null, null);
             }
-        }
-
-        /// <summary>One scanned document of the patient, with its contents (Server/ScanDocumentDetail.xml).</summary>
-        public ScanDocumentDetail getScanDocument(decimal personKey, decimal scanDocumentKey)
-        {
-            ScanDocumentDetail all = (ScanDocumentDetail)ReadServer("ScanDocumentDetail");
-            ScanDocumentDetail result = new ScanDocumentDetail();
-            CopyRows(all, result, "SCAN_DOCUMENT", "SCAN_DOCUMENT_KEY = " + Quote(scanDocumentKey) + " AND PERSON_KEY = " + Quote(personKey));
-            result.AcceptChanges();
-            return result;
         }
 
         /// <summary>Adds a row to the scanned-document print log (Server/ScanDocumentLog.xml).</summary>
