@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Utils.MessageBoxExLib;
+using Velneto.RISr2.velvoNor.Controls;
 using Xunit;
 
 namespace RIS.Tests.Core
@@ -29,16 +30,19 @@ namespace RIS.Tests.Core
         }
 
         [Fact]
-        public void ReturnsTheButtonPressedAndTheChosenRadio()
+        public void ShowReturnsTheButtonPressedOrTheChosenRadio()
         {
-            MessageBoxEx box = new MessageBoxEx { Caption = "Vue RIS", Text = "Delete the report?", Icon = (MessageBoxExIcon)MessageBoxIcon.Warning };
-            box.AddButtons(MessageBoxButtons.YesNo);
-            Assert.Equal(MessageBoxExResult.No, ShowAndClick(box.Show, "btnNo"));
+            DialogResult result = DialogResult.None;
+            ShowAndClick(() =>
+            {
+                result = MessageBoxCS.Show("Delete the report?", "Vue RIS", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, false);
+                return null;
+            }, "btnNo");
+            Assert.Equal(DialogResult.No, result);
 
-            MessageBoxEx radios = new MessageBoxEx { Caption = "Vue RIS", Text = "Open as" };
-            radios.AddButtons(MessageBoxButtons.OKCancel);
-            radios.AddRadioButtons(new[] { "PDF", "Report viewer" });
-            Assert.Equal("PDF", ShowAndClick(radios.Show, "btnOk"));
+            string[] choices = { "PDF", "Report viewer" };
+            Assert.Equal("PDF", ShowAndClick(() => MessageBoxCS.Show("Open as", "Vue RIS", false, choices), "btnOk"));
+            Assert.Equal("Cancel", ShowAndClick(() => MessageBoxCS.Show("Open as", "Vue RIS", false, choices), "btnCancel"));
         }
 
         [Fact]

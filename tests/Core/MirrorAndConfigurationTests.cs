@@ -3,7 +3,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Velneto.RISr2.Configuration;
-using Velneto.RISr2.Datastore.WebReference;
 using Velneto.RISr2.velvoNor.Controls;
 using Velneto.RISr2.velvoNor.Utils;
 using Xunit;
@@ -11,23 +10,8 @@ using Xunit;
 namespace RIS.Tests.Core
 {
     [Collection("RIS data folder")]
-    public class MessageBoxCSTests
+    public class MirrorAndConfigurationTests
     {
-        [Fact]
-        public void ShowReturnsTheButtonPressed()
-        {
-            DialogResult result = DialogResult.None;
-            MessageBoxTests.ShowAndClick(() =>
-            {
-                result = MessageBoxCS.Show("Delete the report?", "Vue RIS", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, false);
-                return null;
-            }, "btnNo");
-            Assert.Equal(DialogResult.No, result);
-
-            string choice = MessageBoxTests.ShowAndClick(() => MessageBoxCS.Show("Open as", "Vue RIS", false, new[] { "PDF", "Report viewer" }), "btnCancel");
-            Assert.Equal("Cancel", choice);
-        }
-
         [Fact]
         public void MirroredUserControlSwapsSidesForARightToLeftUserOnly()
         {
