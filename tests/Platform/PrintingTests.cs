@@ -21,6 +21,7 @@ namespace RIS.Tests.Platform
 
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("RIS_DATA_FOLDER", null);
             System.IO.Directory.Delete(mFolder, true);
         }
 

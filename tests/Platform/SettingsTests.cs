@@ -18,13 +18,16 @@ namespace RIS.Tests.Platform
     {
         private readonly string mFolder = Path.Combine(Path.GetTempPath(), "ris-settings-" + Guid.NewGuid().ToString("N"));
 
-        private void UseLookups(params DataSet[] lookups)
+        /// <summary>The configuration change is announced (GUIConfiguration reloads on it); the other tables are only re-read.</summary>
+        private void UseLookups(Configuration config, params DataSet[] lookups)
         {
             Directory.CreateDirectory(mFolder);
+            Environment.SetEnvironmentVariable("RIS_DATA_FOLDER", mFolder);
+            config.WriteXml(Path.Combine(mFolder, config.DataSetName + ".xml"), XmlWriteMode.WriteSchema);
+            RISDataStore.getInstance().getLookupTableControl(true);
             foreach (DataSet ds in lookups)
                 ds.WriteXml(Path.Combine(mFolder, ds.DataSetName + ".xml"), XmlWriteMode.WriteSchema);
-            Environment.SetEnvironmentVariable("RIS_DATA_FOLDER", mFolder);
-            RISDataStore.getInstance().getLookupTableControl(true);
+            RISDataStore.getInstance().getLookupTableControl(false);
         }
 
         private static Configuration Config(params string[] nameValues)
@@ -37,6 +40,7 @@ namespace RIS.Tests.Platform
 
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("RIS_DATA_FOLDER", null);
             if (Directory.Exists(mFolder))
                 Directory.Delete(mFolder, true);
         }
