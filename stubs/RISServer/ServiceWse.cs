@@ -11,6 +11,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Net;
+using Velneto.RISr2.Lib.util;
 
 namespace Velneto.RISr2.Datastore.WebReference
 {
@@ -203,11 +204,20 @@ namespace Velneto.RISr2.Datastore.WebReference
             return string.IsNullOrEmpty(nc.Domain) ? nc.UserName : nc.UserName + "@" + nc.Domain;
         }
 
-        /// <summary>The user's own rows of the user table: user, person, resources, groups and scheduling groups.</summary>
+        /// <summary>
+        /// The user's own rows of the user table: user, person, resources, groups and scheduling groups. A user
+        /// who has never saved preferences gets the default ones (a preferences document with one empty GUI row).
+        /// </summary>
         private static ApplicationUser UserDetail(ApplicationUser all, ApplicationUser.APPLICATION_USERRow u)
         {
             ApplicationUser one = new ApplicationUser();
             one.APPLICATION_USER.ImportRow(u);
+            if (u.IsPREFERENCESNull() || u.PREFERENCES.Trim().Length == 0)
+            {
+                Velneto.RISr2.Lib.UserPreferencesDS defaults = new Velneto.RISr2.Lib.UserPreferencesDS();
+                defaults.GUI.AddGUIRow(defaults.GUI.NewGUIRow());
+                one.APPLICATION_USER[0].PREFERENCES = defaults.GetXml();
+            }
             string byPerson = "PERSON_KEY = " + Quote(u.PERSON_KEY);
             CopyRows(all, one, "PERSON", byPerson);
             CopyRows(all, one, "RESOURCE_ID", byPerson);
@@ -225,14 +235,17 @@ namespace Velneto.RISr2.Datastore.WebReference
 
         /// <summary>
         /// Checks the Basic credentials against the stored user: a local user sends the PasswordGenerator hash,
-        /// which must equal the stored PASSWORD. An unknown user or a wrong password is refused with 401.
+        /// which must equal the stored PASSWORD; a domain user (user@domain) sends the password itself, which is
+        /// hashed here the same way in place of the directory's check. An unknown user or a wrong password is
+        /// refused with 401.
         /// </summary>
         public ApplicationUser logon()
         {
             NetworkCredential nc = SentCredential();
             ApplicationUser all = (ApplicationUser)ReadLookup("ApplicationUser");
             var u = FindUser(all, UserIdOf(nc));
-            if (u == null || u.IsPASSWORDNull() || !string.IsNullOrEmpty(nc.Domain) || u.PASSWORD != nc.Password)
+            string sent = string.IsNullOrEmpty(nc.Domain) ? nc.Password : PasswordGenerator.GeneratePassword(nc.UserName, nc.Password);
+            if (u == null || u.IsPASSWORDNull() || u.PASSWORD != sent)
                 throw Refusal(401, "Unauthorized");
             return UserDetail(all, u);
         }

@@ -2,9 +2,7 @@ using System.Windows.Forms;
 
 namespace Velneto.RISr2.velvoNor.Login
 {
-    /// <summary>
-    /// What the login view asks of its controller (LoginController).
-    /// </summary>
+    /// <summary>What the login window hands on to its controller.</summary>
     public interface ILoginController
     {
         void LoginClick();
