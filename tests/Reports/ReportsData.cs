@@ -45,13 +45,11 @@ namespace RIS.Tests.Reports
             reports.WriteXml(Path.Combine(dir, "ManagementReports.xml"), XmlWriteMode.WriteSchema);
 
             var files = new ConfigurationFileList();
-            files.CONFIGURATION_FILE.AddCONFIGURATION_FILERow(1, "zeta.rpt", 1, "CrystalReport", 1, 8, null);
-            files.CONFIGURATION_FILE.AddCONFIGURATION_FILERow(2, "alpha.rpt", 1, "CrystalReport", 1, 7, null);
-            files.WriteXml(Path.Combine(dir, "ConfigurationFileList.xml"), XmlWriteMode.WriteSchema);
-            ReportFile(dir, "zeta.rpt",
+            files.CONFIGURATION_FILE.AddCONFIGURATION_FILERow(1, "zeta.rpt", 1, "CrystalReport", 1, 8, Parameters(
                 new MRParameter { Name = "Exam dates", PromptText = "Dates", ValueType = MRParameterValueType.DateRange, PromptingType = MRParameterPromptingType.Range },
-                new MRParameter { Name = "IPGenerateReportPersonName", ValueType = MRParameterValueType.String });
-            ReportFile(dir, "alpha.rpt");
+                new MRParameter { Name = "IPGenerateReportPersonName", ValueType = MRParameterValueType.String }));
+            files.CONFIGURATION_FILE.AddCONFIGURATION_FILERow(2, "alpha.rpt", 1, "CrystalReport", 1, 7, Parameters());
+            files.WriteXml(Path.Combine(dir, "ConfigurationFileList.xml"), XmlWriteMode.WriteSchema);
 
             File.WriteAllText(Path.Combine(dir, "Server", "ScheduledReports", "12", "345.rpt"), "Zeta, scheduled run 345");
 
@@ -73,12 +71,13 @@ namespace RIS.Tests.Reports
             ds.MANAGEMENT_REPORTS.AddMANAGEMENT_REPORTSRow(r);
         }
 
-        private static void ReportFile(string dir, string name, params MRParameter[] p)
+        private static byte[] Parameters(params MRParameter[] p)
         {
-            string folder = Path.Combine(dir, "Server", "ConfigurationFiles", name);
-            Directory.CreateDirectory(folder);
-            using (var fs = File.Create(Path.Combine(folder, "1")))
-                new XmlSerializer(typeof(MRParameter[])).Serialize(fs, p);
+            using (var ms = new MemoryStream())
+            {
+                new XmlSerializer(typeof(MRParameter[])).Serialize(ms, p);
+                return ms.ToArray();
+            }
         }
 
         /// <summary>Schedule 12 of report Zeta (key 2) keeping 1 completed run: runs 345 (completed), 344 (completed, older), 346 (pending), 347 (failed).</summary>
