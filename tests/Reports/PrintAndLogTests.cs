@@ -18,6 +18,7 @@ namespace RIS.Tests.Reports
         [Fact]
         public void ThePrinterIsTheLastOneUsedElseTheManagementReportsDefault()
         {
+            ReportsData.LogOn();
             string report = "R" + Guid.NewGuid().ToString("N");
             string saved = RegistryUtils.getDefaultPrinter("Management Reports");
             try

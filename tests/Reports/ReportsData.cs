@@ -26,6 +26,9 @@ namespace RIS.Tests.Reports
             var users = new ApplicationUser();
             var u = users.APPLICATION_USER.NewAPPLICATION_USERRow();
             u.PERSON_KEY = 7; u.APPLICATION_USER_KEY = 70; u.USERID = "rep"; u.FILE_SCHEMA = 1; u.PASSWORD = "pw";
+            var prefs = new Velneto.RISr2.Lib.UserPreferencesDS();
+            prefs.GUI.AddGUIRow(prefs.GUI.NewGUIRow());
+            u.PREFERENCES = prefs.GetXml();
             users.APPLICATION_USER.AddAPPLICATION_USERRow(u);
             users.PERSON.AddPERSONRow(7, "Ann", null, "Reporter", null);
             users.USER_X_USER_GROUP.AddUSER_X_USER_GROUPRow(7, 3);
