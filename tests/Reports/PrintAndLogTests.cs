@@ -42,6 +42,16 @@ namespace RIS.Tests.Reports
         }
 
         [Fact]
+        public void PrintingAsksForThePrinterPrintsAndRemembersIt()
+        {
+            ReportsData.LogOn();
+            RegistryUtils.setLastReportPrinter("Alpha", "");
+            Dialogs.Answer("OK"); // the printer dialog; Alpha has no parameters to ask for
+            MgmtRptsUtils.PrintReportWithPrompting("alpha.rpt", "Alpha");
+            Assert.Equal(PrinterSettings.InstalledPrinters[0], RegistryUtils.getLastReportPrinter("Alpha"));
+        }
+
+        [Fact]
         public void ThePreviewShowsTheReportForTheSteps()
         {
             ReportsData.LogOn();
