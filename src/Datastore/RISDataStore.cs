@@ -23,10 +23,27 @@ namespace Velneto.RISr2.Datastore
 
         public bool ApplicationExiting { get; set; }
 
+        private string mDataFolder;
+
+        /// <summary>
+        /// The data store of the current server. When the server's data folder setting changes, a new data store
+        /// (with an empty cache) takes over, keeping the address, credentials and compression of the old one; its
+        /// users see the new instance, as after a change of server URL.
+        /// </summary>
         public static RISDataStore getInstance()
         {
-            if (mInstance == null)
-                mInstance = new RISDataStore();
+            string folder = DataFolderSetting;
+            if (mInstance == null || mInstance.mDataFolder != folder)
+            {
+                RISDataStore old = mInstance;
+                mInstance = new RISDataStore { mDataFolder = folder };
+                if (old != null)
+                {
+                    mInstance.Url = old.Url;
+                    mInstance.Credentials = old.Credentials;
+                    mInstance.EnableDecompression = old.EnableDecompression;
+                }
+            }
             return mInstance;
         }
 

@@ -34,15 +34,25 @@ namespace Velneto.RISr2.Datastore.WebReference
         public bool EnableDecompression { get; set; }
         public int Timeout { get; set; } = 100000;
 
-        /// <summary>The data folder: app setting RIS_DATA_FOLDER, else the environment variable of that name.</summary>
-        public static string DataFolder
+        /// <summary>The data folder setting: app setting RIS_DATA_FOLDER, else the environment variable of that name; null when unset.</summary>
+        public static string DataFolderSetting
         {
             get
             {
                 string folder = ConfigurationManager.AppSettings["RIS_DATA_FOLDER"];
                 if (string.IsNullOrEmpty(folder))
                     folder = Environment.GetEnvironmentVariable("RIS_DATA_FOLDER");
-                if (string.IsNullOrEmpty(folder))
+                return string.IsNullOrEmpty(folder) ? null : folder;
+            }
+        }
+
+        /// <summary>The data folder; a call without one fails as an unreachable server does.</summary>
+        public static string DataFolder
+        {
+            get
+            {
+                string folder = DataFolderSetting;
+                if (folder == null)
                     throw new WebException("The request failed with HTTP status 404: Not Found (no RIS_DATA_FOLDER set).", WebExceptionStatus.ProtocolError);
                 return folder;
             }
