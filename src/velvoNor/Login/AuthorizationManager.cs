@@ -26,14 +26,16 @@ namespace Velneto.RISr2.velvoNor.Login
         /// <summary>
         /// The user's level for the item. Each of the user's groups has the level assigned to it for
         /// the item (Full when none is), and the user gets the least restrictive of them; an item that is not
-        /// secured is Full.
+        /// secured, or asked with no user logged in, is Full.
         /// </summary>
         private static AuthLevelEnum GetAuthLevel(ApplicationUser user, string authItemName)
         {
+            if (user == null || user.USER_X_USER_GROUP.Count == 0)
+                return AuthLevelEnum.Full;
             RISDataStore store = RISDataStore.getInstance();
             AuthItem items = (AuthItem)store.getLookupTable(new AuthItem().DataSetName);
             var item = items.AUTH_ITEM.FirstOrDefault(i => !i.IsNAMENull() && i.NAME == authItemName);
-            if (item == null || user == null || user.USER_X_USER_GROUP.Count == 0)
+            if (item == null)
                 return AuthLevelEnum.Full;
 
             AuthAssignment assignments = (AuthAssignment)store.getLookupTable(new AuthAssignment().DataSetName);
