@@ -8,7 +8,7 @@ using Xunit;
 
 namespace RIS.Tests.Reports
 {
-    public class ParameterTests
+    public class ParameterTests : ReportsTest
     {
         internal static T Find<T>(Control c, string name) where T : Control { return (T)c.Controls.Find(name, true)[0]; }
 

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace RIS.Tests.Reports
 {
-    public class PrintAndLogTests
+    public class PrintAndLogTests : ReportsTest
     {
         [Fact]
         public void ThePrinterIsTheLastOneUsedElseTheManagementReportsDefault()

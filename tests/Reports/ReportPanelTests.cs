@@ -14,7 +14,7 @@ using Id = Velneto.RISr2.velvoNor.Controls.BaseManagementReportBrowser.NodeIdent
 
 namespace RIS.Tests.Reports
 {
-    public class ReportPanelTests
+    public class ReportPanelTests : ReportsTest
     {
         internal static object Field(object o, string name) { return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o); }
         internal static void Call(object o, string name, params object[] args) { o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args); }

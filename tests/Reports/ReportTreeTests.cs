@@ -8,7 +8,7 @@ using Id = Velneto.RISr2.velvoNor.Controls.BaseManagementReportBrowser.NodeIdent
 
 namespace RIS.Tests.Reports
 {
-    public class ReportTreeTests
+    public class ReportTreeTests : ReportsTest
     {
         internal static string[] Texts(TreeNodesCollection nodes) { return nodes.Cast<UltraTreeNode>().Select(n => n.Text).ToArray(); }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Xml.Serialization;
 using Velneto.RISr2.Datastore;
@@ -10,10 +11,24 @@ using Velneto.RISr2.velvoNor.Utils;
 namespace RIS.Tests.Reports
 {
     /// <summary>
-    /// A data folder for the server replacement: user "rep" (person 7, file schema 1, group 3), the report
-    /// tree below, its report files (zeta.rpt locked by person 8, alpha.rpt by person 7; no others), and a stored
+    /// A data folder for the server replacement: user "rep" (person 700, file schema 1, group 3), the report
+    /// tree below, its report files (zeta.rpt locked by person 800, alpha.rpt by person 700; no others), and a stored
     /// scheduled run. Report tree, schema 1: Finance/ (Alpha [group 3], Audit/), Zeta [group 3], Admin/ (Beta [group 9]).
     /// </summary>
+    /// <summary>
+    /// Base of the report tests: afterwards closes the forms they opened and drops the logger made while
+    /// their data folder was set, so the next test's logger reads its own folder.
+    /// </summary>
+    public abstract class ReportsTest : IDisposable
+    {
+        public void Dispose()
+        {
+            foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
+                f.Dispose();
+            typeof(Velneto.RISr2.Logging.Logger).GetField("mLogger", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        }
+    }
+
     internal static class ReportsData
     {
         public static readonly object Lock = new object();
@@ -25,13 +40,13 @@ namespace RIS.Tests.Reports
 
             var users = new ApplicationUser();
             var u = users.APPLICATION_USER.NewAPPLICATION_USERRow();
-            u.PERSON_KEY = 7; u.APPLICATION_USER_KEY = 70; u.USERID = "rep"; u.FILE_SCHEMA = 1; u.PASSWORD = "pw";
+            u.PERSON_KEY = 700; u.APPLICATION_USER_KEY = 7000; u.USERID = "rep"; u.FILE_SCHEMA = 1; u.PASSWORD = "pw";
             var prefs = new Velneto.RISr2.Lib.UserPreferencesDS();
             prefs.GUI.AddGUIRow(prefs.GUI.NewGUIRow());
             u.PREFERENCES = prefs.GetXml();
             users.APPLICATION_USER.AddAPPLICATION_USERRow(u);
-            users.PERSON.AddPERSONRow(7, "Ann", null, "Reporter", null);
-            users.USER_X_USER_GROUP.AddUSER_X_USER_GROUPRow(7, 3);
+            users.PERSON.AddPERSONRow(700, "Ann", null, "Reporter", null);
+            users.USER_X_USER_GROUP.AddUSER_X_USER_GROUPRow(700, 3);
             users.WriteXml(Path.Combine(dir, "ApplicationUser.xml"), XmlWriteMode.WriteSchema);
 
             var reports = new ManagementReports();
@@ -48,10 +63,10 @@ namespace RIS.Tests.Reports
             reports.WriteXml(Path.Combine(dir, "ManagementReports.xml"), XmlWriteMode.WriteSchema);
 
             var files = new ConfigurationFileList();
-            files.CONFIGURATION_FILE.AddCONFIGURATION_FILERow(1, "zeta.rpt", 1, "CrystalReport", 1, 8, Parameters(
+            files.CONFIGURATION_FILE.AddCONFIGURATION_FILERow(1, "zeta.rpt", 1, "CrystalReport", 1, 800, Parameters(
                 new MRParameter { Name = "Exam dates", PromptText = "Dates", ValueType = MRParameterValueType.DateRange, PromptingType = MRParameterPromptingType.Range },
                 new MRParameter { Name = "IPGenerateReportPersonName", ValueType = MRParameterValueType.String }));
-            files.CONFIGURATION_FILE.AddCONFIGURATION_FILERow(2, "alpha.rpt", 1, "CrystalReport", 1, 7, Parameters());
+            files.CONFIGURATION_FILE.AddCONFIGURATION_FILERow(2, "alpha.rpt", 1, "CrystalReport", 1, 700, Parameters());
             files.WriteXml(Path.Combine(dir, "ConfigurationFileList.xml"), XmlWriteMode.WriteSchema);
 
             File.WriteAllText(Path.Combine(dir, "Server", "ScheduledReports", "12", "345.rpt"), "Zeta, scheduled run 345");
@@ -93,7 +108,7 @@ namespace RIS.Tests.Reports
             ds.SCHEDULE_MGMT_REPORTS.AddSCHEDULE_MGMT_REPORTSRow(344, s, t.AddDays(-1), "Completed", t, t, "", t.AddDays(-1), "done");
             ds.SCHEDULE_MGMT_REPORTS.AddSCHEDULE_MGMT_REPORTSRow(346, s, t.AddDays(1), "Pending", t, t, "", t, "");
             ds.SCHEDULE_MGMT_REPORTS.AddSCHEDULE_MGMT_REPORTSRow(347, s, t.AddDays(-2), "Failed", t, t, "", t, "no data");
-            ds.SCHEDULE_MGMT_RPT_AUDIT.AddSCHEDULE_MGMT_RPT_AUDITRow(1, 2, 7, "Ann Reporter", t.AddDays(-3), "Created", "Zeta", "Nightly");
+            ds.SCHEDULE_MGMT_RPT_AUDIT.AddSCHEDULE_MGMT_RPT_AUDITRow(1, 2, 700, "Ann Reporter", t.AddDays(-3), "Created", "Zeta", "Nightly");
             ds.AcceptChanges();
             return ds;
         }

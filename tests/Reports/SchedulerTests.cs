@@ -7,7 +7,7 @@ using Xunit;
 
 namespace RIS.Tests.Reports
 {
-    public class SchedulerTests
+    public class SchedulerTests : ReportsTest
     {
         private static T Find<T>(Control c, string name) where T : Control { return (T)c.Controls.Find(name, true)[0]; }
 

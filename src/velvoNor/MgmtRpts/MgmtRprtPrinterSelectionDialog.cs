@@ -7,31 +7,14 @@ using System.ComponentModel;
 using Velneto.RISr2.Datastore;
 using Velneto.RISr2.Datastore.WebReference;
 using Velneto.RISr2.velvoNor.Controls;
-using Velneto.RISr2.velvoNor.DefaultPrintersManagement;
-using Velneto.RISr2.velvoNor.Utils;
 
 namespace Velneto.RISr2.velvoNor.MgmtRpts
 {
 	/// <summary>
 	/// Summary description for PrinterSelectionDialog.
 	/// </summary>
-	public class MgmtRprtPrinterSelectionDialog : FormCS, IDefaultPrinter
+	public class MgmtRprtPrinterSelectionDialog : FormCS
 	{
-		/// <summary>The management reports' printing consumer in the default-printers settings.</summary>
-		internal const string FactoryIdentifier = "Management Reports";
-
-		public string getFactoryIdentifier()
-		{
-			return FactoryIdentifier;
-		}
-
-		/// <summary>The printer chosen for management reports in the default-printers settings.</summary>
-		public string DefaultPrinter
-		{
-			get { return RegistryUtils.getDefaultPrinter(FactoryIdentifier); }
-			set { RegistryUtils.setDefaultPrinter(FactoryIdentifier, value); }
-		}
-
 		private System.Windows.Forms.ComboBox printerSelectionCB;
 		private System.Windows.Forms.Label SelectPrinterlabel;
 		private System.Windows.Forms.Label CopiesLabel;

@@ -6,6 +6,7 @@ using Velneto.RISr2.Datastore;
 using Velneto.RISr2.Datastore.WebReference;
 using Velneto.RISr2.velvoNor.ControlIntercept;
 using Velneto.RISr2.velvoNor.Controls;
+using Velneto.RISr2.velvoNor.DefaultPrintersManagement;
 using Velneto.RISr2.velvoNor.Utils;
 
 namespace Velneto.RISr2.velvoNor.MgmtRpts
@@ -91,7 +92,7 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
         {
             string printer = RegistryUtils.getLastReportPrinter(rptName);
             if (string.IsNullOrEmpty(printer))
-                printer = RegistryUtils.getDefaultPrinter(MgmtRprtPrinterSelectionDialog.FactoryIdentifier);
+                printer = new MgmtRptsDefaultPrinter().DefaultPrinter;
             return string.IsNullOrEmpty(printer) ? null : printer;
         }
 
@@ -124,6 +125,24 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
                 case MRFormatType.Word: return ".doc";
                 default: return ".xml";
             }
+        }
+    }
+
+    /// <summary>
+    /// The management reports as a printing consumer of the default-printers settings: the printer chosen
+    /// there is the one a report prints to until a printer has been used for it (GetPreferredPrinter).
+    /// </summary>
+    public class MgmtRptsDefaultPrinter : IDefaultPrinter
+    {
+        public string getFactoryIdentifier()
+        {
+            return "Management Reports";
+        }
+
+        public string DefaultPrinter
+        {
+            get { return RegistryUtils.getDefaultPrinter(getFactoryIdentifier()); }
+            set { RegistryUtils.setDefaultPrinter(getFactoryIdentifier(), value); }
         }
     }
 }
