@@ -34,6 +34,11 @@ namespace RIS.Tests.Reports
             // The pending run and the newest completed run (CYCLING 1), oldest first; not the failed one.
             var runs = tree.GetNodeByKey(Id.Report, 2).Nodes.Cast<UltraTreeNode>().Select(n => ((TreeNodeInfo)n.Tag).Key).ToArray();
             Assert.Equal(new[] { 345m, 346m }, runs);
+            tree.ActiveNode = tree.GetNodeByKey(Id.Report, 3);
+            tree.GetNodeByKey(Id.Report, 2).Expanded = true;
+            tree.ReloadActiveNode(); // the runs and the expanded report stay
+            Assert.Equal(2, tree.GetNodeByKey(Id.Report, 2).Nodes.Count);
+            Assert.True(tree.GetNodeByKey(Id.Report, 2).Expanded);
 
             // A completed run (stored as Crv, status in capitals) opens in a report viewer tab.
             UltraTreeNode run = tree.GetNodeByKey(Id.ScheduledReport, 345);

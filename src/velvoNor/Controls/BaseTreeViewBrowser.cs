@@ -170,16 +170,15 @@ namespace Velneto.RISr2.velvoNor.Controls
                     node.Expanded = true;
                 }
                 // The first node that matches the saved key, or whose FullPath contains the saved
-                // path, becomes selected and active. The loop stops there, so saved expansion is
-                // applied only to nodes up to that one in traversal order.
-                if ((keyForPrevSelectedNode != null && keyForPrevSelectedNode == node.Key) ||
-                    (FullPathForPrevSelectedNode != null && node.FullPath.Contains(FullPathForPrevSelectedNode)))
+                // path, becomes selected and active; the loop goes on to restore the expansion of
+                // the nodes after it.
+                if (nodeFound == null && ((keyForPrevSelectedNode != null && keyForPrevSelectedNode == node.Key) ||
+                    (FullPathForPrevSelectedNode != null && node.FullPath.Contains(FullPathForPrevSelectedNode))))
                 {
                     ultraTree1.SelectedNodes.Clear();
                     nodeFound = node;
                     node.Selected = true;
                     ultraTree1.ActiveNode = node;
-                    break;
                 }
             }
             ultraTree1.PerformAction(Infragistics.Win.UltraWinTree.UltraTreeAction.NavigateAll, false, false);
