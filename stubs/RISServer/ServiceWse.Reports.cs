@@ -1,9 +1,7 @@
-// Stands in for the management-report calls of the RIS application server (see ServiceWse.cs), with a plain
-// renderer in place of its Crystal Reports engine: report lists for the user and the schema (ManagementReports
-// lookup), configuration files by type, report parameters (a report file is a CrystalReport configuration file
-// whose CONTENTS hold an XML-serialised MRParameter array), stored scheduled runs
-// (Server/ScheduledReports/<schedule key>/<run key><ext>), and rendering: the report's name and file, the run
-// time, the user and the parameter values as PDF, RTF, XML or text.
+// Stands in for the report rendering of the RIS application server (its management-report service runs the
+// Crystal Reports engine): a plain renderer that writes the report's name and file, the run time, the user and
+// the parameter values as PDF, RTF, XML or text. The report lists, parameters and stored runs are in
+// ServiceWse.Calls.cs.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -17,69 +15,6 @@ namespace Velneto.RISr2.Datastore.WebReference
 {
     public partial class ServiceWse
     {
-        /// <summary>The reports the user's groups may run, with the folders above them (ManagementReports lookup).</summary>
-        public DataSet getManagementReportListForUser()
-        {
-            ApplicationUser user = CurrentUser();
-            ManagementReports all = (ManagementReports)ReadLookup("ManagementReports");
-            var groups = new HashSet<decimal>(user.USER_X_USER_GROUP.Select(g => g.USER_GROUP_KEY));
-            var allowed = new HashSet<decimal>(all.MANAGMNT_REPORTS_X_USER_GROUP.Where(x => groups.Contains(x.USER_GROUP_KEY)).Select(x => x.REPORT_KEY));
-            ManagementReports result = new ManagementReports();
-            var keep = new HashSet<decimal>();
-            foreach (var r in all.MANAGEMENT_REPORTS.Where(r => allowed.Contains(r.REPORT_NODE_KEY)))
-                for (var n = r; n != null && keep.Add(n.REPORT_NODE_KEY); n = n.IsPARENT_REPORT_NODE_KEYNull() ? null : all.MANAGEMENT_REPORTS.FindByREPORT_NODE_KEY(n.PARENT_REPORT_NODE_KEY)) { }
-            foreach (var r in all.MANAGEMENT_REPORTS.Where(r => keep.Contains(r.REPORT_NODE_KEY)))
-                result.MANAGEMENT_REPORTS.ImportRow(r);
-            foreach (var x in all.MANAGMNT_REPORTS_X_USER_GROUP.Where(x => keep.Contains(x.REPORT_KEY) && groups.Contains(x.USER_GROUP_KEY)))
-                result.MANAGMNT_REPORTS_X_USER_GROUP.ImportRow(x);
-            result.AcceptChanges();
-            return result;
-        }
-
-        /// <summary>Every report and folder of the user's file schema, with their group links (administration).</summary>
-        public DataSet getManagementReportListForSchema()
-        {
-            decimal schema = CurrentUser().APPLICATION_USER[0].FILE_SCHEMA;
-            ManagementReports all = (ManagementReports)ReadLookup("ManagementReports");
-            ManagementReports result = new ManagementReports();
-            CopyRows(all, result, "MANAGEMENT_REPORTS", "FILE_SCHEMA IS NULL OR FILE_SCHEMA = " + Quote(schema));
-            var keys = new HashSet<decimal>(result.MANAGEMENT_REPORTS.Select(r => r.REPORT_NODE_KEY));
-            foreach (var x in all.MANAGMNT_REPORTS_X_USER_GROUP.Where(x => keys.Contains(x.REPORT_KEY)))
-                result.MANAGMNT_REPORTS_X_USER_GROUP.ImportRow(x);
-            result.AcceptChanges();
-            return result;
-        }
-
-        /// <summary>
-        /// The parameters the report asks for: a report file is a configuration file of type CrystalReport, whose
-        /// CONTENTS hold its parameter definitions (an XML-serialised MRParameter array); the latest version counts.
-        /// An unknown report is refused with 404.
-        /// </summary>
-        public MRParameter[] GetMRReportParameters(string reportFile, decimal personKey, decimal sectionCode)
-        {
-            ConfigurationFileList all = (ConfigurationFileList)ReadLookup("ConfigurationFileList");
-            var file = all.CONFIGURATION_FILE.Where(f => !f.IsNAMENull() && f.NAME == reportFile && !f.IsTYPENull() && f.TYPE == "CrystalReport")
-                .OrderByDescending(f => f.IsVERSIONNull() ? 0 : f.VERSION).FirstOrDefault();
-            if (file == null)
-                throw Refusal(404, "Not Found (no report " + reportFile + ")");
-            if (file.IsCONTENTSNull() || file.CONTENTS.Length == 0)
-                return new MRParameter[0];
-            using (MemoryStream ms = new MemoryStream(file.CONTENTS))
-                return (MRParameter[])new XmlSerializer(typeof(MRParameter[])).Deserialize(ms);
-        }
-
-        /// <summary>The stored output of a scheduled report run (Server/ScheduledReports/&lt;schedule key&gt;\&lt;run key&gt;&lt;ext&gt;).</summary>
-        public byte[] GetScheduleManagementReportFile(string relPath)
-        {
-            return File.ReadAllBytes(ServerPath(Path.Combine("ScheduledReports", relPath.Replace('\\', Path.DirectorySeparatorChar))));
-        }
-
-        /// <summary>The configuration files of a type in a file schema (or in none).</summary>
-        public ConfigurationFileList getConfigurationFileListByType(string type, decimal fileSchema)
-        {
-            return ConfigurationFiles("TYPE = " + Quote(type) + " AND (FILE_SCHEMA IS NULL OR FILE_SCHEMA = " + Quote(fileSchema) + ")");
-        }
-
         /// <summary>Runs a report with the given parameter values and returns the rendered file in the format asked for.</summary>
         public byte[] GetManagementReport(string reportFile, string reportName, MRParameter[] parameters, MRFormatType format)
         {

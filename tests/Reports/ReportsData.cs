@@ -16,8 +16,7 @@ namespace RIS.Tests.Reports
     /// scheduled run. Report tree, schema 1: Finance/ (Alpha [group 3], Audit/), Zeta [group 3], Admin/ (Beta [group 9]).
     /// </summary>
     /// <summary>
-    /// Base of the report tests: afterwards closes the forms they opened and drops the logger made while
-    /// their data folder was set, so the next test's logger reads its own folder.
+    /// Base of the report tests: afterwards closes the forms they opened.
     /// </summary>
     public abstract class ReportsTest : IDisposable
     {
@@ -25,7 +24,6 @@ namespace RIS.Tests.Reports
         {
             foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
                 f.Dispose();
-            typeof(Velneto.RISr2.Logging.Logger).GetField("mLogger", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         }
     }
 
