@@ -195,7 +195,6 @@ namespace Velneto.Jalnonix
             finally
             {
                 // Runs on every path, including after the catch.
-                lApplicationUser.Dispose();
                 lOrganizationStructure.Dispose();
             }
         }
