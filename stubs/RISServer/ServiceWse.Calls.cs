@@ -211,6 +211,16 @@ namespace Velneto.RISr2.Datastore.WebReference
             }
         }
 
+        /// <summary>One scanned document of the patient, with its contents (Server/ScanDocumentDetail.xml).</summary>
+        public ScanDocumentDetail getScanDocument(decimal personKey, decimal scanDocumentKey)
+        {
+            ScanDocumentDetail all = (ScanDocumentDetail)ReadServer("ScanDocumentDetail");
+            ScanDocumentDetail result = new ScanDocumentDetail();
+            CopyRows(all, result, "SCAN_DOCUMENT", "SCAN_DOCUMENT_KEY = " + Quote(scanDocumentKey) + " AND PERSON_KEY = " + Quote(personKey));
+            result.AcceptChanges();
+            return result;
+        }
+
         /// <summary>Adds a row to the scanned-document print log (Server/ScanDocumentLog.xml).</summary>
         public void logScannedDocPrint(string scanDocTypeName, string description, string printerName, decimal personKey, object scanDocumentKey, decimal? orderKey, decimal? spsId, object reserved)
         {

@@ -62,6 +62,14 @@ namespace System.Windows.Controls
     public class ComboBox : Selector { }
     public class Panel : FrameworkElement { }
     public class DockPanel : Panel { }
+    public class ScrollViewer : ContentControl { }
+    public class Image : FrameworkElement { }
+}
+
+namespace System.Windows.Shapes
+{
+    public class Shape : FrameworkElement { }
+    public class Rectangle : Shape { }
 }
 
 namespace System.Windows.Controls.Primitives

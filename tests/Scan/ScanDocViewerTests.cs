@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Velneto.RISr2.Lib.Scanning;
+using Velneto.RISr2.velvoNor.Scanning;
+using Xunit;
+
+namespace RIS.Tests.Scan
+{
+    /// <summary>J12: the scanned-document viewer (Windows Forms) on the imaging stand-in.</summary>
+    [Collection("RIS data folder")]
+    public class ScanDocViewerTests : IDisposable
+    {
+        private readonly Form shell = ScanData.OpenShell();
+        private readonly string folder = ScanData.UseFolder();
+        private readonly ScanDocType requisition = ScanningController.getInstance().DocumentTypeList.Single(t => t.Key == ScanData.Requisition);
+
+        public void Dispose()
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                f.Close();
+            ScanData.SignOut();
+        }
+
+        private static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        private static void Click(ScanDocViewer viewer, string button)
+        {
+            Field<Button>(viewer, button).PerformClick();
+            Application.DoEvents();
+        }
+
+        private static void Drag(Control editor, Point from, Point to)
+        {
+            foreach (var step in new[] { Tuple.Create("OnMouseDown", from), Tuple.Create("OnMouseMove", to), Tuple.Create("OnMouseUp", to) })
+                typeof(Control).GetMethod(step.Item1, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { new MouseEventArgs(MouseButtons.Left, 1, step.Item2.X, step.Item2.Y, 0) });
+        }
+
+        [Fact]
+        public void ScansArePagedRotatedCroppedDroppedAndReverted()
+        {
+            ScanDocViewer viewer = new ScanDocViewer(true, new List<Bitmap> { ScanData.Page(300, 200), ScanData.Page(200, 300), ScanData.Page(100, 100) }, requisition, false, 200);
+            viewer.Show();
+            Application.DoEvents();
+
+            Click(viewer, "btnRotate");
+            Assert.Equal(new Size(200, 300), viewer.GetBitmaps()[0].Size);
+            Click(viewer, "btnRevertImage");
+            Assert.Equal(new Size(300, 200), viewer.GetBitmaps()[0].Size);
+
+            // Crop: first click starts the region, a drag draws it, the second click applies it.
+            Click(viewer, "btnCrop");
+            Control editor = Field<Panel>(viewer, "pnlEditorControl").Controls[0];
+            Drag(editor, new Point(0, 0), new Point(20, 10));
+            Click(viewer, "btnCrop");
+            Size cropped = viewer.GetBitmaps()[0].Size;
+            Assert.True(cropped.Width < 300 && cropped.Height < 200 && cropped.Width > 0, cropped.ToString());
+
+            Assert.False(Field<Button>(viewer, "btnPrev").Enabled);
+            Click(viewer, "btnNext");
+            Assert.True(Field<Button>(viewer, "btnPrev").Enabled);
+            Click(viewer, "btnDropPage");
+            Assert.Equal(new[] { cropped, new Size(100, 100) }, viewer.GetBitmaps().Select(b => b.Size));
+        }
+
+        [Fact]
+        public void PrintIsLoggedWithTheDocumentTypeAndOrder()
+        {
+            ScanDocViewer viewer = new ScanDocViewer(true, new List<Bitmap> { ScanData.Page(300, 200) }, requisition, false, 200);
+            viewer._PersonKey = 77;
+            viewer._OrderKey = 10;
+            viewer._DocumentDescription = "Left knee";
+            viewer.Show();
+            Application.DoEvents();
+
+            ScanUi.Answer(() => Click(viewer, "btnPrint"), "OK");
+
+            DataSet log = new DataSet();
+            log.ReadXml(Path.Combine(folder, "Server", "ScanDocumentLog.xml"));
+            DataRow row = log.Tables["LOG"].Rows.Cast<DataRow>().Single();
+            Assert.Equal("PRINT Requisition", row["ACTION"]);
+            Assert.Equal("Left knee", row["DESCRIPTION"]);
+            Assert.Equal("PDF", row["PRINTER"]);
+            Assert.Equal(77m, row["PERSON_KEY"]);
+            Assert.Equal(10m, row["ORDER_KEY"]);
+        }
+
+        [Fact]
+        public void DeleteRequestNamesTheDocumentAndTheNextOneIsShown()
+        {
+            ScanDocViewer viewer = new ScanDocViewer(false, false);
+            viewer._ScanDocTypeKey = ScanData.Requisition;
+            var files = new List<KeyValuePair<string, MemoryStream_With_ScanDocKey>>();
+            foreach (var doc in new[] { Tuple.Create(11m, 50), Tuple.Create(12m, 60), Tuple.Create(13m, 70) })
+                files.Add(new KeyValuePair<string, MemoryStream_With_ScanDocKey>("img", new MemoryStream_With_ScanDocKey(doc.Item1, new MemoryStream(ScanData.Png(doc.Item2, 40)))));
+            viewer.open(files);
+            viewer.Show();
+            Application.DoEvents();
+
+            List<decimal> requested = new List<decimal>();
+            int after = 0;
+            ScanDocViewerDeleteImageEventHandler onDelete = e => { Assert.Same(viewer, e.ViewerInitiator); requested.Add(e.ScanDocumentPrimaryKey); };
+            ScanDocViewerAfterDeleteImageEventHandler onAfter = (s, e) => after++;
+            ScanDocViewer.ScanDocViewerDeleteImage += onDelete;
+            ScanDocViewer.ScanDocViewerAfterDeleteImage += onAfter;
+            try
+            {
+                ScanUi.Answer(() => Click(viewer, "btnDeleteScan"), "Yes");
+            }
+            finally
+            {
+                ScanDocViewer.ScanDocViewerDeleteImage -= onDelete;
+                ScanDocViewer.ScanDocViewerAfterDeleteImage -= onAfter;
+            }
+
+            Assert.Equal(new[] { 11m }, requested);
+            Assert.Equal(1, after);
+            Assert.Equal(60, viewer.GetBitmaps().Single().Width);
+            Assert.Equal(2, viewer.OriginalFileList.Count);
+        }
+
+        [Fact]
+        public void WindowBoundsAreRememberedPerDocumentType()
+        {
+            ScanDocViewer first = new ScanDocViewer(true, new List<Bitmap> { ScanData.Page(300, 200) }, requisition, false, 200);
+            first.Show();
+            first.Location = new Point(40, 30);
+            first.Size = new Size(700, 500);
+            first.DialogResult = DialogResult.OK;
+            first.Close();
+            Assert.Equal(new Point(40, 30), ScanDocTypeHelper.scanDocTypeToLocation[ScanData.Requisition]);
+
+            ScanDocViewer second = new ScanDocViewer(true, new List<Bitmap> { ScanData.Page(300, 200) }, requisition, false, 200);
+            second.Show();
+            Assert.Equal(new Point(40, 30), second.Location);
+            Assert.Equal(new Size(700, 500), second.Size);
+        }
+    }
+}
