@@ -200,7 +200,7 @@ namespace Velneto.RISr2.UI.Main_Components.PluginIntegration
             RISDataStore.getInstance().loadLookupTable(wDBPluginList);
 
             //prepare DBPlugin dictionary
-            Dictionary<string, WebReference.Plugin.PLUGINRow> wDBPlugins = new Dictionary<string, WebReference.Plugin.PLUGINRow>();
+            Dictionary<string, WebReference.Plugin.PLUGINRow> wDBPlugins = new Dictionary<string, WebReference.Plugin.PLUGINRow>(StringComparer.OrdinalIgnoreCase);
             foreach (WebReference.Plugin.PLUGINRow wPlugin in wDBPluginList.PLUGIN.Rows)
             {
                 wDBPlugins[wPlugin.NAME] = wPlugin;
@@ -295,7 +295,7 @@ namespace Velneto.RISr2.UI.Main_Components.PluginIntegration
             bool wPluginWasAddedOrRemoved = false;
             for (int i = 0; i < wInstalledPlugins.Count; i++)
             {
-                string wPluginName = wInstalledPlugins[i].ToLower();
+                string wPluginName = wInstalledPlugins[i];
                 PluginManifest wPluginData = getPluginManifestData(pluginsPath + @"\" + wPluginName);
 
                 if (wPluginData.Name == null)

@@ -1,0 +1,62 @@
+using System;
+using System.CodeDom.Compiler;
+using System.IO;
+using Microsoft.CSharp;
+using RISPlugin;
+using Velneto.RISr2.Lib.util;
+using Velneto.RISr2.UI.Main_Components.PluginIntegration;
+using Velneto.RISr2.velvoNor.Utils.PreLoadConfiguration;
+using Xunit;
+
+namespace RIS.Tests.Platform
+{
+    /// <summary>
+    /// Plug-ins as a plug-in maker ships them: a folder under the plug-in folder with its DLL (an
+    /// IRISPlugin) and manifest.xml. The plug-in folders are fixed for the process (RIS_DATA_ROOT).
+    /// </summary>
+    public class PluginTests
+    {
+        private static readonly string Root = Path.Combine(Path.GetTempPath(), "ris-plugins-" + Guid.NewGuid().ToString("N"));
+
+        private static string MakePlugin(string name)
+        {
+            string dir = Path.Combine(FolderHelper.getRISDirectoryPath(FolderHelper.RISFolders.PluginFolder), name);
+            Directory.CreateDirectory(dir);
+            string source = "public class " + name + "Plugin : RISPlugin.IRISPlugin { public void Start() { System.AppDomain.CurrentDomain.SetData(\"" + name + "\", \"started\"); } }";
+            var options = new CompilerParameters(new[] { typeof(IRISPlugin).Assembly.Location }, Path.Combine(dir, name + ".dll"));
+            CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(options, source);
+            Assert.Empty(built.Errors);
+            File.WriteAllText(Path.Combine(dir, "manifest.xml"),
+                "<PluginConfiguration><Name>" + name + "</Name><Description>Test</Description><VersionNumber>1.0</VersionNumber>" +
+                "<InstallFile></InstallFile><UninstallFile></UninstallFile></PluginConfiguration>");
+            return dir;
+        }
+
+        [Fact]
+        public void LoadPluginsStartsEachPluginFolderExceptOnesMarkedForRemoval()
+        {
+            Environment.SetEnvironmentVariable("RIS_DATA_ROOT", Root);
+            try
+            {
+                MakePlugin("Sample");
+                string removed = MakePlugin("Retired");
+                var actions = PreLoadConfigurationHelper.getPreLoadActionsFile();
+                actions.PluginActions.AddPluginActionsRow("Remove", "Regular", removed, "Retired", "");
+                PreLoadConfigurationHelper.saveNewPreLoadActionsFile(actions);
+
+                PluginIntegrator.Instance.LoadPlugins();
+
+                Assert.Equal("started", AppDomain.CurrentDomain.GetData("Sample"));
+                Assert.IsAssignableFrom<IRISPlugin>(PluginIntegrator.Instance.LoadedPlugins["Sample"]);
+                Assert.Null(AppDomain.CurrentDomain.GetData("Retired"));
+                Assert.False(PluginIntegrator.Instance.LoadedPlugins.ContainsKey("Retired"));
+                Assert.Equal("Remove", PreLoadConfigurationHelper.getPreLoadActionsFile().PluginActions[0].ActionType);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("RIS_DATA_ROOT", null);
+                Directory.Delete(Root, true);
+            }
+        }
+    }
+}
