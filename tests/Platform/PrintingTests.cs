@@ -17,6 +17,8 @@ namespace RIS.Tests.Platform
         {
             System.IO.Directory.CreateDirectory(mFolder);
             Environment.SetEnvironmentVariable("RIS_DATA_FOLDER", mFolder);
+            new Velneto.RISr2.Datastore.WebReference.AuthItem().WriteXml(System.IO.Path.Combine(mFolder, "AuthItem.xml"), System.Data.XmlWriteMode.WriteSchema);
+            Velneto.RISr2.Datastore.RISDataStore.getInstance().getLookupTableControl(false);
         }
 
         public void Dispose()

@@ -188,11 +188,10 @@ namespace Velneto.RISr2.velvoNor.Utils
             //if the 24 hr format got selected
             if (TFormat[0].ToString().Contains("H"))
             {
-                // AmString is checked before PmString. The 24-hour branch adds 12 to PM hours up
-                // to 12, so "12 PM" gives 24.
+                // AmString is checked before PmString. 12 AM is hour 0 and 12 PM stays 12.
                 if (st.ToString().Contains(AMString.ToUpper()) && AMString != "")
                 {
-                    if (Convert.ToInt32(TimeArray[0]) > 12)
+                    if (Convert.ToInt32(TimeArray[0]) >= 12)
                     {
                         TimeElementsInList.Add(Convert.ToString(Convert.ToInt32(TimeArray[0]) - 12));
                     }
@@ -204,7 +203,7 @@ namespace Velneto.RISr2.velvoNor.Utils
 
                 else if (st.ToString().Contains(PMString.ToUpper()) && PMString != "")
                 {
-                    if (Convert.ToInt32(TimeArray[0]) > 12)
+                    if (Convert.ToInt32(TimeArray[0]) >= 12)
                     {
                         TimeElementsInList.Add(TimeArray[0].ToString());
                     }
@@ -254,16 +253,16 @@ namespace Velneto.RISr2.velvoNor.Utils
                 }
                 else
                 {
-                    // With no designator, hours above 12 count as PM, so 13 becomes 01 PM, while 0
-                    // stays as 00 AM.
-                    if (Convert.ToInt32(TimeArray[0]) > 12)
+                    // With no designator the hour is a 24-hour one: 13 becomes 01 PM, 12 is 12 PM and
+                    // 0 is 12 AM.
+                    if (Convert.ToInt32(TimeArray[0]) >= 12)
                     {
-                        TimeElementsInList.Add(Convert.ToString(Convert.ToInt32(TimeArray[0]) - 12));
+                        TimeElementsInList.Add(Convert.ToString(Convert.ToInt32(TimeArray[0]) > 12 ? Convert.ToInt32(TimeArray[0]) - 12 : 12));
                         porAmString = PMString;
                     }
                     else
                     {
-                        TimeElementsInList.Add(TimeArray[0].ToString());
+                        TimeElementsInList.Add(Convert.ToInt32(TimeArray[0]) == 0 ? "12" : TimeArray[0].ToString());
                         porAmString = AMString;
                     }
                 }
