@@ -43,6 +43,8 @@ namespace RIS.Tests.Login
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 f.Dispose();
             Directory.Delete(Folder, true);
+            // the event logger read this folder's (empty) event table: the next test's logger reads its own
+            typeof(Velneto.RISr2.Logging.Logger).GetField("mLogger", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         private static void AddUser(ApplicationUser au, decimal key, string id, string name, bool inGroup, DateTime changed)
