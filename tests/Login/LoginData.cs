@@ -43,8 +43,10 @@ namespace RIS.Tests.Login
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 f.Dispose();
             Directory.Delete(Folder, true);
-            // the event logger read this folder's (empty) event table: the next test's logger reads its own
+            // the event logger, the configuration and the data store's lookups came from this folder: the next test reads its own
             typeof(Velneto.RISr2.Logging.Logger).GetField("mLogger", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(GUIConfiguration).GetField("prevRISDataStore", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            ((System.Collections.IDictionary)typeof(RISDataStore).GetField("mCache", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(RISDataStore.getInstance())).Clear();
         }
 
         private static void AddUser(ApplicationUser au, decimal key, string id, string name, bool inGroup, DateTime changed)
