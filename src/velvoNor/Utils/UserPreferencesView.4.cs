@@ -21,27 +21,9 @@ namespace Velneto.RISr2.velvoNor.Utils
 		public delegate void SchedulingSettingsChanges( object sender, EventArgs e );
 
 		/// <summary>
-		/// Named functions the user can associate with buttons that are interpreted as macros for
-		/// what usually is the associated "soft" button or menu item press.  Fulfilling these macros
-		/// , however, is app specific.
-		/// These should stay internationally agnostic so as not to impact anything that uses them.
-		/// </summary>
-		public enum PEDAL_FUNCTIONS_
-		{
-			/// <summary>
-			/// NONE is zero, so an unset or default value means no function is assigned.
-			/// </summary>
-			NONE = 0,
-			PLAY = 1,
-			RECORD = 2,
-			FRWD = 3,
-			FFWD = 4,
-			STOP = 5
-		} // enum PEDAL_FUNCTIONS_
-		/// <summary>
 		/// Static and shared by all instances, so every view writes under the same logger name.
 		/// </summary>
-		public static readonly ILog userPreferencesViewLogger = LogWriter.LogManager.GetCachedLogger("velvoNor.UserPreferences.UserPreferencesView");
+		public static readonly ILog userPreferencesViewLogger = Lib.LogWriter.LogManager.GetCachedLogger("velvoNor.UserPreferences.UserPreferencesView");
 	}
 
 	/// <summary>

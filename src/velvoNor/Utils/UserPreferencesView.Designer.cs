@@ -392,11 +392,11 @@ namespace Velneto.RISr2.velvoNor.Utils {
             }
 
             if (applicationRestart && infrastructureRestart) {
-                Controls.MessageBoxCS.Show("You will need to restart the application for the changes to take effect", "Warning: Application Restart");
+                velvoNor.Controls.MessageBoxCS.Show("You will need to restart the application for the changes to take effect", "Warning: Application Restart");
             } else if (applicationRestart) {
-                Controls.MessageBoxCS.Show("You will need to restart the application for the localization changes to take effect", "Warning: Application Restart");
+                velvoNor.Controls.MessageBoxCS.Show("You will need to restart the application for the localization changes to take effect", "Warning: Application Restart");
             } else if (infrastructureRestart) {
-                Controls.MessageBoxCS.Show("The application will need to be restarted to continue functioning properly after this change", "Warning: Application Restart");
+                velvoNor.Controls.MessageBoxCS.Show("The application will need to be restarted to continue functioning properly after this change", "Warning: Application Restart");
             }
 
             if (schedulingSettingsFormForUserPreferences != null) {
@@ -407,9 +407,9 @@ namespace Velneto.RISr2.velvoNor.Utils {
 
         private void Initialize() {
             this.fontDialog2.ShowEffects = false;
-            cbxLeftPedal.DataSource = Enum.GetNames(typeof(PEDAL_FUNCTIONS_));
-            cbxTopPedal.DataSource = Enum.GetNames(typeof(PEDAL_FUNCTIONS_));
-            cbxRightPedal.DataSource = Enum.GetNames(typeof(PEDAL_FUNCTIONS_));
+            cbxLeftPedal.DataSource = Enum.GetNames(typeof(PEDAL_FUNCTIONS));
+            cbxTopPedal.DataSource = Enum.GetNames(typeof(PEDAL_FUNCTIONS));
+            cbxRightPedal.DataSource = Enum.GetNames(typeof(PEDAL_FUNCTIONS));
 
             if (DesignMode) { btnAppStylist.Visible = false; }
 
