@@ -18,9 +18,19 @@ namespace RIS.Tests.Platform
     {
         private static readonly string Root = Path.Combine(Path.GetTempPath(), "ris-plugins-" + Guid.NewGuid().ToString("N"));
 
-        private static string MakePlugin(string name)
+        static PluginTests()
         {
-            string dir = Path.Combine(FolderHelper.getRISDirectoryPath(FolderHelper.RISFolders.PluginFolder), name);
+            Environment.SetEnvironmentVariable("RIS_DATA_ROOT", Root);
+        }
+
+        private static string PluginDir(string name)
+        {
+            return Path.Combine(FolderHelper.getRISDirectoryPath(FolderHelper.RISFolders.PluginFolder), name);
+        }
+
+        private static string MakePlugin(string name, string installFile = "")
+        {
+            string dir = PluginDir(name);
             Directory.CreateDirectory(dir);
             string source = "public class " + name + "Plugin : RISPlugin.IRISPlugin { public void Start() { System.AppDomain.CurrentDomain.SetData(\"" + name + "\", \"started\"); } }";
             var options = new CompilerParameters(new[] { typeof(IRISPlugin).Assembly.Location }, Path.Combine(dir, name + ".dll"));
@@ -28,35 +38,47 @@ namespace RIS.Tests.Platform
             Assert.Empty(built.Errors);
             File.WriteAllText(Path.Combine(dir, "manifest.xml"),
                 "<PluginConfiguration><Name>" + name + "</Name><Description>Test</Description><VersionNumber>1.0</VersionNumber>" +
-                "<InstallFile></InstallFile><UninstallFile></UninstallFile></PluginConfiguration>");
+                "<InstallFile>" + installFile + "</InstallFile><UninstallFile></UninstallFile></PluginConfiguration>");
             return dir;
         }
 
         [Fact]
         public void LoadPluginsStartsEachPluginFolderExceptOnesMarkedForRemoval()
         {
-            Environment.SetEnvironmentVariable("RIS_DATA_ROOT", Root);
-            try
-            {
-                MakePlugin("Sample");
-                string removed = MakePlugin("Retired");
-                var actions = PreLoadConfigurationHelper.getPreLoadActionsFile();
-                actions.PluginActions.AddPluginActionsRow("Remove", "Regular", removed, "Retired", "");
-                PreLoadConfigurationHelper.saveNewPreLoadActionsFile(actions);
+            MakePlugin("Sample");
+            string removed = MakePlugin("Retired");
+            var actions = PreLoadConfigurationHelper.getPreLoadActionsFile();
+            actions.PluginActions.AddPluginActionsRow("Remove", "Regular", removed, "Retired", "");
+            PreLoadConfigurationHelper.saveNewPreLoadActionsFile(actions);
 
-                PluginIntegrator.Instance.LoadPlugins();
+            PluginIntegrator.Instance.LoadPlugins();
 
-                Assert.Equal("started", AppDomain.CurrentDomain.GetData("Sample"));
-                Assert.IsAssignableFrom<IRISPlugin>(PluginIntegrator.Instance.LoadedPlugins["Sample"]);
-                Assert.Null(AppDomain.CurrentDomain.GetData("Retired"));
-                Assert.False(PluginIntegrator.Instance.LoadedPlugins.ContainsKey("Retired"));
-                Assert.Equal("Remove", PreLoadConfigurationHelper.getPreLoadActionsFile().PluginActions[0].ActionType);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("RIS_DATA_ROOT", null);
-                Directory.Delete(Root, true);
-            }
+            Assert.Equal("started", AppDomain.CurrentDomain.GetData("Sample"));
+            Assert.IsAssignableFrom<IRISPlugin>(PluginIntegrator.Instance.LoadedPlugins["Sample"]);
+            Assert.Null(AppDomain.CurrentDomain.GetData("Retired"));
+            Assert.False(PluginIntegrator.Instance.LoadedPlugins.ContainsKey("Retired"));
+            Assert.Equal("Remove", PreLoadConfigurationHelper.getPreLoadActionsFile().PluginActions[0].ActionType);
+        }
+
+        [Fact]
+        public void PreLoadCleanupInstallsQueuedDownloadsAndRemovesQueuedPlugins()
+        {
+            string old = MakePlugin("Old");
+            string download = MakePlugin("Fresh", "/bin/true");
+            string staged = Path.Combine(FolderHelper.getRISDirectoryPath(FolderHelper.RISFolders.TempDownloadInfected), "Fresh");
+            Directory.Move(download, staged);
+            var actions = PreLoadConfigurationHelper.getPreLoadActionsFile();
+            actions.PluginActions.Clear();
+            actions.PluginActions.AddPluginActionsRow("Remove", "Regular", old, "Old", "");
+            actions.PluginActions.AddPluginActionsRow("Install", "Regular", staged, "Fresh", "/bin/true");
+            PreLoadConfigurationHelper.saveNewPreLoadActionsFile(actions);
+
+            PluginIntegrator.Instance.PreLoadCleanup();
+
+            Assert.False(Directory.Exists(old));
+            Assert.True(File.Exists(Path.Combine(PluginDir("Fresh"), "Fresh.dll")));
+            Assert.False(Directory.Exists(staged));
+            Assert.Equal(0, PreLoadConfigurationHelper.getPreLoadActionsFile().PluginActions.Count);
         }
     }
 }
