@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using Velneto.RISr2.Datastore;
+using Velneto.RISr2.Datastore.WebReference;
 
 namespace Velneto.RISr2.Logging
 {
@@ -6,7 +9,8 @@ namespace Velneto.RISr2.Logging
     /// The event log every screen writes to: Logger.Log(code[, details]) hands the event to a
     /// GUILogger, which looks the code up in the TRACE_EVENT lookup and writes it through
     /// log4net. Until the lookups can be read (no server yet), events are written with their code
-    /// only, and the next event tries the lookups again.
+    /// only, and the next event tries the lookups again; when the server reports the trace
+    /// lookups changed, the next event reads them anew.
     /// </summary>
     public static class Logger
     {
@@ -14,6 +18,7 @@ namespace Velneto.RISr2.Logging
 
         private static readonly BaseLogger mPlainLogger = new PlainLogger();
         private static BaseLogger mLogger;
+        private static bool mWatchingLookups;
         private static readonly object mLock = new object();
 
         private static BaseLogger Implementation
@@ -27,6 +32,11 @@ namespace Velneto.RISr2.Logging
                         try
                         {
                             mLogger = new velvoNor.Logging.GUILogger();
+                            if (!mWatchingLookups)
+                            {
+                                RISDataStore.getInstance().LookupTableChanged += Logger_LookupTableChanged;
+                                mWatchingLookups = true;
+                            }
                         }
                         catch (Exception)
                         {
@@ -35,6 +45,15 @@ namespace Velneto.RISr2.Logging
                     }
                     return mLogger;
                 }
+            }
+        }
+
+        private static void Logger_LookupTableChanged(List<string> lookups)
+        {
+            if (lookups.Contains(new TraceEvent().DataSetName.ToUpper()) || lookups.Contains(new TraceLevel().DataSetName.ToUpper()))
+            {
+                lock (mLock)
+                    mLogger = null;
             }
         }
 

@@ -22,6 +22,7 @@ namespace RIS.Tests.Core
             te.TRACE_PACKAGE.AddTRACE_PACKAGERow(5m, "Preferences");
             te.WriteXml(Path.Combine(folder, te.DataSetName + ".xml"), System.Data.XmlWriteMode.WriteSchema);
             Environment.SetEnvironmentVariable("RIS_DATA_FOLDER", folder);
+            Velneto.RISr2.Datastore.RISDataStore.getInstance().getLookupTableControl();
 
             Hierarchy repo = (Hierarchy)log4net.LogManager.GetRepository(typeof(Logger).Assembly);
             MemoryAppender memory = new MemoryAppender();

@@ -16,7 +16,7 @@ namespace RIS.Tests.Core
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                shown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                shown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && f.Controls.Find(clicks[0], false).Length > 0);
                 if (shown == null)
                     return;
                 timer.Stop();

@@ -15,7 +15,6 @@ namespace RIS.Tests.Core
         [Fact]
         public void MirroredUserControlSwapsSidesForARightToLeftUserOnly()
         {
-            DesignTime.setRuntime();
             UserPreferenceContainer prefs = UserPreferenceContainer.getInstance();
             foreach (bool rtl in new[] { true, false })
             {

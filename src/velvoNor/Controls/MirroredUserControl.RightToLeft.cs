@@ -11,12 +11,12 @@ namespace Velneto.RISr2.velvoNor.Controls
         /// <summary>
         /// When the user's preference is right to left, the control's controls, and those of its
         /// panels, group boxes and tab pages, swap sides through MirrorHelper as it loads, once. A
-        /// nested MirroredUserControl mirrors itself.
+        /// nested MirroredUserControl mirrors itself. Nothing is mirrored in the designer.
         /// </summary>
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            if (!mMirrored && !DesignTime.Check && UserPreferenceContainer.getInstance().RightToLeftSetting)
+            if (!mMirrored && !DesignMode && UserPreferenceContainer.getInstance().RightToLeftSetting)
             {
                 mMirrored = true;
                 MirrorContainer(this);
