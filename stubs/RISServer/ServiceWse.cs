@@ -1,8 +1,11 @@
 // Stands in for the RIS application server: the SOAP web service (…/WS/Service.asmx) behind the generated
 // proxy class Datastore.WebReference.ServiceWse. This in-process replacement does the server's work on
 // DataSet XML files in a data folder named by the app setting or environment variable RIS_DATA_FOLDER:
-// each lookup table is <DataSetName>.xml at the top of the folder; other server data (worklist rows,
-// scan documents, configuration-file contents, report files, logs) lives under Server/.
+// each lookup table is <DataSetName>.xml at the top of the folder (ApplicationUser holds every user with the
+// PasswordGenerator hash and PREFERENCES; ConfigurationFileList the configuration files with their CONTENTS;
+// LookupTableControl.xml the update stamps); other server data lives under Server/ (SiteWorklist.xml,
+// DrFirstNotifications.xml, ScanDocumentList.xml, ScanDocumentDetail.xml, SPSDetail/OrderDetail/PPSDetail/
+// ProtocolDetail.xml, ScheduledReports/, SMUsers.txt, and the logs it writes).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -31,15 +34,25 @@ namespace Velneto.RISr2.Datastore.WebReference
         public bool EnableDecompression { get; set; }
         public int Timeout { get; set; } = 100000;
 
-        /// <summary>The data folder: app setting RIS_DATA_FOLDER, else the environment variable of that name.</summary>
-        public static string DataFolder
+        /// <summary>The data folder setting: app setting RIS_DATA_FOLDER, else the environment variable of that name; null when unset.</summary>
+        public static string DataFolderSetting
         {
             get
             {
                 string folder = ConfigurationManager.AppSettings["RIS_DATA_FOLDER"];
                 if (string.IsNullOrEmpty(folder))
                     folder = Environment.GetEnvironmentVariable("RIS_DATA_FOLDER");
-                if (string.IsNullOrEmpty(folder))
+                return string.IsNullOrEmpty(folder) ? null : folder;
+            }
+        }
+
+        /// <summary>The data folder; a call without one fails as an unreachable server does.</summary>
+        public static string DataFolder
+        {
+            get
+            {
+                string folder = DataFolderSetting;
+                if (folder == null)
                     throw new WebException("The request failed with HTTP status 404: Not Found (no RIS_DATA_FOLDER set).", WebExceptionStatus.ProtocolError);
                 return folder;
             }
@@ -204,11 +217,20 @@ namespace Velneto.RISr2.Datastore.WebReference
             return string.IsNullOrEmpty(nc.Domain) ? nc.UserName : nc.UserName + "@" + nc.Domain;
         }
 
-        /// <summary>The user's own rows of the user table: user, person, resources, groups and scheduling groups.</summary>
+        /// <summary>
+        /// The user's own rows of the user table: user, person, resources, groups and scheduling groups. A user
+        /// who has never saved preferences gets the default ones (a preferences document with one empty GUI row).
+        /// </summary>
         private static ApplicationUser UserDetail(ApplicationUser all, ApplicationUser.APPLICATION_USERRow u)
         {
             ApplicationUser one = new ApplicationUser();
             one.APPLICATION_USER.ImportRow(u);
+            if (u.IsPREFERENCESNull() || u.PREFERENCES.Trim().Length == 0)
+            {
+                Velneto.RISr2.Lib.UserPreferencesDS defaults = new Velneto.RISr2.Lib.UserPreferencesDS();
+                defaults.GUI.AddGUIRow(defaults.GUI.NewGUIRow());
+                one.APPLICATION_USER[0].PREFERENCES = defaults.GetXml();
+            }
             string byPerson = "PERSON_KEY = " + Quote(u.PERSON_KEY);
             CopyRows(all, one, "PERSON", byPerson);
             CopyRows(all, one, "RESOURCE_ID", byPerson);

@@ -17,10 +17,13 @@ namespace RIS.Tests.Platform
         {
             System.IO.Directory.CreateDirectory(mFolder);
             Environment.SetEnvironmentVariable("RIS_DATA_FOLDER", mFolder);
+            new Velneto.RISr2.Datastore.WebReference.AuthItem().WriteXml(System.IO.Path.Combine(mFolder, "AuthItem.xml"), System.Data.XmlWriteMode.WriteSchema);
+            Velneto.RISr2.Datastore.RISDataStore.getInstance().getLookupTableControl(false);
         }
 
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("RIS_DATA_FOLDER", null);
             System.IO.Directory.Delete(mFolder, true);
         }
 

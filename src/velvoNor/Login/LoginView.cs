@@ -1,97 +1,92 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.Windows.Forms;
+using Velneto.RISr2.velvoNor.ControlIntercept;
+using Velneto.RISr2.velvoNor.Utils;
 
 namespace Velneto.RISr2.velvoNor.Login
 {
     /// <summary>
-    /// The login screen: user ID, password, server (typed, or picked when cboWebServers is shown),
-    /// LDAP domain and compression. Its LoginController reads the fields, logs in and sets the
-    /// DialogResult (OK, Retry after a failure the user may correct, Cancel).
+    /// The login window driven by LoginController: user ID, password, LDAP domain, web server and
+    /// compression. Shown with ShowDialog; its DialogResult is OK after a login, Retry when the user has no
+    /// user group and Cancel when switching user was declined. A plain Form, not a FormCS: switching user
+    /// closes every open FormCS.
     /// </summary>
     public class LoginView : Form
     {
-        public TextBox txtUserID;
-        public TextBox txtPassword;
-        public TextBox txtWebServer;
-        public ComboBox cboWebServers;
-        public ComboBox cboDomainLDAP;
-        public CheckBox chkCompression;
-        public Button btn_Login;
-        private Button btnCancel;
-        private Label lblStatus;
+        public TextBox txtUserID = new TextBox { AccessibleName = "UI.Login.UserID" };
+        public TextBox txtPassword = new TextBox { UseSystemPasswordChar = true };
+        public ComboBox cboDomainLDAP = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+        public ComboBox cboWebServers = new ComboBox { Visible = false };
+        public TextBox txtWebServer = new TextBox();
+        public CheckBox chkCompression = new CheckBox { Text = "Compression", AccessibleName = "UI.Login.Compression", AutoSize = true };
+        public Button btn_Login = new Button { Text = "Login", AccessibleName = "UI.Login.Login" };
         private readonly ILoginController mController;
 
         public LoginView()
         {
-            InitializeComponent();
+            Name = "LoginView";
+            Text = "Vue RIS Login";
+            AccessibleName = "UI.Login";
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            StartPosition = FormStartPosition.CenterScreen;
+            MaximizeBox = MinimizeBox = false;
+            ClientSize = new Size(360, 210);
+            AcceptButton = btn_Login;
+            string[] labels = { "User ID:", "Password:", "Domain:", "Web server:" };
+            Control[] fields = { txtUserID, txtPassword, cboDomainLDAP, txtWebServer };
+            for (int i = 0; i < fields.Length; i++)
+            {
+                Controls.Add(new Label { Text = labels[i], AccessibleName = "UI.Login.Label", Location = new Point(12, 15 + i * 32), AutoSize = true });
+                fields[i].SetBounds(100, 12 + i * 32, 245, 23);
+                Controls.Add(fields[i]);
+            }
+            cboWebServers.Bounds = txtWebServer.Bounds;
+            Controls.Add(cboWebServers);
+            chkCompression.Location = new Point(100, 140);
+            btn_Login.SetBounds(265, 170, 80, 28);
+            Controls.AddRange(new Control[] { chkCompression, btn_Login });
+            cboDomainLDAP.DataSource = new List<string> { "NONE" };
+
+            Dictionary<string, string> lastServer = RegistryUtils.getLastUsedWebServerNameAndURL();
+            foreach (string url in lastServer.Values)
+                txtWebServer.Text = url;
+
             mController = new LoginController(this);
-            Activated += delegate { mController.LoginView_Activated(); };
-            btn_Login.Click += delegate { lblStatus.Text = ""; mController.LoginClick(); };
-            cboWebServers.KeyUp += delegate { mController.cboWebServers_KeyUp(); };
-            cboWebServers.KeyDown += (s, e) => mController.cboWebServers_KeyDown(e);
-            chkCompression.CheckedChanged += delegate { mController.compressionCheck(); };
+            btn_Login.Click += btn_Login_Click;
+            Activated += (s, e) => mController.LoginView_Activated();
         }
 
-        /// <summary>The server accepted the user; the lookups and preferences load next.</summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            GUIIntercept.BeforeGUIObjectDisplayed(this, null, GUIIntercept.getRightToLeft(), 0, true);
+            foreach (Control c in Controls)
+                GUIIntercept.BeforeGUIObjectDisplayed(c, null, GUIIntercept.getRightToLeft(), 0, true);
+            FirstTimeLoginInfo.DidIInitializeLoginScreen = true;
+        }
+
+        private void btn_Login_Click(object sender, EventArgs e)
+        {
+            mController.LoginClick();
+            // A user whose password has expired changes it before going on (cancelling ends the program).
+            var user = DialogResult == DialogResult.OK ? UserContext.getInstance().userDetail.APPLICATION_USER[0] : null;
+            if (user != null && !user.IsLAST_PASSWORD_CHANGE_DATENull() && (user.IsPASSWORD_NEVER_EXPIRENull() || user.PASSWORD_NEVER_EXPIRE != "Y") && PasswordTools.PasswordExpired)
+                new PasswordChange(false, true).ShowDialog(this);
+        }
+
+        /// <summary>The server took the credentials: remember the web server for the next start.</summary>
         public void UserLoginSuccessful()
         {
-            lblStatus.Text = "Loading...";
-            lblStatus.Refresh();
+            RegistryUtils.setLastUsedWebServerURL(txtWebServer.Text, cboWebServers.Visible ? cboWebServers.Text : txtWebServer.Text);
         }
 
-        /// <summary>Closes the windows this view opened (a failed login leaves none open).</summary>
+        /// <summary>Closes the windows this one opened (e.g. a password change) after a failed login.</summary>
         public void CloseChildWindows()
         {
-            foreach (Form child in OwnedForms)
-                child.Close();
-        }
-
-        private void InitializeComponent()
-        {
-            TableLayoutPanel layout = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(10) };
-            layout.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
-            layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
-            txtUserID = new TextBox { Name = "txtUserID", AccessibleName = "UI.Login.UserID", Dock = DockStyle.Fill };
-            txtPassword = new TextBox { Name = "txtPassword", AccessibleName = "UI.Login.Password", PasswordChar = '*', Dock = DockStyle.Fill };
-            txtWebServer = new TextBox { Name = "txtWebServer", AccessibleName = "UI.Login.WebServer", Dock = DockStyle.Fill };
-            cboWebServers = new ComboBox { Name = "cboWebServers", Visible = false, Dock = DockStyle.Fill };
-            cboDomainLDAP = new ComboBox { Name = "cboDomainLDAP", DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Fill };
-            chkCompression = new CheckBox { Name = "chkCompression", Text = "Compression", AutoSize = true };
-            btn_Login = new Button { Name = "btn_Login", Text = "&Login", AccessibleName = "UI.Login.Login" };
-            btnCancel = new Button { Name = "btnCancel", Text = "&Cancel", DialogResult = DialogResult.Cancel };
-            lblStatus = new Label { Name = "lblStatus", AutoSize = true };
-            AddRow(layout, "User ID", txtUserID);
-            AddRow(layout, "Password", txtPassword);
-            AddRow(layout, "Server", txtWebServer);
-            AddRow(layout, "", cboWebServers);
-            AddRow(layout, "Domain", cboDomainLDAP);
-            AddRow(layout, "", chkCompression);
-            FlowLayoutPanel buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, Dock = DockStyle.Fill, AutoSize = true };
-            buttons.Controls.Add(btnCancel);
-            buttons.Controls.Add(btn_Login);
-            AddRow(layout, "", buttons);
-            AddRow(layout, "", lblStatus);
-
-            AcceptButton = btn_Login;
-            CancelButton = btnCancel;
-            AccessibleName = "UI.Login.OpenForm";
-            ClientSize = new System.Drawing.Size(380, 240);
-            Controls.Add(layout);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            Name = "LoginView";
-            StartPosition = FormStartPosition.CenterScreen;
-            Text = "Login";
-        }
-
-        private static void AddRow(TableLayoutPanel layout, string label, Control control)
-        {
-            layout.RowCount++;
-            layout.RowStyles.Add(new RowStyle(SizeType.AutoSize));
-            if (label.Length > 0)
-                layout.Controls.Add(new Label { Text = label, AutoSize = true, Anchor = AnchorStyles.Left }, 0, layout.RowCount - 1);
-            layout.Controls.Add(control, 1, layout.RowCount - 1);
+            foreach (Form f in OwnedForms)
+                f.Close();
         }
     }
 }
