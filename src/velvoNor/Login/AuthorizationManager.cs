@@ -30,10 +30,13 @@ namespace Velneto.RISr2.velvoNor.Login
         /// </summary>
         private static AuthLevelEnum GetAuthLevel(ApplicationUser user, string authItemName)
         {
+            // Nobody logged in (e.g. a screen opened before login): nothing is assigned, so no lookup is read.
+            if (user == null || user.USER_X_USER_GROUP.Count == 0)
+                return AuthLevelEnum.Full;
             RISDataStore store = RISDataStore.getInstance();
             AuthItem items = (AuthItem)store.getLookupTable(new AuthItem().DataSetName);
             var item = items.AUTH_ITEM.FirstOrDefault(i => !i.IsNAMENull() && i.NAME == authItemName);
-            if (item == null || user == null || user.USER_X_USER_GROUP.Count == 0)
+            if (item == null)
                 return AuthLevelEnum.Full;
 
             AuthAssignment assignments = (AuthAssignment)store.getLookupTable(new AuthAssignment().DataSetName);
