@@ -1049,12 +1049,14 @@ namespace Velneto.RISr2.DictationControl
 
 
 		/// <summary>
-		/// A System.Timers.Timer raises Elapsed on a thread-pool thread, not on the UI thread. It
-		/// is created stopped and started only by seekStart.
+		/// A System.Timers.Timer raises Elapsed on a thread-pool thread; with a control to hand, the
+		/// ticks are run one after another on its UI thread. It is created stopped and started only
+		/// by seekStart.
 		/// </summary>
 		private void initSeekTimer(int aVal)
         {
             mSeekTimer = new System.Timers.Timer();
+            mSeekTimer.SynchronizingObject = mSoundRecorderUI;
             mSeekTimer.Interval = aVal;
             mSeekTimer.Elapsed += new System.Timers.ElapsedEventHandler(seekTimer_Tick);
             mSeekTimer.Stop();
@@ -1122,12 +1124,14 @@ namespace Velneto.RISr2.DictationControl
 		/// <summary>
 		/// Each tick of a continuous seek. For the "mciRecordingSystem" engine it moves the seek
 		/// position one step itself. Other engines wind on their own, so this only refreshes the
-		/// position from them.
+		/// position from them. A tick queued before the seek ended is dropped.
 		/// </summary>
 		private void seekTimer_Tick(object sender, System.Timers.ElapsedEventArgs e)
         {
 			if(mRecordingSystem.GetType().Name == "mciRecordingSystem") 
 			{
+                if (mSeekDirection == SeekDirection.NOTSEEKING)
+                    return;
                 // The step comes from seekStart: the integer value of the direction times
                 // mSeekChange. For example, a direction value of 1 with the default 1000 moves the
                 // target 1000 ahead on every tick.
@@ -1149,7 +1153,9 @@ namespace Velneto.RISr2.DictationControl
                 // Note: This is normally done in onSeekEvent but has been disabled in onPlayEvent
                 mHoldUpdatedEvents = false;
                 update();
-                mHoldUpdatedEvents = true;
+                // update() ends the seek itself at either end; the events are held again only
+                // while it still runs.
+                mHoldUpdatedEvents = mSeekDirection != SeekDirection.NOTSEEKING;
 
                 // Do this only if the acoustic feedback is enabled
                 if (mRecordingSystem.AcousticFeedback)

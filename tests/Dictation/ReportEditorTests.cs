@@ -2,13 +2,31 @@ using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Velneto.RISr2.Datastore.WebReference;
+using Velneto.RISr2.r2Transcription;
+using Velneto.RISr2.velvoNor.Utils;
+using WordProxyInf;
 using Xunit;
 
 namespace RIS.Tests.Dictation
 {
     [Collection("RIS data folder")]
-    public class ReportEditorTests
+    public class ReportEditorTests : IDisposable
     {
+        readonly string Folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ris-data-" + Guid.NewGuid().ToString("N"))).FullName;
+
+        readonly ApplicationUser SignedIn = UserContext.getInstance().userDetail;
+
+        public ReportEditorTests() => Environment.SetEnvironmentVariable("RIS_DATA_FOLDER", Folder);
+
+        public void Dispose()
+        {
+            UserContext.getInstance().userDetail = SignedIn;
+            Directory.Delete(Folder, true);
+        }
+
         static readonly string TestDir = Path.GetDirectoryName(new Uri(typeof(ReportEditorTests).Assembly.CodeBase).LocalPath);
 
         // WordProxyFactory reads r2WordProxy.dll from the program's folder, so it runs in a small host
@@ -61,14 +79,52 @@ class Host { [STAThread] static void Main(string[] a) {
         [Fact]
         public void GlobalSchemaNodesAreTheServerReportSchemaElementNames()
         {
-            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ris-data-" + Guid.NewGuid().ToString("N"))).FullName;
-            Environment.SetEnvironmentVariable("RIS_DATA_FOLDER", folder);
-            var rse = new Velneto.RISr2.Datastore.WebReference.ReportSchemaElement();
+            var rse = new ReportSchemaElement();
             rse.REPORT_SCHEMA_ELEMENT.AddREPORT_SCHEMA_ELEMENTRow(2, "Impression");
             rse.REPORT_SCHEMA_ELEMENT.AddREPORT_SCHEMA_ELEMENTRow(1, "Findings");
-            rse.WriteXml(Path.Combine(folder, rse.DataSetName + ".xml"), System.Data.XmlWriteMode.WriteSchema);
-            Assert.Equal(new[] { "Impression", "Findings" }, WordProxyInf.WordProxyFactory.GetAllGlobalSchemaNodes());
-            Directory.Delete(folder, true);
+            rse.WriteXml(Path.Combine(Folder, rse.DataSetName + ".xml"), System.Data.XmlWriteMode.WriteSchema);
+            Assert.Equal(new[] { "Impression", "Findings" }, WordProxyFactory.GetAllGlobalSchemaNodes());
+        }
+
+        static void SignIn(string userId, string preferences)
+        {
+            var user = new ApplicationUser();
+            var u = user.APPLICATION_USER.NewAPPLICATION_USERRow();
+            u.PERSON_KEY = 91; u.APPLICATION_USER_KEY = 910; u.USERID = userId; u.PASSWORD = "x"; u.FILE_SCHEMA = 1;
+            u.PREFERENCES = "<UserPreferencesDS><GUI>" + preferences + "</GUI></UserPreferencesDS>";
+            user.APPLICATION_USER.AddAPPLICATION_USERRow(u);
+            UserContext.getInstance().userDetail = user;
+        }
+
+        [Fact]
+        public void ContainerHostsTheEditorWithTheUsersSettingsWhileSignedIn()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "report-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(file, "Impression: no change");
+            Type editorType = System.Reflection.Assembly.LoadFrom(Path.Combine(TestDir, "r2WordProxy.dll")).GetType("r2WordProxy.WordProxy");
+            var editor = (IReportingSystem)Activator.CreateInstance(editorType);
+            editor.Open(file);
+            SignIn("DICT", "<DocumentZoom>150</DocumentZoom>");
+            using (var form = new Form())
+            {
+                var container = new ReportingSystemViewerContainer();
+                form.Controls.Add(container);
+                form.Show();
+                container.ReportingSystem = editor;
+                container.PerformLayout();
+                Control hosted = container.Controls.Cast<Control>().Single();
+                Assert.Same(editor.ProvideEditorControl(), hosted);
+                Assert.Equal((DockStyle.Fill, "Impression: no change"), (hosted.Dock, hosted.Text));
+                Assert.Equal(150, container.DocumentZoom);
+
+                container.ReportingSystem = null;
+                Assert.True(hosted.IsDisposed);
+                Assert.Equal(100, container.DocumentZoom);
+
+                SignIn("R2CONFIG", "");           // the configuration account is not a signed-in user
+                container.ReportingSystem = (IReportingSystem)Activator.CreateInstance(editorType);
+                Assert.Null(container.ReportingSystem);
+            }
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using Velneto.RISr2.velvoNor.Utils;
+using WordProxyInf;
 
 namespace Velneto.RISr2.velvoNor.Reporting
 {
@@ -23,6 +25,20 @@ namespace Velneto.RISr2.velvoNor.Reporting
                 Directory.CreateDirectory(path);
                 return path + Path.DirectorySeparatorChar;
             }
+        }
+
+        /// <summary>
+        /// Applies the signed-in user's editor preferences to a newly hosted editor: the document
+        /// layout, shading of user inputs, full screen, background colour and zoom.
+        /// </summary>
+        public static void LoadSettings(IReportingSystem aReportingSystem)
+        {
+            UserPreferenceContainer preferences = UserPreferenceContainer.getInstance();
+            aReportingSystem.WordDocumentLayout = preferences.WordDocumentLayout;
+            aReportingSystem.ShadeUserInputs = preferences.ShadeUserInputs;
+            aReportingSystem.FullScreen = preferences.FullScreen;
+            aReportingSystem.BackgroundColor = preferences.BackgroundColor;
+            aReportingSystem.Zoom = preferences.DocumentZoom;
         }
     }
 }
