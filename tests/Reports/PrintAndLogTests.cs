@@ -18,6 +18,7 @@ namespace RIS.Tests.Reports
         [Fact]
         public void ThePrinterIsTheLastOneUsedElseTheManagementReportsDefault()
         {
+            ReportsData.LogOn();
             string report = "R" + Guid.NewGuid().ToString("N");
             string saved = RegistryUtils.getDefaultPrinter("Management Reports");
             try
@@ -38,6 +39,16 @@ namespace RIS.Tests.Reports
             {
                 RegistryUtils.setDefaultPrinter("Management Reports", saved);
             }
+        }
+
+        [Fact]
+        public void PrintingAsksForThePrinterPrintsAndRemembersIt()
+        {
+            ReportsData.LogOn();
+            RegistryUtils.setLastReportPrinter("Alpha", "");
+            Dialogs.Answer("OK"); // the printer dialog; Alpha has no parameters to ask for
+            MgmtRptsUtils.PrintReportWithPrompting("alpha.rpt", "Alpha");
+            Assert.Equal(PrinterSettings.InstalledPrinters[0], RegistryUtils.getLastReportPrinter("Alpha"));
         }
 
         [Fact]
