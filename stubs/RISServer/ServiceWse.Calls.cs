@@ -272,14 +272,15 @@ namespace Velneto.RISr2.Datastore.WebReference
             }
         }
 
-        /// <summary>One scanned document of the patient, with its contents (Server/ScanDocumentDetail.xml).</summary>
+        /// <summary>A stored scan document of the person, with its contents (Server/ScanDocumentDetail.xml); 500 when there is none.</summary>
         public ScanDocumentDetail getScanDocument(decimal personKey, decimal scanDocumentKey)
         {
-            ScanDocumentDetail all = (ScanDocumentDetail)ReadServer("ScanDocumentDetail");
-            ScanDocumentDetail result = new ScanDocumentDetail();
-            CopyRows(all, result, "SCAN_DOCUMENT", "SCAN_DOCUMENT_KEY = " + Quote(scanDocumentKey) + " AND PERSON_KEY = " + Quote(personKey));
-            result.AcceptChanges();
-            return result;
+            ScanDocumentDetail one = new ScanDocumentDetail();
+            CopyRows(ReadServer("ScanDocumentDetail"), one, "SCAN_DOCUMENT", "PERSON_KEY = " + Quote(personKey) + " AND SCAN_DOCUMENT_KEY = " + Quote(scanDocumentKey));
+            one.AcceptChanges();
+            if (one.SCAN_DOCUMENT.Count == 0)
+                throw Refusal(500, "Internal Server Error (no scan document " + scanDocumentKey + ")");
+            return one;
         }
 
         /// <summary>Adds a row to the scanned-document print log (Server/ScanDocumentLog.xml).</summary>
