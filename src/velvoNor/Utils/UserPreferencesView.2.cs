@@ -113,6 +113,7 @@ namespace Velneto.RISr2.velvoNor.Utils
       InitializeComponent();
 
         fillAutoPopupCheckListBox();
+      DesignMode = false;
 
       mPreferences = UserPreferenceContainer.getInstance(aUserKey);
 
@@ -140,14 +141,16 @@ namespace Velneto.RISr2.velvoNor.Utils
 
       if (mPreferences != null)
       {
+        modalityScheduloingGroupsTable = mPreferences.mStoredDS.USER_X_MOD_SCHED_GROUP;
         getAvailableLanguages(null);
 
         Initialize();
 
         scrl_WindingSpeed.KeyPress += scrl_WindingSpeed_KeyPress;
         scrl_DoubleClickSpeed.KeyPress += scrl_DoubleClickSpeed_KeyPress;
+        cbxAppointmentCalendarSortOrder.SelectionChangeCommitted += cbxAppointmentCalendarSortOrder_SelectionChangeCommitted;
+        LoadScanningPreferences();
       }
-      LoadScanningPreferences();
       Logger.Log(102020, "Load End: " + DateTime.Now.TimeOfDay);
     }
 
@@ -158,7 +161,8 @@ namespace Velneto.RISr2.velvoNor.Utils
       InitializeComponent();
 
         fillAutoPopupCheckListBox();
-        
+      DesignMode = false;
+
       mPreferences = UserPreferenceContainer.getInstance(aApplicationUser);
 
       // Load datasets of modality schedule group

@@ -157,7 +157,6 @@ namespace Velneto.RISr2.velvoNor.Utils {
             syncValues(false);
             if (!DesignMode) //this is being allowed to throw in order for the error message to correctly identify the user not having rights to save
                 mPreferences.saveUserPreferences(false);
-            mPreferences = UserPreferenceContainer.getInstance();
 
         }
 
@@ -197,7 +196,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
             mPreferences.STATCaseWarningEnabled = this.chkbSTATWarning.Checked;
             mPreferences.AutoOpenSTATCase = this.chkbAutoOpenSTATCase.Checked;
             mPreferences.DraftReadMammoByDefault = this.chkbDraftReadMammo.Checked;
-            if (chkExternalReporting.Enabled && chkExternalReporting.Visible) {
+            if (chkExternalReporting.Enabled && GUIConfiguration.getInstance().UseExternalReporting == "P") {
                 if (chkExternalReporting.Checked != mPreferences.UseExternalReporting) { applicationRestart = true; }
                 mPreferences.UseExternalReporting = this.chkExternalReporting.Checked;
             }

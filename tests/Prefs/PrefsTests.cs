@@ -1,0 +1,152 @@
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using RIS.Tests.Login;
+using Velneto.RISr2.Datastore.WebReference;
+using Velneto.RISr2.velvoNor.User_Preferences;
+using Velneto.RISr2.velvoNor.Utils;
+using Xunit;
+
+namespace RIS.Tests.Prefs
+{
+    [Collection("RIS data folder")]
+    public class PrefsTests : PrefsData
+    {
+        private static T Ctl<T>(UserPreferencesView v, string name)
+        {
+            return (T)typeof(UserPreferencesView).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(v);
+        }
+
+        private static UserPreferencesView Host(UserPreferencesView v)
+        {
+            Form f = new Form { Width = 760, Height = 640 };
+            v.Dock = DockStyle.Fill;
+            f.Controls.Add(v);
+            f.Show();
+            return v;
+        }
+
+        /// <summary>Edits one setting on each of the five tabs.</summary>
+        private static void Edit(UserPreferencesView v)
+        {
+            Ctl<CheckBox>(v, "chk_MenuBarVisible").Checked = false;
+            Ctl<CheckBox>(v, "chkHideUnavailableModalites").Checked = true;
+            Ctl<NumericUpDown>(v, "scrl_WindingSpeed").Value = 7;
+            Ctl<CheckBox>(v, "chkUsePrintRules").Checked = true;
+            Ctl<CheckBox>(v, "chkDisplayAlwaysOnTop").Checked = true;
+            Ctl<ComboBox>(v, "cmbLanguage").SelectedValue = 1m;
+        }
+
+        private static void AssertEdited(UserPreferenceContainer p)
+        {
+            Assert.False(p.MenuBarVisible);
+            Assert.True(p.HideUnavailableModalites && p.PrintRules && p.DisplayScanDocsAlwaysOnTop);
+            Assert.Equal(7, p.GetRecorderSettings.WindingSpeed);
+            Assert.Equal(1m, p.LocalizationLanguageKey);
+        }
+
+        [Fact]
+        public void OwnPreferencesAreSavedAndShownOnReopening()
+        {
+            UserPreferencesView v = Host(new UserPreferencesView());
+            Assert.True(Ctl<CheckBox>(v, "chk_MenuBarVisible").Checked);
+            Edit(v);
+            Dialogs.Answer(v.saveValues);
+
+            UserPreferenceContainer stored = UserPreferenceContainer.getInstance(Stored("ANN"));
+            AssertEdited(stored);
+            UserPreferencesView again = Host(new UserPreferencesView());
+            Assert.False(Ctl<CheckBox>(again, "chk_MenuBarVisible").Checked);
+            Assert.Equal(7m, Ctl<NumericUpDown>(again, "scrl_WindingSpeed").Value);
+            Assert.Equal(1m, Ctl<ComboBox>(again, "cmbLanguage").SelectedValue);
+
+            // getValues changes the cache only
+            Ctl<CheckBox>(again, "chkUsePrintRules").Checked = false;
+            again.getValues();
+            Assert.False(UserPreferenceContainer.getInstance().PrintRules);
+            Assert.True(UserPreferenceContainer.getInstance(Stored("ANN")).PrintRules);
+        }
+
+        [Fact]
+        public void AnAdministratorEditsAnotherUsersPreferences()
+        {
+            UserPreferencesView byId = Host(new UserPreferencesView("BOB"));
+            byId.getModalityScheduleGroupInfo(null, byId.modSchedGroupPerUser(8), 8);
+            Edit(byId);
+            Dialogs.Answer(byId.saveValues);
+            AssertEdited(UserPreferenceContainer.getInstance(Stored("BOB")));
+            Assert.True(UserPreferenceContainer.getInstance(Stored("ANN")).MenuBarVisible);
+            Assert.Contains("<PrintRules>true</PrintRules>", byId.getUserPreferences());
+
+            ApplicationUser bob = Stored("BOB");
+            UserPreferencesView byUser = Host(new UserPreferencesView(bob));
+            byUser.getModalityScheduleGroupInfo(null, byUser.modSchedGroupPerUser(8), 8);
+            Assert.False(Ctl<CheckBox>(byUser, "chk_MenuBarVisible").Checked);
+            Ctl<CheckBox>(byUser, "chk_MenuBarVisible").Checked = true;
+            Ctl<ComboBox>(byUser, "cmbDefaultPatientClass").SelectedValue = "12";
+            byUser.getValues();
+            Assert.Contains("<MenuBarVisible>true</MenuBarVisible>", bob.APPLICATION_USER[0].PREFERENCES);
+            Assert.Contains("<DefaultPatientClass>12</DefaultPatientClass>", byUser.getUserPreferences());
+            Dialogs.Answer(byUser.saveValues);
+            Assert.True(UserPreferenceContainer.getInstance(Stored("BOB")).MenuBarVisible);
+        }
+
+        [Fact]
+        public void AtMostOneGroupIsTheDefaultAndNoneGivesMinusOne()
+        {
+            UserPreferencesView v = new UserPreferencesView();
+            Assert.Equal(1m, v.DefaultModalityScheduleGroupKey);
+            Assert.Equal("5", v.DefaultSchedulingGroupStudyFilters);
+            v.DefaultModalityScheduleGroupKey = 2;
+            Assert.Equal(new[] { "N", "Y" }, v.modalityScheduloingGroupsTable.Select(g => g.IS_DEFAULT).ToArray());
+            Assert.Equal("", v.DefaultSchedulingGroupStudyFilters);
+            v.DefaultModalityScheduleGroupKey = 99;
+            Assert.Equal(-1m, v.DefaultModalityScheduleGroupKey);
+            v.DefaultSchedulingGroupStudyFilters = "6";
+            Assert.Equal("", v.DefaultSchedulingGroupStudyFilters);
+            Assert.Equal(-1m, new UserPreferencesView("BOB").DefaultModalityScheduleGroupKey);
+        }
+
+        [Fact]
+        public void TheCogButtonSetsTheDefaultGroupAndItsStudyFilters()
+        {
+            UserPreferencesView v = Host(new UserPreferencesView());
+            bool changed = false;
+            string shown = null;
+            v.OnSchedulingSettingsChanges += delegate { changed = true; };
+            Button cog = Ctl<Button>(v, "btnSchedulingSettings");
+            Control page = cog;
+            while (!(page is TabPage)) page = page.Parent;
+            ((TabControl)page.Parent).SelectedTab = (TabPage)page;
+            Dialogs.Handle(() => cog.PerformClick(), f =>
+            {
+                var s = (SchedulingSettingsFormForUserPreferences)f;
+                shown = s.DefaultModalitySchedulingGroup + ":" + s.DefaultOrgStructureFilters;
+                s.DefaultModalitySchedulingGroup = 2;
+                s.DefaultOrgStructureFilters = "5,6";
+                ((Button)f.AcceptButton).PerformClick();
+            });
+            Assert.Equal("1:5", shown);
+            Assert.True(changed);
+            Assert.Equal(2m, v.DefaultModalityScheduleGroupKey);
+            Assert.Equal("MR", Ctl<Label>(v, "labelDefaultSchedulingGroupName").Text);
+            Dialogs.Answer(v.saveValues);
+            var groups = Stored("ANN").USER_X_MOD_SCHED_GROUP;
+            Assert.Equal("5,6", groups.Single(g => g.IS_DEFAULT == "Y" && g.MODALITY_SCHEDULE_GROUP_KEY == 2).DEFAULT_MOD_ORG_FILTER);
+        }
+
+        [Fact]
+        public void PatientClassesOfferedAreTheActiveOnesOfTheUsersGroups()
+        {
+            UserPreferencesView v = new UserPreferencesView();
+            ComboBox classes = Ctl<ComboBox>(v, "cmbDefaultPatientClass");
+            string Offered() => string.Join(",", ((DataTable)classes.DataSource).Rows.Cast<DataRow>().Select(r => r["DESCRIPTION"]).OrderBy(x => x));
+            Assert.Equal("Inpatient,Outpatient", Offered());
+            v.getModalityScheduleGroupInfo(null, v.modSchedGroupPerUser(8), 8);
+            Assert.Equal("Emergency", Offered());
+            v.getModalityScheduleGroupInfo(null, new decimal[0], 9);
+            Assert.Equal("Emergency,Inpatient,Outpatient", Offered());
+        }
+    }
+}
