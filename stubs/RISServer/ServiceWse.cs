@@ -1,8 +1,11 @@
 // Stands in for the RIS application server: the SOAP web service (…/WS/Service.asmx) behind the generated
 // proxy class Datastore.WebReference.ServiceWse. This in-process replacement does the server's work on
 // DataSet XML files in a data folder named by the app setting or environment variable RIS_DATA_FOLDER:
-// each lookup table is <DataSetName>.xml at the top of the folder; other server data (worklist rows,
-// scan documents, configuration-file contents, report files, logs) lives under Server/.
+// each lookup table is <DataSetName>.xml at the top of the folder (ApplicationUser holds every user with the
+// PasswordGenerator hash and PREFERENCES; ConfigurationFileList the configuration files with their CONTENTS;
+// LookupTableControl.xml the update stamps); other server data lives under Server/ (SiteWorklist.xml,
+// DrFirstNotifications.xml, ScanDocumentList.xml, ScanDocumentDetail.xml, SPSDetail/OrderDetail/PPSDetail/
+// ProtocolDetail.xml, ScheduledReports/, SMUsers.txt, and the logs it writes).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -31,15 +34,25 @@ namespace Velneto.RISr2.Datastore.WebReference
         public bool EnableDecompression { get; set; }
         public int Timeout { get; set; } = 100000;
 
-        /// <summary>The data folder: app setting RIS_DATA_FOLDER, else the environment variable of that name.</summary>
-        public static string DataFolder
+        /// <summary>The data folder setting: app setting RIS_DATA_FOLDER, else the environment variable of that name; null when unset.</summary>
+        public static string DataFolderSetting
         {
             get
             {
                 string folder = ConfigurationManager.AppSettings["RIS_DATA_FOLDER"];
                 if (string.IsNullOrEmpty(folder))
                     folder = Environment.GetEnvironmentVariable("RIS_DATA_FOLDER");
-                if (string.IsNullOrEmpty(folder))
+                return string.IsNullOrEmpty(folder) ? null : folder;
+            }
+        }
+
+        /// <summary>The data folder; a call without one fails as an unreachable server does.</summary>
+        public static string DataFolder
+        {
+            get
+            {
+                string folder = DataFolderSetting;
+                if (folder == null)
                     throw new WebException("The request failed with HTTP status 404: Not Found (no RIS_DATA_FOLDER set).", WebExceptionStatus.ProtocolError);
                 return folder;
             }
