@@ -92,7 +92,7 @@ namespace RIS.Tests.Prefs
             return ((ServiceWse)RISDataStore.getInstance()).getUserDetailByUserID(userId);
         }
 
-        private static void Store(DataSet ds)
+        protected static void Store(DataSet ds)
         {
             ds.WriteXml(Path.Combine(Environment.GetEnvironmentVariable("RIS_DATA_FOLDER"), ds.DataSetName + ".xml"), XmlWriteMode.WriteSchema);
             RISDataStore.getInstance().getLookupTableControl(false);

@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using RIS.Tests.Login;
 using Velneto.RISr2.Datastore.WebReference;
+using Velneto.RISr2.Lib;
 using Velneto.RISr2.velvoNor.User_Preferences;
 using Velneto.RISr2.velvoNor.Utils;
 using Xunit;
@@ -34,6 +35,7 @@ namespace RIS.Tests.Prefs
             Ctl<CheckBox>(v, "chkHideUnavailableModalites").Checked = true;
             Ctl<NumericUpDown>(v, "scrl_WindingSpeed").Value = 7;
             Ctl<CheckBox>(v, "chkUsePrintRules").Checked = true;
+            Ctl<ComboBox>(v, "cbxWordDocumentLayout").SelectedIndex = 1;
             Ctl<CheckBox>(v, "chkDisplayAlwaysOnTop").Checked = true;
             Ctl<ComboBox>(v, "cmbLanguage").SelectedValue = 1m;
         }
@@ -44,6 +46,7 @@ namespace RIS.Tests.Prefs
             Assert.True(p.HideUnavailableModalites && p.PrintRules && p.DisplayScanDocsAlwaysOnTop);
             Assert.Equal(7, p.GetRecorderSettings.WindingSpeed);
             Assert.Equal(1m, p.LocalizationLanguageKey);
+            Assert.Equal(WordDocumentLayoutTypes.Normal, p.WordDocumentLayout);
         }
 
         [Fact]
@@ -60,6 +63,7 @@ namespace RIS.Tests.Prefs
             Assert.False(Ctl<CheckBox>(again, "chk_MenuBarVisible").Checked);
             Assert.Equal(7m, Ctl<NumericUpDown>(again, "scrl_WindingSpeed").Value);
             Assert.Equal(1m, Ctl<ComboBox>(again, "cmbLanguage").SelectedValue);
+            Assert.Equal("Normal", Ctl<ComboBox>(again, "cbxWordDocumentLayout").SelectedItem);
 
             // getValues changes the cache only
             Ctl<CheckBox>(again, "chkUsePrintRules").Checked = false;
@@ -134,6 +138,19 @@ namespace RIS.Tests.Prefs
             Dialogs.Answer(v.saveValues);
             var groups = Stored("ANN").USER_X_MOD_SCHED_GROUP;
             Assert.Equal("5,6", groups.Single(g => g.IS_DEFAULT == "Y" && g.MODALITY_SCHEDULE_GROUP_KEY == 2).DEFAULT_MOD_ORG_FILTER);
+        }
+
+        [Fact]
+        public void MovingAUserToExternalReportingIsCheckedWithTheServerAndSaved()
+        {
+            Store(Table(new Configuration(), "CONFIGURATION", "NAME,VALUE", "PasswordMinLength", "6", "UseExternalReporting", "P"));
+            UserPreferencesView v = Host(new UserPreferencesView("BOB"));
+            v.getModalityScheduleGroupInfo(null, v.modSchedGroupPerUser(8), 8);
+            var seen = Dialogs.Answer(() => Ctl<CheckBox>(v, "chkExternalReporting").Checked = true, "Yes");
+            Assert.Contains("Vue Reporting", seen.Single());
+            Assert.False(Ctl<CheckBox>(v, "chkSmEnabled").Enabled);
+            Dialogs.Answer(v.saveValues);
+            Assert.True(UserPreferenceContainer.getInstance(Stored("BOB")).UseExternalReporting);
         }
 
         [Fact]

@@ -313,7 +313,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
                     // Setting index 2 raises SelectedIndexChanged, which leaves the checkbox
                     // checked because the index is 2.
                     this.cbxWordDocumentLayout.SelectedIndex = 2;
-                    this.cbxWordDocumentLayout.SelectedItem = WordDocumentLayoutTypes.WebPreview;
+                    this.cbxWordDocumentLayout.SelectedItem = WordDocumentLayoutTypes.WebPreview.ToString();
                 }
             }
         }

@@ -37,7 +37,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
         }
         private void SelectDefaultWordDocumentLayout() {
             cbxWordDocumentLayout.SelectedIndex = (int)mPreferences.WordDocumentLayout;
-            cbxWordDocumentLayout.SelectedItem = mPreferences.WordDocumentLayout;
+            cbxWordDocumentLayout.SelectedItem = mPreferences.WordDocumentLayout.ToString();
             chkWebPreview.Checked = false;
             if (mPreferences.WordDocumentLayout == WordDocumentLayoutTypes.WebPreview) {
                 chkWebPreview.Checked = true;
