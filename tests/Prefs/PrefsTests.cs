@@ -28,6 +28,15 @@ namespace RIS.Tests.Prefs
             return v;
         }
 
+        /// <summary>Clicks the button with its tab on top.</summary>
+        private static void Click(Button b)
+        {
+            Control page = b;
+            while (!(page is TabPage)) page = page.Parent;
+            ((TabControl)page.Parent).SelectedTab = (TabPage)page;
+            b.PerformClick();
+        }
+
         /// <summary>Edits one setting on each of the five tabs.</summary>
         private static void Edit(UserPreferencesView v)
         {
@@ -119,11 +128,7 @@ namespace RIS.Tests.Prefs
             bool changed = false;
             string shown = null;
             v.OnSchedulingSettingsChanges += delegate { changed = true; };
-            Button cog = Ctl<Button>(v, "btnSchedulingSettings");
-            Control page = cog;
-            while (!(page is TabPage)) page = page.Parent;
-            ((TabControl)page.Parent).SelectedTab = (TabPage)page;
-            Dialogs.Handle(() => cog.PerformClick(), f =>
+            Dialogs.Handle(() => Click(Ctl<Button>(v, "btnSchedulingSettings")), f =>
             {
                 var s = (SchedulingSettingsFormForUserPreferences)f;
                 shown = s.DefaultModalitySchedulingGroup + ":" + s.DefaultOrgStructureFilters;
@@ -151,6 +156,22 @@ namespace RIS.Tests.Prefs
             Assert.False(Ctl<CheckBox>(v, "chkSmEnabled").Enabled);
             Dialogs.Answer(v.saveValues);
             Assert.True(UserPreferenceContainer.getInstance(Stored("BOB")).UseExternalReporting);
+        }
+
+        [Fact]
+        public void ReportHelperPanelsAreTakenOnlyWithOK()
+        {
+            UserPreferencesView v = Host(new UserPreferencesView());
+            foreach (string answer in new[] { "Cancel", "OK" })
+            {
+                Dialogs.Handle(() => Click(Ctl<Button>(v, "btnCustomizeReportHelper")), f =>
+                {
+                    f.Controls.OfType<CheckBox>().Single(c => c.Text == "Decision Tree").Checked = true;
+                    f.Controls.OfType<Button>().Single(b => b.Text == answer).PerformClick();
+                });
+                Dialogs.Answer(v.saveValues);
+                Assert.Equal(answer == "OK", UserPreferenceContainer.getInstance(Stored("ANN")).ShowDecisionTree);
+            }
         }
 
         [Fact]
