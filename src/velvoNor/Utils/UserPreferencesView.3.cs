@@ -356,7 +356,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
                 this.mCustomizeReportHelper.Templates = this.mPreferences.ShowTemplates;
                 // Voice commands are always off when side-by-side reporting is available to the
                 // user, whatever the stored preference says.
-                this.mCustomizeReportHelper.VoiceCommands = !ReportingModeHelper.IsSideBySideReportingAvailableForUser() ? this.mPreferences.ShowVoiceCommands : false;
+                this.mCustomizeReportHelper.VoiceCommands = !ReportingModeHelper.IsSideBySideReportingAvailableForUser(this.mPreferences.UseExternalReporting) ? this.mPreferences.ShowVoiceCommands : false;
                 this.mCustomizeReportHelper.RadDataWindow = this.mPreferences.ShowRadiologistSummaryDW;
                 this.mCustomizeReportHelper.TabNameFontName = this.mPreferences.ReportTabNameFont;
                 this.mCustomizeReportHelper.TabNameFontSize = this.mPreferences.ReportTabNameFontSize;
