@@ -313,7 +313,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
                     // Setting index 2 raises SelectedIndexChanged, which leaves the checkbox
                     // checked because the index is 2.
                     this.cbxWordDocumentLayout.SelectedIndex = 2;
-                    this.cbxWordDocumentLayout.SelectedItem = WordDocumentLayoutTypes.WebPreview;
+                    this.cbxWordDocumentLayout.SelectedItem = WordDocumentLayoutTypes.WebPreview.ToString();
                 }
             }
         }
@@ -356,7 +356,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
                 this.mCustomizeReportHelper.Templates = this.mPreferences.ShowTemplates;
                 // Voice commands are always off when side-by-side reporting is available to the
                 // user, whatever the stored preference says.
-                this.mCustomizeReportHelper.VoiceCommands = !ReportingModeHelper.IsSideBySideReportingAvailableForUser() ? this.mPreferences.ShowVoiceCommands : false;
+                this.mCustomizeReportHelper.VoiceCommands = !ReportingModeHelper.IsSideBySideReportingAvailableForUser(this.mPreferences.UseExternalReporting) ? this.mPreferences.ShowVoiceCommands : false;
                 this.mCustomizeReportHelper.RadDataWindow = this.mPreferences.ShowRadiologistSummaryDW;
                 this.mCustomizeReportHelper.TabNameFontName = this.mPreferences.ReportTabNameFont;
                 this.mCustomizeReportHelper.TabNameFontSize = this.mPreferences.ReportTabNameFontSize;
