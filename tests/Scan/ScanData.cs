@@ -22,6 +22,7 @@ namespace RIS.Tests.Scan
         public static string UseFolder(params DataSet[] server)
         {
             string dir = Path.Combine(Path.GetTempPath(), "ris-scan-" + Guid.NewGuid().ToString("N"));
+            folder = dir;
             Directory.CreateDirectory(Path.Combine(dir, "Server"));
             Directory.CreateDirectory(Path.Combine(dir, "Scanner"));
             ScanDocTypeDetail types = new ScanDocTypeDetail();
@@ -66,12 +67,17 @@ namespace RIS.Tests.Scan
         private static object previousUser;
         private static bool signedIn;
 
-        /// <summary>Gives the current user back to the tests that ran before.</summary>
+        private static string folder;
+
+        /// <summary>Gives the current user back to the tests that ran before and removes the data folder.</summary>
         public static void SignOut()
         {
             if (signedIn)
                 CurrentUserField.SetValue(null, previousUser);
             signedIn = false;
+            if (folder != null)
+                Directory.Delete(folder, true);
+            folder = null;
         }
 
         private static void AddType(ScanDocTypeDetail ds, decimal key, string name, decimal palette, string right)
