@@ -19,7 +19,7 @@ namespace RIS.Tests.Login
     /// </summary>
     public class LoginData : IDisposable
     {
-        protected const string Url = "http://127.0.0.1:1/RIS/WS/Service.asmx";
+        internal const string Url = "http://127.0.0.1:1/RIS/WS/Service.asmx";
         protected readonly string Folder = Path.Combine(Path.GetTempPath(), "ris-login-" + Guid.NewGuid().ToString("N"));
 
         public LoginData()
@@ -65,7 +65,7 @@ namespace RIS.Tests.Login
         }
 
         /// <summary>Fills the table with rows of the named columns, values given row after row.</summary>
-        protected static T Table<T>(T ds, string table, string columns, params object[] values) where T : DataSet
+        internal static T Table<T>(T ds, string table, string columns, params object[] values) where T : DataSet
         {
             string[] cols = columns.Split(',');
             for (int i = 0; i < values.Length; i += cols.Length)
@@ -79,14 +79,14 @@ namespace RIS.Tests.Login
         }
 
         /// <summary>Writes the lookup into the server folder; the client drops its copy (a new folder is no change event).</summary>
-        protected static void Store(DataSet ds)
+        internal static void Store(DataSet ds)
         {
             ds.WriteXml(Path.Combine(Environment.GetEnvironmentVariable("RIS_DATA_FOLDER"), ds.DataSetName + ".xml"), XmlWriteMode.WriteSchema);
             RISDataStore.getInstance().getLookupTableControl(false);
         }
 
         /// <summary>Logs in through the login window's button, as the user would.</summary>
-        protected static LoginView LogIn(string user, string password, params string[] answers)
+        internal static LoginView LogIn(string user, string password, params string[] answers)
         {
             LoginView view = new LoginView();
             view.Show();

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using RIS.Tests.Login;
+using static RIS.Tests.Login.LoginData;
 using Velneto.RISr2.Datastore;
 using Velneto.RISr2.Datastore.WebReference;
 using Velneto.RISr2.Lib.util;
@@ -18,7 +19,6 @@ namespace RIS.Tests.Prefs
     /// </summary>
     public class PrefsData : IDisposable
     {
-        private const string Url = "http://127.0.0.1:1/RIS/WS/Service.asmx";
         private readonly string Folder = Path.Combine(Path.GetTempPath(), "ris-prefs-" + Guid.NewGuid().ToString("N"));
 
         public PrefsData()
@@ -73,39 +73,10 @@ namespace RIS.Tests.Prefs
             return ds;
         }
 
-        protected static T Table<T>(T ds, string table, string columns, params object[] values) where T : DataSet
-        {
-            string[] cols = columns.Split(',');
-            for (int i = 0; i < values.Length; i += cols.Length)
-            {
-                DataRow r = ds.Tables[table].NewRow();
-                for (int c = 0; c < cols.Length; c++)
-                    r[cols[c]] = values[i + c] ?? DBNull.Value;
-                ds.Tables[table].Rows.Add(r);
-            }
-            return ds;
-        }
-
         /// <summary>The user's stored row as the server has it now.</summary>
         protected static ApplicationUser Stored(string userId)
         {
             return ((ServiceWse)RISDataStore.getInstance()).getUserDetailByUserID(userId);
-        }
-
-        protected static void Store(DataSet ds)
-        {
-            ds.WriteXml(Path.Combine(Environment.GetEnvironmentVariable("RIS_DATA_FOLDER"), ds.DataSetName + ".xml"), XmlWriteMode.WriteSchema);
-            RISDataStore.getInstance().getLookupTableControl(false);
-        }
-
-        private static void LogIn(string user, string password)
-        {
-            LoginView view = new LoginView();
-            view.Show();
-            view.txtUserID.Text = user;
-            view.txtPassword.Text = password;
-            view.txtWebServer.Text = Url;
-            Dialogs.Answer(() => view.btn_Login.PerformClick());
         }
     }
 }

@@ -8,6 +8,7 @@ using Velneto.RISr2.Lib;
 using Velneto.RISr2.velvoNor.User_Preferences;
 using Velneto.RISr2.velvoNor.Utils;
 using Xunit;
+using static RIS.Tests.Login.LoginData;
 
 namespace RIS.Tests.Prefs
 {
