@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using Velneto.RISr2.velvoNor.DefaultPrintersManagement;
@@ -11,6 +12,16 @@ namespace RIS.Tests.Platform
         internal static IDefaultPrinter PrintDialogConsumer()
         {
             return DefaultPrintersFactory.Instance.GetConsumers().Single(c => c is Velneto.RISr2.velvoNor.Peripherals.Printing.PrintDialog);
+        }
+
+        /// <summary>Runs the action with this choice stored for "Print Setup", then puts back the choice stored before.</summary>
+        internal static void WithStoredChoice(string printer, Action action)
+        {
+            IDefaultPrinter consumer = PrintDialogConsumer();
+            string saved = consumer.DefaultPrinter;
+            consumer.DefaultPrinter = printer;
+            try { action(); }
+            finally { consumer.DefaultPrinter = saved; }
         }
 
         private static ComboBox ComboFor(Form form, IDefaultPrinter consumer)
@@ -29,38 +40,39 @@ namespace RIS.Tests.Platform
         public void ChoiceIsStoredOnOkAndShownOnReopen()
         {
             IDefaultPrinter consumer = PrintDialogConsumer();
-            consumer.DefaultPrinter = "";
             string printer = PrintEngine.GetInstalledPrinters().Last();
-
-            using (var form = new DefaultPrintersSettings())
+            WithStoredChoice("", () =>
             {
-                form.Show();
-                ComboFor(form, consumer).SelectedItem = printer;
-                Click(form, "btnOk");
-                Assert.Equal(DialogResult.OK, form.DialogResult);
-            }
-            Assert.Equal(printer, consumer.DefaultPrinter);
+                using (var form = new DefaultPrintersSettings())
+                {
+                    form.Show();
+                    ComboFor(form, consumer).SelectedItem = printer;
+                    Click(form, "btnOk");
+                    Assert.Equal(DialogResult.OK, form.DialogResult);
+                }
+                Assert.Equal(printer, consumer.DefaultPrinter);
 
-            using (var form = new DefaultPrintersSettings())
-                Assert.Equal(printer, ComboFor(form, consumer).SelectedItem);
+                using (var form = new DefaultPrintersSettings())
+                    Assert.Equal(printer, ComboFor(form, consumer).SelectedItem);
+            });
         }
 
         [Fact]
         public void CancelKeepsTheStoredChoiceAndAnUninstalledChoiceShowsTheSystemDefault()
         {
             IDefaultPrinter consumer = PrintDialogConsumer();
-            consumer.DefaultPrinter = "No such printer";
-
-            using (var form = new DefaultPrintersSettings())
+            WithStoredChoice("No such printer", () =>
             {
-                form.Show();
-                ComboBox combo = ComboFor(form, consumer);
-                Assert.Equal(PrintEngine.GetDefaultPrinter(), combo.SelectedItem);
-                combo.SelectedItem = PrintEngine.GetInstalledPrinters().First();
-                Click(form, "btnCancel");
-            }
-            Assert.Equal("No such printer", consumer.DefaultPrinter);
-            consumer.DefaultPrinter = "";
+                using (var form = new DefaultPrintersSettings())
+                {
+                    form.Show();
+                    ComboBox combo = ComboFor(form, consumer);
+                    Assert.Equal(PrintEngine.GetDefaultPrinter(), combo.SelectedItem);
+                    combo.SelectedItem = PrintEngine.GetInstalledPrinters().First();
+                    Click(form, "btnCancel");
+                }
+                Assert.Equal("No such printer", consumer.DefaultPrinter);
+            });
         }
 
         [Fact]

@@ -65,18 +65,17 @@ namespace RIS.Tests.Platform
         [Fact]
         public void PrintShowsTheDialogPreselectingTheDefaultPrintersChoiceAndPrintsToIt()
         {
-            var consumer = DefaultPrintersTests.PrintDialogConsumer();
             string printer = PrintEngine.GetInstalledPrinters().Last();
-            consumer.DefaultPrinter = printer;
             var system = new PrintToPrinter();
-
-            PressOnDialog("btnOk", d => ((NumericUpDown)d.Controls.Find("nudNumCopies", true)[0]).Value = 2);
-            PrintEngine.Print(system);
+            DefaultPrintersTests.WithStoredChoice(printer, () =>
+            {
+                PressOnDialog("btnOk", d => ((NumericUpDown)d.Controls.Find("nudNumCopies", true)[0]).Value = 2);
+                PrintEngine.Print(system);
+            });
 
             Assert.Equal(printer, system.Printer);
             Assert.Equal(2, system.Copies);
             Assert.Equal(printer, PrintEngine.SelectedPrinter);
-            consumer.DefaultPrinter = "";
         }
 
         [Fact]
@@ -84,13 +83,16 @@ namespace RIS.Tests.Platform
         {
             var system = new PrintToPrinter();
             PrintEngine.toBeDistributed = false;
-            PressOnDialog("btnCancel");
-            PrintEngine.Print(system, true, true);
-            Assert.Null(system.Printer);
-            Assert.False(PrintEngine.toBeDistributed);
+            DefaultPrintersTests.WithStoredChoice("", () =>   // no choice stored: the system default
+            {
+                PressOnDialog("btnCancel");
+                PrintEngine.Print(system, true, true);
+                Assert.Null(system.Printer);
+                Assert.False(PrintEngine.toBeDistributed);
 
-            PressOnDialog("btnOk");
-            PrintEngine.Print(system, true, true);
+                PressOnDialog("btnOk");
+                PrintEngine.Print(system, true, true);
+            });
             Assert.Equal(PrintEngine.GetDefaultPrinter(), system.Printer);
             Assert.True(PrintEngine.toBeDistributed);
         }

@@ -51,8 +51,14 @@ namespace RIS.Tests.Platform
             bar.ProgressBarClosed += (s, e) => closedWith = e.Argument;
             var done = new System.Windows.Forms.Timer { Interval = 50 };
             done.Tick += delegate { done.Stop(); bar.RunWorkerCompleted(false); };
-            bar.Shown += delegate { done.Start(); };
-            bar.ShowDialog();
+            var guard = new System.Windows.Forms.Timer { Interval = 20000 };   // a bar that never closes fails the test, not hangs it
+            guard.Tick += delegate { guard.Stop(); bar.RunWorkerCompleted(true); };
+            bar.Shown += delegate { done.Start(); guard.Start(); };
+            // Shown as the host shows it, from a Windows Forms thread: the bar's worker reports back on it.
+            SynchronizationContext saved = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            try { bar.ShowDialog(); }
+            finally { SynchronizationContext.SetSynchronizationContext(saved); guard.Dispose(); }
             Assert.Equal("batch 1", closedWith);
             Assert.Equal("10 of 10", bar.Controls.Find("labelProgress", true)[0].Text);
         }

@@ -81,7 +81,7 @@ namespace RIS.Tests.Scan
             viewer.Show();
             Application.DoEvents();
 
-            ScanUi.Answer(() => Click(viewer, "btnPrint"), "OK");
+            RIS.Tests.Platform.DefaultPrintersTests.WithStoredChoice("PDF", () => ScanUi.Answer(() => Click(viewer, "btnPrint"), "OK"));
 
             DataSet log = new DataSet();
             log.ReadXml(Path.Combine(folder, "Server", "ScanDocumentLog.xml"));
