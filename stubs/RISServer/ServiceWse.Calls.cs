@@ -349,14 +349,19 @@ namespace Velneto.RISr2.Datastore.WebReference
             return dsc;
         }
 
-        /// <summary>The current protocol data of the given steps, in one table.</summary>
+        /// <summary>
+        /// The current protocol data of the steps linked to the given ones, in one table: the other steps of the
+        /// same order protocoled with the same protocol.
+        /// </summary>
         public DataSet getRelatedProtocolsBySpsIDs(decimal[] spsIds)
         {
             ProtocolDetail protocols = (ProtocolDetail)ReadServer("ProtocolDetail");
             DataSet result = new DataSet("RelatedProtocols");
             DataTable t = protocols.CURRENT_PROTOCOL_DATA.Clone();
             result.Tables.Add(t);
-            foreach (var r in protocols.CURRENT_PROTOCOL_DATA.Where(r => !r.IsSPS_IDNull() && spsIds.Contains(r.SPS_ID)))
+            var protocoled = protocols.CURRENT_PROTOCOL_DATA.Where(r => !r.IsSPS_IDNull() && !r.IsORDER_KEYNull() && !r.IsPROTOCOL_KEYNull()).ToList();
+            var given = protocoled.Where(r => spsIds.Contains(r.SPS_ID)).ToList();
+            foreach (var r in protocoled.Where(r => !spsIds.Contains(r.SPS_ID) && given.Any(g => g.ORDER_KEY == r.ORDER_KEY && g.PROTOCOL_KEY == r.PROTOCOL_KEY)))
                 t.ImportRow(r);
             return result;
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Velneto.Jalnonix;
+using Velneto.RISr2.velvoNor.DataSetItems;
 using Velneto.RISr2.velvoNor.Utils;
 using Velneto.RISr2.velvoNor.Utils.DataSet;
 using Xunit;
@@ -17,6 +18,8 @@ namespace RIS.Tests.Clinical
             Assert.Equal(new decimal[] { 2, 1 }, OrganizationStructureHelper.GetChildAndParentOrgStructures(3).OrderByDescending(k => k));
             Assert.EndsWith("RAD.CT.CT1", ModalityLocation.GetModalityLocationString(30));
             Assert.Equal(2, ModalityLocation.GetParentFacilityKey(30));
+            Assert.Equal(2m, OrgStructureHelper.GetParentKey(3));
+            Assert.Equal(1m, OrgStructureHelper.GetParentKey(1));   // the root is its own
             Assert.Equal(-1m, new ConvertResourceIDKeytoPersonKey().Convert(DBNull.Value));
             Assert.Equal(7m, new ConvertResourceIDKeytoPersonKey().Convert(700m));
         }

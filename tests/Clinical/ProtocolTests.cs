@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
 using Velneto.RISr2.Datastore.WebReference;
 using Velneto.RISr2.velvoNor.Utils;
@@ -29,6 +30,18 @@ namespace RIS.Tests.Clinical
             Assert.True((bool)list.Select("PROTOCOL_KEY = 12")[0]["FAV_CHECK_STATE"]);
             ProtocolHelper.RemoveFavoriteProtocol(12);
             Assert.Empty(ProtocolHelper.GetFavoriteProtocols());
+        }
+
+        [Fact]
+        public void StudiesInAProtocolCountTheOtherStepsOfTheOrderWithTheSameProtocol()
+        {
+            var pd = new ProtocolDetail();
+            Rows(pd.CURRENT_PROTOCOL_DATA, "PROTOCOL_DATA_KEY,ORDER_KEY,SPS_ID,PROTOCOL_KEY",
+                1m, 1m, 5001m, 11m, 2m, 1m, 5002m, 12m, 3m, 1m, 5003m, 11m, 4m, 2m, 6001m, 11m);
+            Directory.CreateDirectory(Path.Combine(Folder, "Server"));
+            pd.WriteXml(Path.Combine(Folder, "Server", "ProtocolDetail.xml"), XmlWriteMode.WriteSchema);
+            Assert.Equal(3, ProtocolHelper.CountStudiesIncludingLinked(new List<decimal> { 5001, 5002 }));   // 5003 is linked to 5001
+            Assert.Equal(1, ProtocolHelper.CountStudiesIncludingLinked(new List<decimal> { 5002 }));
         }
 
         [Fact]

@@ -46,6 +46,36 @@ namespace RIS.Tests.Core
         }
 
         [Fact]
+        public void ButtonsAreMeasuredInTheirOwnFontAndSitSideBySideInsideTheBox()
+        {
+            MessageBoxEx box = MessageBoxExManager.CreateMessageBox("");
+            box.Caption = "Linked studies hold mismatch";
+            box.Text = "How would you like to proceed?";
+            foreach (string text in new[] { "Remove Hold", "Extend Hold", "Read Only" })
+                box.AddButton(new MessageBoxExCustomButton { Text = text, Value = text.Split(' ')[0] });
+            Button[] buttons = null;
+            int width = 0;
+            Form shown = null;
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                shown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                if (shown == null) return;
+                timer.Stop();
+                buttons = shown.Controls.OfType<Button>().OrderBy(b => b.Left).ToArray();
+                width = shown.ClientSize.Width;
+                buttons[0].PerformClick();
+            };
+            timer.Start();
+            box.Show();
+            timer.Dispose();
+            Assert.Equal(3, buttons.Length);
+            for (int i = 1; i < buttons.Length; i++)
+                Assert.True(buttons[i].Left >= buttons[i - 1].Right, buttons[i - 1].Text + " " + buttons[i - 1].Bounds + " overlaps " + buttons[i].Bounds);
+            Assert.True(buttons[2].Right <= width, buttons[2].Bounds + " runs past " + width);
+        }
+
+        [Fact]
         public void MessageBoxIconValuesNameTheSameIcons()
         {
             Assert.Equal(MessageBoxExIcon.Warning, (MessageBoxExIcon)MessageBoxIcon.Warning);

@@ -144,6 +144,31 @@ namespace RIS.Tests.Prefs
             Dialogs.Answer(v.saveValues);
             var groups = Stored("ANN").USER_X_MOD_SCHED_GROUP;
             Assert.Equal("5,6", groups.Single(g => g.IS_DEFAULT == "Y" && g.MODALITY_SCHEDULE_GROUP_KEY == 2).DEFAULT_MOD_ORG_FILTER);
+
+            // The empty entry: no default group, and no group row is added for it.
+            Dialogs.Handle(() => Click(Ctl<Button>(v, "btnSchedulingSettings")), f =>
+            {
+                ((SchedulingSettingsFormForUserPreferences)f).DefaultModalitySchedulingGroup = -1;
+                ((Button)f.AcceptButton).PerformClick();
+            });
+            Dialogs.Answer(v.saveValues);
+            groups = Stored("ANN").USER_X_MOD_SCHED_GROUP;
+            Assert.Equal(new[] { "1:N", "2:N" }, groups.Select(g => g.MODALITY_SCHEDULE_GROUP_KEY + ":" + g.IS_DEFAULT).OrderBy(g => g));
+        }
+
+        [Fact]
+        public void StoredOrDefaultPatientClassAndSortOrderAreShownAndKeptOnSave()
+        {
+            UserPreferencesView v = Host(new UserPreferencesView());
+            Assert.Equal("10", Ctl<ComboBox>(v, "cmbDefaultPatientClass").SelectedValue);   // the default group's default class
+            Assert.Equal((int)AppointmentCalendarSortType.SortByModalityType, Ctl<ComboBox>(v, "cbxAppointmentCalendarSortOrder").SelectedValue);
+
+            UserPreferenceContainer.getInstance().DefaultPatientClass = 11;
+            UserPreferenceContainer.getInstance().saveUserPreferences(true);
+            v = Host(new UserPreferencesView());
+            Assert.Equal("11", Ctl<ComboBox>(v, "cmbDefaultPatientClass").SelectedValue);
+            Dialogs.Answer(v.saveValues);
+            Assert.Equal(11m, UserPreferenceContainer.getInstance(Stored("ANN")).DefaultPatientClass);
         }
 
         [Fact]

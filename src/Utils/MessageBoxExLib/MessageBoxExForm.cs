@@ -39,11 +39,11 @@ namespace Utils.MessageBoxExLib
                 textLeft += 32 + Margin8;
             }
 
-            // Buttons first: their widths set the least width of the box.
+            // Buttons first: their widths, measured in the box's font that they are drawn in, set the least width of the box.
             List<Button> btns = new List<Button>();
             foreach (MessageBoxExCustomButton b in buttons)
             {
-                Button btn = new Button { Text = b.Text, Tag = b, Name = "btn" + b.Value, AutoSize = true, MinimumSize = new Size(75, 25) };
+                Button btn = new Button { Font = Font, Text = b.Text, Tag = b, Name = "btn" + b.Value, AutoSize = true, MinimumSize = new Size(75, 25) };
                 btn.Click += (s, e) => Finish((MessageBoxExCustomButton)((Button)s).Tag);
                 if (!string.IsNullOrEmpty(b.HelpText))
                     tips.SetToolTip(btn, b.HelpText);
@@ -52,7 +52,7 @@ namespace Utils.MessageBoxExLib
             Button btnDetails = null;
             if (box.ExceptionData != null)
             {
-                btnDetails = new Button { Text = "Details >>", Name = "btnDetails", AutoSize = true, MinimumSize = new Size(75, 25) };
+                btnDetails = new Button { Font = Font, Text = "Details >>", Name = "btnDetails", AutoSize = true, MinimumSize = new Size(75, 25) };
                 btnDetails.Click += (s, e) => ToggleDetails(btnDetails);
             }
             int buttonsWidth = 0;

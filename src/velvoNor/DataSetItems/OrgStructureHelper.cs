@@ -13,9 +13,11 @@ namespace Velneto.RISr2.velvoNor.DataSetItems
         public static decimal GetParentKey(decimal wOrgKey)
         {
             OrganizationStructure os = new OrganizationStructure();
+            os = (OrganizationStructure)RISDataStore.getInstance().getLookupTable(os.DataSetName);
 
-            // Returns the key it was given unchanged; the data set created above is never read.
-            return wOrgKey;
+            // The parent's key; a root (or unknown) key is returned as it is.
+            OrganizationStructure.ORG_STRUCTURERow row = os.ORG_STRUCTURE.FindByORG_STRUCTURE_KEY(wOrgKey);
+            return row == null || row.IsPARENT_ORG_STRUCTURE_KEYNull() ? wOrgKey : row.PARENT_ORG_STRUCTURE_KEY;
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace Velneto.RISr2.velvoNor.Utils
     {
         public AppointmentCalendarSortType AppointmentCalendarSort
         {
-            get { return (AppointmentCalendarSortType)Get("AppointmentCalendarSort", 0); }
+            get { return (AppointmentCalendarSortType)Get("AppointmentCalendarSort", (int)AppointmentCalendarSortType.SortByModalityType); }
             set { Set("AppointmentCalendarSort", (int)value); }
         }
 

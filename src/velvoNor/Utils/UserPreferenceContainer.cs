@@ -105,16 +105,20 @@ namespace Velneto.RISr2.velvoNor.Utils
             FormSizes = null;
         }
 
-        /// <summary>Makes the group the user's default scheduling group (adding it when missing) with these study filters.</summary>
+        /// <summary>
+        /// Makes the group the user's default scheduling group (adding it when missing) with these study filters;
+        /// with no group (-1), no group stays the default.
+        /// </summary>
         public void UpdateDefaultModalityGroupAndStudyFilters(decimal groupKey, string filters)
         {
             var groups = mStoredDS.USER_X_MOD_SCHED_GROUP;
             var row = groups.FirstOrDefault(g => g.RowState != DataRowState.Deleted && g.MODALITY_SCHEDULE_GROUP_KEY == groupKey);
-            if (row == null)
+            if (row == null && groupKey != -1)
                 row = groups.AddUSER_X_MOD_SCHED_GROUPRow(mStoredDS.APPLICATION_USER[0].APPLICATION_USER_KEY, groupKey, "N", null);
             foreach (var g in groups.Where(g => g.RowState != DataRowState.Deleted))
                 g.IS_DEFAULT = g == row ? "Y" : "N";
-            row.DEFAULT_MOD_ORG_FILTER = filters;
+            if (row != null)
+                row.DEFAULT_MOD_ORG_FILTER = filters;
         }
 
         #region storage

@@ -25,13 +25,13 @@ namespace Velneto.RISr2.velvoNor.Utils {
                 }
             }
             if (patientClassKey != new decimal(-1, -1, -1, true, 0)) {
-                cmbDefaultPatientClass.SelectedValue = patientClassKey;
+                cmbDefaultPatientClass.SelectedValue = patientClassKey.ToString();
             } else {
                 System.Data.DataRow[] defaultPatClassRows = ((System.Data.DataTable)mdsScheduleGroup.MOD_SCHED_GRP_X_PAT_CLASS).Select(mdsScheduleGroup.MOD_SCHED_GRP_X_PAT_CLASS.MODALITY_SCHEDULE_GROUP_KEYColumn.ColumnName
                     + " = " + DefaultModalityScheduleGroupKey + " AND " + mdsScheduleGroup.MOD_SCHED_GRP_X_PAT_CLASS.ISDEFAULTColumn.ColumnName + " = 'Y'");
 
                 if (defaultPatClassRows.Length > 0) {
-                    cmbDefaultPatientClass.SelectedValue = defaultPatClassRows[0][mdsScheduleGroup.MOD_SCHED_GRP_X_PAT_CLASS.PATIENT_CLASS_KEYColumn.ColumnName];
+                    cmbDefaultPatientClass.SelectedValue = defaultPatClassRows[0][mdsScheduleGroup.MOD_SCHED_GRP_X_PAT_CLASS.PATIENT_CLASS_KEYColumn.ColumnName].ToString();
                 }
             }
         }
