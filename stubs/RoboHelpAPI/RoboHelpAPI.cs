@@ -1,9 +1,9 @@
 // Stands in for the RoboHelp API (RoboHelpAPI.CRoboHelpAPI) that opens a WebHelp topic by context id.
-// A plain stand-in: the help is the WebHelp folder (or its start page) given; a topic is shown by
-// opening the start page with the context id, and showing fails when the folder holds no help files.
+// A plain stand-in: the help is the WebHelp folder (or its start page) given; a topic (start page and
+// context id) is shown in a plain window of its own, and showing fails when the folder holds no help.
 using System;
-using System.Diagnostics;
 using System.IO;
+using System.Windows.Forms;
 
 namespace RoboHelpAPI
 {
@@ -24,26 +24,21 @@ namespace RoboHelpAPI
             mDefaultTopic = defaultTopic;
         }
 
-        /// <summary>Opens the help's start page at the context id; false when there is no help to open.</summary>
+        /// <summary>Shows the help's start page at the context id; false when there is no help to show.</summary>
         public bool RH_ShowHelp(int hwnd, string helpPath, uint command, int contextId)
         {
             string path = string.IsNullOrEmpty(helpPath) ? mHelpPath : helpPath;
             string page = null;
             if (!string.IsNullOrEmpty(path) && Directory.Exists(path) && Directory.GetFiles(path).Length > 0)
-                page = Path.Combine(path, Path.GetFileName(mDefaultTopic ?? "index.htm"));
+                page = Path.Combine(path, Path.GetFileName((mDefaultTopic ?? "index.htm").Replace('\\', '/')));   // a Windows-style default topic too
             else if (!string.IsNullOrEmpty(path) && File.Exists(path))
                 page = path;
             if (page == null || !File.Exists(page))
                 return false;
-            try
-            {
-                Process.Start(new ProcessStartInfo(new Uri(page).AbsoluteUri + "#context-id=" + contextId) { UseShellExecute = true });
-                return true;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            Form window = new Form { Text = "Help - context id " + contextId, Width = 560, Height = 120 };
+            window.Controls.Add(new Label { Dock = DockStyle.Fill, Text = new Uri(page).AbsoluteUri + "#context-id=" + contextId });
+            window.Show();
+            return true;
         }
     }
 }

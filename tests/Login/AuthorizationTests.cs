@@ -56,7 +56,15 @@ namespace RIS.Tests.Login
             Assert.DoesNotContain(GCTracker.getGuiObjectsNoGCed(false).Values.Cast<string>(), s => s.Contains("ctrname: btnDelete"));
 
             using (var details = new GCTracker.GCTrackerDetails())
-                Assert.Contains(((ListBox)details.Controls[0]).Items.Cast<string>(), s => s.EndsWith(".Button"));
+            {
+                details.Show();
+                var listed = (ListBox)details.Controls[0];
+                Assert.Contains(listed.Items.Cast<string>(), s => s.EndsWith(".Button"));
+                // Double-clicking an object searches what still refers to it (fields of every kind, pointers too).
+                listed.SelectedIndex = listed.Items.Cast<string>().ToList().FindIndex(s => s.EndsWith(".Button"));
+                typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(listed, new object[] { EventArgs.Empty });
+                Assert.Contains(((ListBox)details.Controls[1]).Items.Cast<string>(), s => s.Contains("pathToField: Button."));
+            }
             GC.KeepAlive(delete);
         }
     }

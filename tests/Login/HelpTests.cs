@@ -29,6 +29,11 @@ namespace RIS.Tests.Login
             Assert.Contains("The folder is empty.", seen.Single());
             Assert.Contains("serviceportal.example", seen.Single());
 
+            File.WriteAllText(Path.Combine(help, "index.htm"), "<html><body>Orders</body></html>");
+            Assert.Empty(Dialogs.Answer(() => new ContextHelp().getHelpForActiveControl(save)));
+            Form topic = Application.OpenForms.Cast<Form>().Single(f => f.Text.Contains("2201"));
+            Assert.EndsWith("/WebHelp/index.htm#context-id=2201", topic.Controls[0].Text);
+
             Form other = new Form { AccessibleName = "UI.Other" };
             other.Show();
             Assert.Empty(Dialogs.Answer(() => new ContextHelp().getHelpForActiveControl(other)));   // no context id: no help

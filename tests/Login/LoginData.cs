@@ -97,6 +97,22 @@ namespace RIS.Tests.Login
             return view;
         }
 
+        /// <summary>Logs in as the host does: the login window shown with ShowDialog, its button pressed once it is up.</summary>
+        internal static LoginView LogInModal(string user, string password, params string[] answers)
+        {
+            LoginView view = new LoginView();
+            view.Shown += (s, e) => view.BeginInvoke((Action)(() =>
+            {
+                view.txtUserID.Text = user;
+                view.txtPassword.Text = password;
+                view.txtWebServer.Text = Url;
+                Seen = Dialogs.Answer(() => view.btn_Login.PerformClick(), answers);
+                view.Close();   // a failed login leaves the window up
+            }));
+            view.ShowDialog();
+            return view;
+        }
+
         protected static List<string> Seen = new List<string>();
     }
 
@@ -124,7 +140,7 @@ namespace RIS.Tests.Login
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal && x.Visible && !handled.Contains(x));
+                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal && x.Visible && !handled.Contains(x) && !(x is LoginView));
                 if (f == null) return;
                 handled.Add(f);
                 seen.Add(Describe(f));

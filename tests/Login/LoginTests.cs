@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using Velneto.RISr2.Datastore;
@@ -49,15 +50,29 @@ namespace RIS.Tests.Login
             FormCS open = new FormCS();
             open.Show();
 
-            LoginView declined = LogIn("carol", "Secret1", "btnCancel");
+            LoginView declined = LogInModal("carol", "Secret1", "btnCancel");
             Assert.Contains("The following user will be logged out: Ann Lee.", Seen.Single());
             Assert.Equal(LoginState.Aborted, UserContext.getInstance().LoginState);
             Assert.False(open.IsDisposed);
 
-            LogIn("carol", "Secret1", "btnOk");
+            LogInModal("carol", "Secret1", "btnOk");
             Assert.Contains("Ann Lee", Seen[0]);
             Assert.True(open.IsDisposed);
             Assert.Equal("CAROL", UserContext.getInstance().userDetail.APPLICATION_USER[0].USERID);
+        }
+
+        [Fact]
+        public void WithoutAServerTheWindowOpensAndTheLoginReportsTheServer()
+        {
+            Environment.SetEnvironmentVariable("RIS_DATA_FOLDER", null);
+            try
+            {
+                LoginView view = LogInModal("ann", "Secret1");
+                Assert.Equal("User ID:", view.Controls[0].Text);
+                Assert.Contains("The web server you selected is not responding.", Seen.Single());
+                Assert.Contains("(404 Not found)", Seen.Single());
+            }
+            finally { Environment.SetEnvironmentVariable("RIS_DATA_FOLDER", Folder); }
         }
     }
 }

@@ -607,7 +607,7 @@ namespace Velneto.RISr2.velvoNor.Login
                                 allFieldVals[fi.Name + intItem.ToString()] = (allPathOptionsForReq.GetValue(intItem));
                             }
                     }
-                    else if (!fi.FieldType.IsPrimitive)
+                    else if (!fi.FieldType.IsPrimitive && !fi.FieldType.IsPointer)   // reading a pointer field (void*) crashes Mono
                     {
                         object val = fi.GetValue(rootObjToSearch);
                         allFieldVals[fi.Name] = val;

@@ -620,6 +620,7 @@ namespace Velneto.RISr2.velvoNor.Login
                     {
                         if (!f.InvokeRequired)
                         {
+                            f.Enabled = true;   // under Mono a form that the modal login disabled ignores Close
                             f.Close();
                         }
                     }

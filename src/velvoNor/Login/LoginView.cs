@@ -61,9 +61,17 @@ namespace Velneto.RISr2.velvoNor.Login
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            GUIIntercept.BeforeGUIObjectDisplayed(this, null, GUIIntercept.getRightToLeft(), 0, true);
-            foreach (Control c in Controls)
-                GUIIntercept.BeforeGUIObjectDisplayed(c, null, GUIIntercept.getRightToLeft(), 0, true);
+            try
+            {
+                GUIIntercept.BeforeGUIObjectDisplayed(this, null, GUIIntercept.getRightToLeft(), 0, true);
+                foreach (Control c in Controls)
+                    GUIIntercept.BeforeGUIObjectDisplayed(c, null, GUIIntercept.getRightToLeft(), 0, true);
+            }
+            catch (Exception)
+            {
+                // The server can't be reached (the user is to type its URL here): the texts stay as they are,
+                // and the Login button reports the server.
+            }
             FirstTimeLoginInfo.DidIInitializeLoginScreen = true;
         }
 
