@@ -1333,7 +1333,10 @@ namespace Velneto.RISr2.DictationControl
 
     	private void onStopEvent()
 		{
+			// A held rewind or fast-forward goes on through the stop of each step; seekStop ends it.
+			SeekDirection seeking = mSeekDirection;
 			ClearState();
+			mSeekDirection = seeking;
 		}
 
 

@@ -68,7 +68,7 @@ namespace r2Atalasoft
                 if (_ApplyScanDocTypeConfig && crop.Width > 0 && crop.Height > 0)
                 {
                     // The crop area is in inches of the scanned page.
-                    float dx = page.HorizontalResolution, dy = page.VerticalResolution;
+                    float dx = Dpi(page.HorizontalResolution), dy = Dpi(page.VerticalResolution);
                     page = Replace(page, Crop(page, Rectangle.Round(new RectangleF(crop.X * dx, crop.Y * dy, crop.Width * dx, crop.Height * dy))));
                 }
                 pages.Add(page);
@@ -131,6 +131,9 @@ namespace r2Atalasoft
         public void SetCurrentDeviceDPI(float DPI) { deviceDPI = DPI; }
         public float GetCurrentDeviceDPI() { return deviceDPI; }
 
+        /// <summary>A page's resolution; a page without one (Mono gives 0 for JPEG and BMP) is taken at the device's.</summary>
+        private float Dpi(float resolution) { return resolution > 0 ? resolution : deviceDPI; }
+
         /// <summary>
         /// Prints every page, at its scanned size or shrunk to the margins, then raises ScanPrinted.
         /// </summary>
@@ -146,7 +149,7 @@ namespace r2Atalasoft
                 {
                     Bitmap page = pages[index];
                     Rectangle m = e.MarginBounds;
-                    float w = page.Width * 100f / page.HorizontalResolution, h = page.Height * 100f / page.VerticalResolution;
+                    float w = page.Width * 100f / Dpi(page.HorizontalResolution), h = page.Height * 100f / Dpi(page.VerticalResolution);
                     float f = Math.Min(1f, Math.Min(m.Width / w, m.Height / h));
                     e.Graphics.DrawImage(page, m.X, m.Y, w * f, h * f);
                     e.HasMorePages = ++index < pages.Count;

@@ -28,7 +28,13 @@ namespace r2WordProxy
         public event EventHandler OnSpeechAccuracyTrainerClick;
         public event EventHandler OnWordRightClick;
 
-        private static RichTextBox NewEditor() => new RichTextBox { BorderStyle = BorderStyle.None, HideSelection = false };
+        /// <summary>The handle is made at once: under Mono, rich text set before it exists loses its formatting when the editor is hosted.</summary>
+        private static RichTextBox NewEditor()
+        {
+            var editor = new RichTextBox { BorderStyle = BorderStyle.None, HideSelection = false };
+            editor.CreateControl();
+            return editor;
+        }
 
         public WordProxy()
         {

@@ -110,6 +110,31 @@ namespace RIS.Tests.Dictation
         static string SoundRecorderUI_Label(Control c, string name) => c.Controls.Find(name, true).Single().Text;
 
         [Fact]
+        public void HeldRewindWindsStepByStepUntilReleasedAndThenStops()
+        {
+            using (var form = new Form())
+            {
+                var ui = new SoundRecorderUI();
+                form.Controls.Add(ui);
+                form.Show();
+                SoundRecorder r = Open(ui.SoundRecorder, NewFile());
+                Record(r, 600);
+                r.seekChange = 10;
+                r.seekToPos(550);
+                r.update();
+                r.seekStart(SeekDirection.RWD);   // the button is held: a step a tick of the winding speed
+                for (int i = 0; i < 300 && r.position > 300; i++) { Thread.Sleep(10); Application.DoEvents(); }
+                r.seekStop(SeekDirection.RWD);    // released
+                int released = r.position;
+                Assert.InRange(released, 1, 300);
+                for (int i = 0; i < 10; i++) { Thread.Sleep(30); Application.DoEvents(); }
+                Assert.Equal((released, SeekDirection.NOTSEEKING), (r.position, r.seekDirection));
+                var timer = (System.Timers.Timer)typeof(SoundRecorder).GetField("mSeekTimer", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(r);
+                Assert.False(timer.Enabled);
+            }
+        }
+
+        [Fact]
         public void RemoteButtonsDriveTheSameRecorderAndShowItsState()
         {
             using (var form = new Form())

@@ -97,6 +97,27 @@ class Host { [STAThread] static void Main(string[] a) {
         }
 
         [Fact]
+        public void HostedReportKeepsItsFormattingWhenSaved()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "report-" + Guid.NewGuid().ToString("N") + ".rtf");
+            File.WriteAllText(file, @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs22\b Findings:\b0  normal\par}");
+            var editor = (IReportingSystem)Activator.CreateInstance(System.Reflection.Assembly.LoadFrom(Path.Combine(TestDir, "r2WordProxy.dll")).GetType("r2WordProxy.WordProxy"));
+            editor.Open(file);
+            SignIn("DICT", "");
+            using (var form = new Form())
+            {
+                var container = new ReportingSystemViewerContainer();
+                form.Controls.Add(container);
+                form.Show();
+                container.ReportingSystem = editor;
+                container.PerformLayout();
+                editor.Save();
+            }
+            string saved = File.ReadAllText(file);
+            Assert.Contains(@"\fs22\b Findings:\b0  normal", saved);
+        }
+
+        [Fact]
         public void ContainerHostsTheEditorWithTheUsersSettingsWhileSignedIn()
         {
             string file = Path.Combine(Path.GetTempPath(), "report-" + Guid.NewGuid().ToString("N") + ".txt");

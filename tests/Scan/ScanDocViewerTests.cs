@@ -71,17 +71,37 @@ namespace RIS.Tests.Scan
             Assert.Equal(new[] { cropped, new Size(100, 100) }, viewer.GetBitmaps().Select(b => b.Size));
         }
 
+        /// <summary>The PDF that the printer "PDF" (CUPS-PDF, into ~/PDF) makes of the job that the action prints, or "".</summary>
+        private static string Printed(Action print)
+        {
+            string output = Path.Combine(Environment.GetEnvironmentVariable("HOME") ?? "/root", "PDF");
+            string[] before = Directory.Exists(output) ? Directory.GetFiles(output) : new string[0];
+            print();
+            for (int i = 0; i < 300; i++, System.Threading.Thread.Sleep(100))
+                foreach (string pdf in Directory.Exists(output) ? Directory.GetFiles(output).Except(before) : new string[0])
+                {
+                    System.Threading.Thread.Sleep(500);   // written whole
+                    return File.ReadAllText(pdf);
+                }
+            return "";
+        }
+
         [Fact]
         public void PrintIsLoggedWithTheDocumentTypeAndOrder()
         {
-            ScanDocViewer viewer = new ScanDocViewer(true, new List<Bitmap> { ScanData.Page(300, 200) }, requisition, false, 200);
+            // A stored scan is a JPEG: Mono gives its page no resolution.
+            MemoryStream jpeg = new MemoryStream();
+            ScanData.Page(300, 200).Save(jpeg, System.Drawing.Imaging.ImageFormat.Jpeg);
+            ScanDocViewer viewer = new ScanDocViewer(true, new List<Bitmap> { new Bitmap(jpeg), ScanData.Page(200, 300) }, requisition, false, 200);
             viewer._PersonKey = 77;
             viewer._OrderKey = 10;
             viewer._DocumentDescription = "Left knee";
             viewer.Show();
             Application.DoEvents();
 
-            RIS.Tests.Platform.DefaultPrintersTests.WithStoredChoice("PDF", () => ScanUi.Answer(() => Click(viewer, "btnPrint"), "OK"));
+            string pdf = Printed(() => RIS.Tests.Platform.DefaultPrintersTests.WithStoredChoice("PDF", () => ScanUi.Answer(() => Click(viewer, "btnPrint"), "OK")));
+            Assert.Contains("/Count 2", pdf);                                              // both pages
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(pdf, "/Subtype ?/Image").Count);   // neither blank
 
             DataSet log = new DataSet();
             log.ReadXml(Path.Combine(folder, "Server", "ScanDocumentLog.xml"));
