@@ -51,13 +51,36 @@ namespace Velneto.RISr2.velvoNor.Scanning.NewScanDocViewer.View
             {
                 ((ScanDocViewModel)e.OldValue).ShowMessageBox -= NewScanDocViewerUC_WPF_ShowMessageBox;
                 ((ScanDocViewModel)e.OldValue).ShowException -= NewScanDocViewerUC_WPF_ShowException;
+                ((ScanDocViewModel)e.OldValue).PropertyChanged -= OpenPDFPage;
             }
 
             if (DataContext != null)
             {
                 ((ScanDocViewModel)DataContext).ShowMessageBox += new ShowMessageBoxEventHandler(NewScanDocViewerUC_WPF_ShowMessageBox);
                 ((ScanDocViewModel)DataContext).ShowException += new ShowExceptionEventHandler(NewScanDocViewerUC_WPF_ShowException);
+                ((ScanDocViewModel)DataContext).PropertyChanged += OpenPDFPage;
             }
+        }
+
+        private Velneto.RISr2.velvoNor.Reporting.IPDFViewer mPDFViewer;
+
+        /// <summary>
+        /// A PDF page's document is opened in the PDF viewer, from a file under ReportingPath, as
+        /// ScanDocViewer.openPDFFile does.
+        /// </summary>
+        void OpenPDFPage(object sender, PropertyChangedEventArgs e)
+        {
+            DisplayedPageVM page = ((ScanDocViewModel)sender).CurrentlyDisplayedPage;
+            if (e.PropertyName != "CurrentlyDisplayedPage" || page == null || !page.IsPDF || page.ScanPDFContents == null)
+                return;
+            if (mPDFViewer == null)
+            {
+                mPDFViewer = Velneto.RISr2.velvoNor.Reporting.PDFViewerFactory.GetPDFViewer();
+                _PDFHost.Child = mPDFViewer.GetControl();
+            }
+            string tmpFile = Velneto.RISr2.velvoNor.Reporting.ReportingSettings.ReportingPath + String.Format("temp_{0}.pdf", DateTime.Now.ToFileTimeUtc());
+            System.IO.File.WriteAllBytes(tmpFile, page.ScanPDFContents);
+            mPDFViewer.Open(tmpFile);
         }
 
         void NewScanDocViewerUC_WPF_ShowException(object sender, string message, string caption, Exception e)
