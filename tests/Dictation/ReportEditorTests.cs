@@ -97,31 +97,10 @@ class Host { [STAThread] static void Main(string[] a) {
         }
 
         [Fact]
-        public void HostedReportKeepsItsFormattingWhenSaved()
-        {
-            string file = Path.Combine(Path.GetTempPath(), "report-" + Guid.NewGuid().ToString("N") + ".rtf");
-            File.WriteAllText(file, @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs22\b Findings:\b0  normal\par}");
-            var editor = (IReportingSystem)Activator.CreateInstance(System.Reflection.Assembly.LoadFrom(Path.Combine(TestDir, "r2WordProxy.dll")).GetType("r2WordProxy.WordProxy"));
-            editor.Open(file);
-            SignIn("DICT", "");
-            using (var form = new Form())
-            {
-                var container = new ReportingSystemViewerContainer();
-                form.Controls.Add(container);
-                form.Show();
-                container.ReportingSystem = editor;
-                container.PerformLayout();
-                editor.Save();
-            }
-            string saved = File.ReadAllText(file);
-            Assert.Contains(@"\fs22\b Findings:\b0  normal", saved);
-        }
-
-        [Fact]
         public void ContainerHostsTheEditorWithTheUsersSettingsWhileSignedIn()
         {
-            string file = Path.Combine(Path.GetTempPath(), "report-" + Guid.NewGuid().ToString("N") + ".txt");
-            File.WriteAllText(file, "Impression: no change");
+            string file = Path.Combine(Path.GetTempPath(), "report-" + Guid.NewGuid().ToString("N") + ".rtf");
+            File.WriteAllText(file, @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs22\b Impression:\b0  no change\par}");
             Type editorType = System.Reflection.Assembly.LoadFrom(Path.Combine(TestDir, "r2WordProxy.dll")).GetType("r2WordProxy.WordProxy");
             var editor = (IReportingSystem)Activator.CreateInstance(editorType);
             editor.Open(file);
@@ -135,8 +114,10 @@ class Host { [STAThread] static void Main(string[] a) {
                 container.PerformLayout();
                 Control hosted = container.Controls.Cast<Control>().Single();
                 Assert.Same(editor.ProvideEditorControl(), hosted);
-                Assert.Equal((DockStyle.Fill, "Impression: no change"), (hosted.Dock, hosted.Text));
+                Assert.Equal((DockStyle.Fill, "Impression: no change"), (hosted.Dock, hosted.Text.TrimEnd()));
                 Assert.Equal(150, container.DocumentZoom);
+                editor.Save();                    // the hosted report keeps its formatting
+                Assert.Contains(@"\fs22\b Impression:\b0  no change", File.ReadAllText(file));
 
                 container.ReportingSystem = null;
                 Assert.True(hosted.IsDisposed);
