@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Velneto.RISr2.velvoNor.DefaultPrintersManagement;
 using Velneto.RISr2.velvoNor.Peripherals.Printing;
+using Velneto.RISr2.velvoNor.Utils;
 using Xunit;
 
 namespace RIS.Tests.Platform
@@ -14,14 +15,13 @@ namespace RIS.Tests.Platform
             return DefaultPrintersFactory.Instance.GetConsumers().Single(c => c is Velneto.RISr2.velvoNor.Peripherals.Printing.PrintDialog);
         }
 
-        /// <summary>Runs the action with this choice stored for "Print Setup", then puts back the choice stored before.</summary>
-        internal static void WithStoredChoice(string printer, Action action)
+        /// <summary>Runs the action with this choice stored for the consumer, then puts back the choice stored before.</summary>
+        internal static void WithStoredChoice(string printer, Action action, string consumer = "Print Setup")
         {
-            IDefaultPrinter consumer = PrintDialogConsumer();
-            string saved = consumer.DefaultPrinter;
-            consumer.DefaultPrinter = printer;
+            string saved = RegistryUtils.getDefaultPrinter(consumer);
+            RegistryUtils.setDefaultPrinter(consumer, printer);
             try { action(); }
-            finally { consumer.DefaultPrinter = saved; }
+            finally { RegistryUtils.setDefaultPrinter(consumer, saved); }
         }
 
         private static ComboBox ComboFor(Form form, IDefaultPrinter consumer)

@@ -20,10 +20,8 @@ namespace RIS.Tests.Reports
         {
             ReportsData.LogOn();
             string report = "R" + Guid.NewGuid().ToString("N");
-            string saved = RegistryUtils.getDefaultPrinter("Management Reports");
-            try
+            RIS.Tests.Platform.DefaultPrintersTests.WithStoredChoice("PDF", () =>
             {
-                RegistryUtils.setDefaultPrinter("Management Reports", "PDF");
                 Assert.Equal("PDF", MgmtRptsUtils.GetPreferredPrinter(report));
                 RegistryUtils.setLastReportPrinter(report, "Gone");
                 Assert.Equal("Gone", MgmtRptsUtils.GetPreferredPrinter(report));
@@ -34,11 +32,7 @@ namespace RIS.Tests.Reports
                 Assert.Equal(PrinterSettings.InstalledPrinters[0], dlg.getSelectedPrinter());
                 Assert.Equal(1, dlg.getNumCopies());
                 dlg.Close();
-            }
-            finally
-            {
-                RegistryUtils.setDefaultPrinter("Management Reports", saved);
-            }
+            }, "Management Reports");
         }
 
         [Fact]
