@@ -236,6 +236,8 @@ namespace Velneto.RISr2.DictationControl
     {
       if (IsSpeechRecording)
         return;
+      if (this.DictationControl == null)
+        return;
       // Any recording in progress is stopped before seeking, and the flag is cleared before stop()
       // is called.
       if (this.DictationControl.SoundRecorder.isRecording)
@@ -271,6 +273,7 @@ namespace Velneto.RISr2.DictationControl
 
     private void resetDictationToolStripMenuItem_Click(object sender, EventArgs e)
     {
+      if (this.DictationControl != null)
       this.DictationControl.SoundRecorder.clear();
     }
 
