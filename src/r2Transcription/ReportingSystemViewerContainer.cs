@@ -43,7 +43,7 @@ namespace Velneto.RISr2.r2Transcription
                 {
                     if (UserPreferenceContainer.getInstance().RightToLeftSetting)
                     {
-                        this.RightToLeft = RightToLeft.No;
+                        this.RightToLeft = RightToLeft.Yes;
                     }
                 }
             }
