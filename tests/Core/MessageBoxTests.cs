@@ -46,6 +46,35 @@ namespace RIS.Tests.Core
         }
 
         [Fact]
+        public void AServerErrorShowsItsOwnTextEvenWithoutAStackLineAfterIt()
+        {
+            string text = null;
+            Exception failure = null;
+            System.Threading.Thread sta = new System.Threading.Thread(() =>
+            {
+                Timer timer = new Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    Form shown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                    if (shown == null) return;
+                    timer.Stop();
+                    text = shown.Controls["lblText"].Text;
+                    shown.Close();
+                };
+                timer.Start();
+                try { MessageBoxCS.ShowException(null, new Exception("ORA-20000: Order 12 is locked"), "", "", false); }
+                catch (Exception ex) { failure = ex; }
+                timer.Dispose();
+            });
+            sta.SetApartmentState(System.Threading.ApartmentState.STA);
+            sta.IsBackground = true;
+            sta.Start();
+            Assert.True(sta.Join(20000));
+            Assert.Null(failure);
+            Assert.Equal("Order 12 is locked", text);
+        }
+
+        [Fact]
         public void ButtonsAreMeasuredInTheirOwnFontAndSitSideBySideInsideTheBox()
         {
             MessageBoxEx box = MessageBoxExManager.CreateMessageBox("");

@@ -99,9 +99,11 @@ namespace Velneto.RISr2.velvoNor.Controls
                     // text, start points just past "ORA-20000: " and the text shown is "Bad
                     // order".
                     int start = exString.IndexOf("ORA-20000") + "ORA-20000: ".Length;
-                    // If "\nORA-06512" is absent, end is -1, so Substring gets a negative length
-                    // and throws.
+                    // If "\nORA-06512" is absent, the text runs to the end of that line, or to the
+                    // end of the exception text.
                     int end = exString.IndexOf("\nORA-06512");
+                    if (end < 0) end = exString.IndexOf('\n', start);
+                    if (end < 0) end = exString.Length;
                     msgBox.Text = exString.Substring(start, end - start);
                     msgBox.Icon = MessageBoxExIcon.Exclamation;
                 }
