@@ -12,7 +12,7 @@ namespace Velneto.RISr2.velvoNor.Controls
     /// </summary>
     public class MultiSelectFormExtended : MultiSelectForm
     {
-        public MultiSelectFormExtended() : base(new MultiSelectControlExtended()) { }
+        public MultiSelectFormExtended() : this(new MultiSelectControlExtended()) { }
         public MultiSelectFormExtended(MultiSelectControl control) : base(control)
         {
             InitializeComponent();
