@@ -400,18 +400,19 @@ namespace Velneto.RISr2.velvoNor.Controls
             {
                 if (disposing)
                 {
-                    // This wakes Processing so it can hide the popup and finish before the events
-                    // are disposed.
+                    // The popup is closed here, and Processing is woken so it can finish before
+                    // the events are disposed.
+                    HideTooltip();
                     mreHide.Set();
                     if (Watcher != null)
                     {
                         Watcher.Dispose();
-                        mreHide.Dispose();
                         // Blocks until any running Processing call has set the event.
                         if (!mreProcessingTerminated.WaitOne(0))
                         {
                             mreProcessingTerminated.WaitOne();
                         }
+                        mreHide.Dispose();
                         mreProcessingTerminated.Dispose();
                     }
                 }
