@@ -122,6 +122,7 @@ namespace Velneto.RISr2.velvoNor.Controls
                 tts.AppendFormat("{0} Time = {1} ms",msg,(ts/1000).ToString("F2"));
             else
                 tts.AppendFormat("{0} Time = {1} s",msg,(ts/1000000).ToString("F2"));
+            System.Diagnostics.Trace.WriteLine(tts.ToString());
         }
 
         #endregion
