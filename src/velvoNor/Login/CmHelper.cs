@@ -54,6 +54,7 @@ namespace Velneto.RISr2.velvoNor.Login
                 // Enable and Visible set mBlnTrackChange to false while they run, so
                 // obj_StateChange does not overwrite the remembered state with these temporary
                 // values.
+                RemoveListners(ctr);
                 Enable(ctr, true, false);
                 Visible(ctr, true, false);
                 ((PrevState)prevState[ctr]).Visible = defaultStateVisable;
