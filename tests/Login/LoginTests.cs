@@ -59,6 +59,13 @@ namespace RIS.Tests.Login
             Assert.Contains("Ann Lee", Seen[0]);
             Assert.True(open.IsDisposed);
             Assert.Equal("CAROL", UserContext.getInstance().userDetail.APPLICATION_USER[0].USERID);
+
+            // A switch that fails after the server took the new user (no user group) keeps the
+            // signed-in user's credentials.
+            System.Net.ICredentials carols = RISDataStore.getInstance().Credentials;
+            LogInModal("bob", "Secret1", "btnOk");
+            Assert.Contains("There is no User Group defined for your Login ID", Seen.Last());
+            Assert.Same(carols, RISDataStore.getInstance().Credentials);
         }
 
         [Fact]

@@ -33,6 +33,8 @@ namespace Velneto.RISr2.velvoNor.Login
         public delegate void LoginSuccededDelegate();
         public event LoginSuccededDelegate LoginSucceded;
         private bool UserHasGroups = true;
+        private ICredentials mPreviousDataStoreCredential;
+        private NetworkCredential mPreviousNetworkCredential;
 
         public LoginController(LoginView aView)
         {
@@ -100,8 +102,8 @@ namespace Velneto.RISr2.velvoNor.Login
         }
         private void OnLogin(string sUserID, string sPassword, string sWebService, string sDomainLDAP, bool compression, bool currentlySwitchingBetweenDifferentUsers)
         {
-            ICredentials oldDataStoreCredential = RISDataStore.getInstance().Credentials;
-            NetworkCredential oldCredential = UserContext.getInstance().networkCredentials;
+            mPreviousDataStoreCredential = RISDataStore.getInstance().Credentials;
+            mPreviousNetworkCredential = UserContext.getInstance().networkCredentials;
 
             if (LoginSucceded!=null)
                 LoginSucceded();
@@ -640,8 +642,8 @@ namespace Velneto.RISr2.velvoNor.Login
         #region private performLoginEnd
         private void performLoginEnd(NetworkCredential newUserNetworkCredentials, bool currentlySwitchingBetweenDifferentUsers)
         {
-            ICredentials oldDataStoreCredential = RISDataStore.getInstance().Credentials;
-            NetworkCredential oldCredential = UserContext.getInstance().networkCredentials;
+            ICredentials oldDataStoreCredential = mPreviousDataStoreCredential;
+            NetworkCredential oldCredential = mPreviousNetworkCredential;
             if (currentlySwitchingBetweenDifferentUsers && UserContext.getInstance().LoginState == LoginState.Successful)
             {
                 UserContext.getInstance().networkCredentials = newUserNetworkCredentials;
