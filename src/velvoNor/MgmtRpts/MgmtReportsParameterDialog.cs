@@ -72,6 +72,8 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
 				this.Close();
 				return false;
 			}
+			if (Parameters == null)
+				return false;
 			// The two generating-user parameters are filled from the current user, matched
 			// ignoring case, and are never shown as prompts.
 			Parameters.Where(mrParameter => mrParameter.Name.ToLower() == ("IPParameterGenerateReportPersonKey").ToLower()).ToList().ForEach(mrParameter => mrParameter.Values = new List<MRParameterValue>() { new MRDiscreteParameterValue() { Value = UserContext.getInstance().userPersonKey } }.ToArray());
