@@ -209,9 +209,9 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts {
                 // "<SCHEDULE_MANAGEMENT_REPORT_KEY>\<SCHEDULE_MGMT_REPORTS_KEY><ext>", e.g. keys
                 // 12 and 345 with PDF give "12\345.pdf".
                 byte[] btarray = proxy.GetScheduleManagementReportFile(Path.Combine(thisRow.SCHEDULE_MANAGEMENT_REPORT_KEY.ToString(), thisRow.SCHEDULE_MGMT_REPORTS_KEY.ToString()) + ext);
-                // GetTempFileName creates an empty .tmp file, which FileMode.Create then
-                // overwrites. The file keeps the .tmp extension whatever the format.
-                string tmpFilePath = Path.GetTempFileName();
+                // The temporary file is created by FileMode.Create and carries the format's
+                // extension, so the report engine sees a .rpt file for the Crystal format.
+                string tmpFilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + ext;
                 FileStream fs = new FileStream(tmpFilePath, FileMode.Create, FileAccess.Write);
                 fs.Write(btarray, 0, btarray.Length);
                 fs.Close();
