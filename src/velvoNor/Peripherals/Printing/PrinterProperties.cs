@@ -43,8 +43,11 @@ namespace Velneto.RISr2.velvoNor.Peripherals.Printing
                 // The result goes to the printer and to its default page settings, so page setup
                 // follows the chosen options. If either call throws, the earlier settings stay in
                 // place.
-                printerSettings.SetHdevmode(devModeDataPtr);
-                printerSettings.DefaultPageSettings.SetHdevmode(devModeDataPtr);
+                if (nRet == 1)
+                {
+                    printerSettings.SetHdevmode(devModeDataPtr);
+                    printerSettings.DefaultPageSettings.SetHdevmode(devModeDataPtr);
+                }
             }
             catch (Exception)
             {
