@@ -89,11 +89,11 @@ namespace Velneto.RISr2.velvoNor.Peripherals.Printing
             if (lpDevMode != System.IntPtr.Zero)
             {
                 System.Runtime.InteropServices.Marshal.Copy(buffer_devMode, 0, lpDevMode, idevMode);
-                ps.SetHdevmode(lpDevMode);
+                ps.SetHdevmode(hDevMode);
                 // Refreshes the managed devMode copy from the bytes just restored.
                 System.Runtime.InteropServices.Marshal.PtrToStructure(lpDevMode, devMode);
             }
-            GlobalUnlock(lpDevMode);
+            GlobalUnlock(hDevMode);
             GlobalFree(hDevMode);
 
             hDevNames = GlobalAlloc(GMEM_MOVEABLE | GMEM_ZEROINIT, idevNames);
@@ -101,10 +101,10 @@ namespace Velneto.RISr2.velvoNor.Peripherals.Printing
             if (lpDevNames != System.IntPtr.Zero)
             {
                 System.Runtime.InteropServices.Marshal.Copy(buffer_devNames, 0, lpDevNames, idevNames);
-                ps.SetHdevnames(lpDevNames);
+                ps.SetHdevnames(hDevNames);
                 System.Runtime.InteropServices.Marshal.PtrToStructure(lpDevNames, devNames);
             }
-            GlobalUnlock(lpDevNames);
+            GlobalUnlock(hDevNames);
             GlobalFree(hDevNames);
 
             return ps;
@@ -137,7 +137,7 @@ namespace Velneto.RISr2.velvoNor.Peripherals.Printing
             idevMode = devMode.dmSize + devMode.dmDriverExtra;
             buffer_devMode = new byte[idevMode];
             System.Runtime.InteropServices.Marshal.Copy(lpDevMode, buffer_devMode, 0, idevMode);
-            GlobalUnlock(lpDevMode);
+            GlobalUnlock(hDevMode);
             // The handle from GetHdevmode is freed here once its bytes are copied; the same is
             // done with GetHdevnames below.
             GlobalFree(hDevMode);
@@ -150,7 +150,7 @@ namespace Velneto.RISr2.velvoNor.Peripherals.Printing
             idevNames = System.Runtime.InteropServices.Marshal.SizeOf(devNames);
             buffer_devNames = new byte[idevNames];
             System.Runtime.InteropServices.Marshal.Copy(lpDevNames, buffer_devNames, 0, idevNames);
-            GlobalUnlock(lpDevNames);
+            GlobalUnlock(hDevNames);
             GlobalFree(hDevNames);
         }
 
@@ -250,7 +250,7 @@ namespace Velneto.RISr2.velvoNor.Peripherals.Printing
         {
             // SelectedItem is null when no installed printer matched the default and the user
             // picked none.
-            get { return cmbPrinters.SelectedItem.ToString(); }
+            get { return cmbPrinters.SelectedItem != null ? cmbPrinters.SelectedItem.ToString() : string.Empty; }
         }
 
         public bool bDistribute = false;
@@ -334,7 +334,8 @@ namespace Velneto.RISr2.velvoNor.Peripherals.Printing
                         maxLength = item.Length;
                         maxWdt = (int)g.MeasureString(item, cmbPrinters.Font).Width;
                     }
-                cmbPrinters.DropDownWidth = maxWdt;
+                if (maxWdt > 0)
+                    cmbPrinters.DropDownWidth = maxWdt;
             }
         }
 
