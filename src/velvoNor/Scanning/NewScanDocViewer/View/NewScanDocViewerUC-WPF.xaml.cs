@@ -196,12 +196,14 @@ namespace Velneto.RISr2.velvoNor.Scanning.NewScanDocViewer.View
         }
 
         /// <summary>
-        /// Auto crop neither resets the mouse tools nor marks the page dirty, unlike the other
+        /// Auto crop resets the mouse tools and marks the page dirty, like the other
         /// edits.
         /// </summary>
         private void AutoCropButtonClick(object sender, RoutedEventArgs e)
         {
+            UncheckActionToggleButtons();
             _DocumentViewer.AutoCrop();
+            ((ScanDocViewModel)DataContext).CurrentlyDisplayedPage.IsDirty = true;
         }
 
         private void RevertButtonClick(object sender, RoutedEventArgs e)
