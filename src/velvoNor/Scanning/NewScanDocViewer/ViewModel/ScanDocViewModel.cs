@@ -161,15 +161,16 @@ namespace Velneto.RISr2.velvoNor.Scanning.NewScanDocViewer.ViewModel
             // missing row throws on the next line.
             ScanDocTypeDetail.SCAN_DOC_TYPESRow scanDocRow = scanDocTypeDS.SCAN_DOC_TYPES.FindBySCAN_DOC_TYPE_KEY(selectedScanDocType);
             string scanDocTypeName = scanDocRow.SCAN_DOC_TYPE_NAME;
+            string zoomVal = string.Empty;
             try
             {
                 defaultZoomVal = Convert.ToInt32(scanDocRow[scanDocTypeDS.SCAN_DOC_TYPES.DEFAULT_ZOOMColumn]);
+                zoomVal = defaultZoomVal.ToString();
             }
             catch
             {
                 defaultZoomVal = 100;
             }
-            string zoomVal = string.Empty;
             if (userPreferencesDS.ScanDevice != null)
             {
                 // User preferences are matched on the type name, not the key. The first matching
@@ -182,7 +183,8 @@ namespace Velneto.RISr2.velvoNor.Scanning.NewScanDocViewer.ViewModel
             }
             // int.TryParse overwrites defaultZoomVal. An integer preference is a percentage; for
             // example "150" gives ManualZoom 1.5. "Fit To Width" and "Fit To Screen" pick those
-            // modes. Any other text, or no preference (zoomVal empty), gives FULL_SIZE.
+            // modes. With no preference, the type's default zoom is used when set. Any other text,
+            // or no preference and no type default (zoomVal empty), gives FULL_SIZE.
             if (int.TryParse(zoomVal, out defaultZoomVal)) // it's an integer value
             {
                 CurrentFitMode = PageFitMode.DEFAULT_ZOOM_LEVEL;
