@@ -69,6 +69,15 @@ namespace RIS.Tests.Scan
             Assert.True(Field<Button>(viewer, "btnPrev").Enabled);
             Click(viewer, "btnDropPage");
             Assert.Equal(new[] { cropped, new Size(100, 100) }, viewer.GetBitmaps().Select(b => b.Size));
+
+            // Dropping the last page moves to the page before it, so a second drop takes that one.
+            viewer = new ScanDocViewer(true, new List<Bitmap> { ScanData.Page(300, 200), ScanData.Page(200, 300), ScanData.Page(100, 100) }, requisition, false, 200);
+            viewer.Show();
+            Application.DoEvents();
+            Click(viewer, "btnLast");
+            Click(viewer, "btnDropPage");
+            Click(viewer, "btnDropPage");
+            Assert.Equal(new[] { new Size(300, 200) }, viewer.GetBitmaps().Select(b => b.Size));
         }
 
         /// <summary>The PDF that the printer "PDF" (CUPS-PDF, into ~/PDF) makes of the job that the action prints, or "".</summary>

@@ -509,18 +509,19 @@ namespace Velneto.RISr2.velvoNor.Scanning
 
             Velneto.RISr2.Datastore.WebReference.ScanDocTypeDetail.SCAN_DOC_TYPESRow row = scanDocTypDS.SCAN_DOC_TYPES.FindBySCAN_DOC_TYPE_KEY(_scanDocTypeKey);
             String SCAN_DOC_TYPE_NAME = row.SCAN_DOC_TYPE_NAME;
+            String _zoomString = String.Empty;
             try
             {
-                // The type's DEFAULT_ZOOM is read here, but _zoom is always overwritten by the
-                // TryParse below. An unparsable value still falls back to 100 until then.
+                // The type's DEFAULT_ZOOM is the zoom used when the user has no preference for
+                // the type. An unparsable value falls back to 100, and then to FullSize below.
                 _zoom = Convert.ToInt32(row[scanDocTypDS.SCAN_DOC_TYPES.DEFAULT_ZOOMColumn]);
+                _zoomString = _zoom.ToString();
             }
             catch
             {
                 _zoom = 100;
             }
 
-            String _zoomString = String.Empty;
             if (userPrefDS.ScanDevice != null)
             {
                 foreach (System.Data.DataRow _scanDeviceRow in userPrefDS.ScanDevice.Rows)
@@ -534,7 +535,8 @@ namespace Velneto.RISr2.velvoNor.Scanning
                 }
             } 
             // A numeric preference is a percentage. For example "150" gives FullSize and then
-            // Zoom(1.5). An empty or missing preference does not parse and takes the switch below.
+            // Zoom(1.5). An empty preference, or none with no type default, does not parse and
+            // takes the switch below.
             if (int.TryParse(_zoomString, out _zoom))
             {
                 this._DocumentViewer.FullSize(); // set image back to full size first
@@ -1520,6 +1522,10 @@ namespace Velneto.RISr2.velvoNor.Scanning
             BitmapCount = test;
             TotalCount = test;
             MultiScanImageList.RemoveAt(ImageIndex);
+            if (ImageIndex >= test && test > 0)
+            {
+                ImageIndex = test - 1;
+            }
             SetFirstPrevNextLastButtons(ImageIndex);
         }
 
@@ -1691,8 +1697,8 @@ namespace Velneto.RISr2.velvoNor.Scanning
                 #region Top
                 // Only one viewer stays open per order and document type, or failing that per
                 // patient and document type. A new viewer takes over the bounds of a visible older
-                // one and then closes it. The older close runs removeViewerFromLists before the
-                // Add below, which keeps Add from throwing on a duplicate key.
+                // one and then closes it. The older close normally runs removeViewerFromLists
+                // before the new viewer is stored below.
                 if (_OrderKey > 0)
                 {
                     ScanDocTypeKey_WithOrderKey key = new ScanDocTypeKey_WithOrderKey(_OrderKey, _ScanDocTypeKey);
@@ -1705,7 +1711,7 @@ namespace Velneto.RISr2.velvoNor.Scanning
                         }
                         ((ScanDocViewer)openedViewersOrder[key]).Close();
                     }
-                    openedViewersOrder.Add(key, this);
+                    openedViewersOrder[key] = this;
                 }
                 else if (_PersonKey > 0)
                 {
@@ -1718,7 +1724,7 @@ namespace Velneto.RISr2.velvoNor.Scanning
                         }
                         ((ScanDocViewer)openedViewersPatient[_ScanDocTypeKey]).Close();
                     }
-                    openedViewersPatient.Add(_ScanDocTypeKey, this);
+                    openedViewersPatient[_ScanDocTypeKey] = this;
                 }
                 else
                 {
