@@ -204,6 +204,11 @@ namespace Velneto.RISr2.velvoNor.Scanning
             if (Device == "")
             {
                 devices = CheckDeviceAvailability();
+                if (devices.Count < 1)
+                {
+                    MessageBoxCS.Show("There is no scanning devices attached");
+                    return;
+                }
                 _device = devices[0].DeviceName;
             }
             else
@@ -595,21 +600,9 @@ namespace Velneto.RISr2.velvoNor.Scanning
                             }
                             else if (wEx != null)
                             {
-                                wEx = null;
-                                wEx = SaveImageToDatabase(_scanningSystem.AllImages);
-                                if (wEx == null)
+                                if (ScanFailed != null)
                                 {
-                                    if (ScanAccepted != null)
-                                    {
-                                        ScanAccepted(null, null);
-                                    }
-                                }
-                                else
-                                {
-                                    if (ScanFailed != null)
-                                    {
-                                        ScanFailed(null, null);
-                                    }
+                                    ScanFailed(null, null);
                                 }
                             }
                             if (wEx != null)
