@@ -51,6 +51,8 @@ namespace Velneto.RISr2.velvoNor.Utils.DataSet
                 DateTime updatedTime = Datastore.RISDataStore.getInstance().getLookupTableLastUpdated(dt.DataSet.DataSetName);
 
                 // determine if we have key in the cache
+                lock (selectResultsByKey)
+                {
                 if (selectResultsByKey.ContainsKey(key) && selectResultsByKey[key].IsAlive)
                 {
                     // A changed last-updated time means the cached rows are stale, so they are
@@ -79,6 +81,7 @@ namespace Velneto.RISr2.velvoNor.Utils.DataSet
                         }
                     }
                 }
+                }
 
                 System.Data.DataSet ds = Datastore.RISDataStore.getInstance().getLookupTable(dt.DataSet.DataSetName);
                 // Runs the query against the data store's current lookup data set, not against the
@@ -86,6 +89,8 @@ namespace Velneto.RISr2.velvoNor.Utils.DataSet
                 results = ds.Tables[dt.TableName].Select(query, sort);
 
                 // store it
+                lock (selectResultsByKey)
+                {
                 selectResultsByKey[key] = new WeakReference(results);
                 lastUpdatedByKey[key] = updatedTime;
 
@@ -108,6 +113,7 @@ namespace Velneto.RISr2.velvoNor.Utils.DataSet
                 {
                     // this is a cleanup method, no big if this fails due to changes in the collection
                     Velneto.RISr2.r2Lib.util.VSDebug.WriteLine("Select helper cleanup delayed.");
+                }
                 }
 
                 // Pins the new result for at least minKeepAlive, so the weak reference survives
