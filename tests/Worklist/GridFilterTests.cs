@@ -102,6 +102,9 @@ namespace RIS.Tests.Worklist
             // A value that is no date filters nothing out.
             Filter(g, "BIRTH_DATE", FilterComparisionOperator.Equals, "soon");
             Assert.Equal("05 08,06 09,05 16", Shown(g));
+            // Nor does a formula whose basis is misspelt, with an offset taken off it.
+            Filter(g, "BIRTH_DATE", FilterComparisionOperator.Equals, "{Tody-2d}");
+            Assert.Equal("05 08,06 09,05 16", Shown(g));
         }
 
         static DateTimeCalendarFilterCondition SaveAndLoad(object condition)

@@ -423,8 +423,12 @@ namespace Velneto.RISr2.velvoNor.Utils
                 }
                 catch (FormatException)
                 {
-                    // Only FormatException is caught; an overflow from an out-of-range offset
-                    // still propagates.
+                    // A value that cannot be parsed is treated as no filter.
+                    mFilteringDateTime = DateTime.MinValue;
+                }
+                catch (ArgumentOutOfRangeException)
+                {
+                    // A date pushed outside the supported range is treated the same way.
                     mFilteringDateTime = DateTime.MinValue;
                 }
                 // Updated even after a failure, so a bad value is not parsed again for every row.
