@@ -44,7 +44,7 @@ namespace Velneto.RISr2.velvoNor.Utils
             if (x == -1)
             {
                 Anchor = AnchorStyles.Top | AnchorStyles.Right;
-                Location = new Point(target.Width - target.Width, y);
+                Location = new Point(target.Width - Width - 50, y);
             }
             else
             {
