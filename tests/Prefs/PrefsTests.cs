@@ -97,6 +97,7 @@ namespace RIS.Tests.Prefs
             UserPreferencesView byUser = Host(new UserPreferencesView(bob));
             byUser.getModalityScheduleGroupInfo(null, byUser.modSchedGroupPerUser(8), 8);
             Assert.False(Ctl<CheckBox>(byUser, "chk_MenuBarVisible").Checked);
+            Assert.Equal((int)AppointmentCalendarSortType.SortByModalityType, Ctl<ComboBox>(byUser, "cbxAppointmentCalendarSortOrder").SelectedValue);
             Ctl<CheckBox>(byUser, "chk_MenuBarVisible").Checked = true;
             Ctl<ComboBox>(byUser, "cmbDefaultPatientClass").SelectedValue = "12";
             byUser.getValues();

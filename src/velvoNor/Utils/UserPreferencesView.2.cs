@@ -175,6 +175,15 @@ namespace Velneto.RISr2.velvoNor.Utils
       cbxNetworkPrinter.DataSource = printerDS.PRINTER;
       cbxNetworkPrinter.DisplayMember = printerDS.PRINTER.NAME_IN_RISColumn.ColumnName;
       cbxNetworkPrinter.ValueMember = printerDS.PRINTER.FULL_PATHColumn.ColumnName;
+
+      DataTable table = new DataTable();
+      table.Columns.Add("Desc");
+      table.Columns.Add("id", typeof(int));
+      table.LoadDataRow(new object[] { GUIIntercept.ApplyTranslation("Sort By Modality Type"), AppointmentCalendarSortType.SortByModalityType }, true);
+      table.LoadDataRow(new object[] { GUIIntercept.ApplyTranslation("Sort By Location / Room"), AppointmentCalendarSortType.SortByLocation }, true);
+      cbxAppointmentCalendarSortOrder.DataSource = table;
+      cbxAppointmentCalendarSortOrder.ValueMember = "id";
+      cbxAppointmentCalendarSortOrder.DisplayMember = "Desc";
       getAvailableLanguages(null);
 
       LoadScanningPreferences();
@@ -190,6 +199,7 @@ namespace Velneto.RISr2.velvoNor.Utils
 
       scrl_WindingSpeed.KeyPress += scrl_WindingSpeed_KeyPress;
       scrl_DoubleClickSpeed.KeyPress += scrl_DoubleClickSpeed_KeyPress;
+      cbxAppointmentCalendarSortOrder.SelectionChangeCommitted += cbxAppointmentCalendarSortOrder_SelectionChangeCommitted;
 
       Logger.Log(102020, "Load End: " + DateTime.Now.TimeOfDay);
     }
