@@ -221,6 +221,10 @@ namespace Velneto.RISr2.velvoNor.Utils {
                         e.Cell.Value = e.Cell.OriginalValue;
                     }
                 }
+                catch (OverflowException) {
+                    MessageBox.Show("Invalid range: " + e.Cell.Value + "\r\nValue should be greater than 0 and lower or equal to 1000", "Invalid ragne");
+                    e.Cell.Value = e.Cell.OriginalValue;
+                }
                 catch (FormatException) {
                     // Text that is not a number is accepted only if it matches one of the
                     // preconfigured zoom modes. Otherwise it is reverted.
