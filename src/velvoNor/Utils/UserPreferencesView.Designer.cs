@@ -328,10 +328,10 @@ namespace Velneto.RISr2.velvoNor.Utils {
                 mPreferences.BarcodeScanColumn = cmbBarcodeScanColumn.SelectedValue.ToString();
             }
 
-            mPreferences.SpeechMikeFunction1ActionKey = (decimal)cmbSpeechMikeF1.SelectedValue;
-            mPreferences.SpeechMikeFunction2ActionKey = (decimal)cmbSpeechMikeF2.SelectedValue;
-            mPreferences.SpeechMikeFunction3ActionKey = (decimal)cmbSpeechMikeF3.SelectedValue;
-            mPreferences.SpeechMikeFunction4ActionKey = (decimal)cmbSpeechMikeF4.SelectedValue;
+            if (cmbSpeechMikeF1.SelectedValue != null) mPreferences.SpeechMikeFunction1ActionKey = (decimal)cmbSpeechMikeF1.SelectedValue;
+            if (cmbSpeechMikeF2.SelectedValue != null) mPreferences.SpeechMikeFunction2ActionKey = (decimal)cmbSpeechMikeF2.SelectedValue;
+            if (cmbSpeechMikeF3.SelectedValue != null) mPreferences.SpeechMikeFunction3ActionKey = (decimal)cmbSpeechMikeF3.SelectedValue;
+            if (cmbSpeechMikeF4.SelectedValue != null) mPreferences.SpeechMikeFunction4ActionKey = (decimal)cmbSpeechMikeF4.SelectedValue;
 
             //Speech device User Preference settings...
             if (cmbSpeechMikeModel.SelectedIndex == 0) {
