@@ -169,6 +169,16 @@ namespace Velneto.RISr2.velvoNor.WorkListIndicators
 
             RISDataStore.getInstance().GetDrFirstNotificationsCountAsync(_userId);
         }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                RISDataStore.getInstance().GetDrFirstNotificationsCountCompleted -=
+                                                          new GetDrFirstNotificationsCountCompletedEventHandler(DrFirstIndicatorPanel_GetDrFirstNotificationsCountCompleted);
+            }
+            base.Dispose(disposing);
+        }
+
         public void Dispose()
         {
             base.Dispose();
@@ -272,6 +282,8 @@ namespace Velneto.RISr2.velvoNor.WorkListIndicators
             Logger.Log(124832);
 
             RISDataStore.getInstance().GetDrFirstNotificationsCountAsync(_userId);
+            RISDataStore.getInstance().GetDrFirstNotificationsCountCompleted -=
+                                                          new GetDrFirstNotificationsCountCompletedEventHandler(DrFirstIndicatorPanel_GetDrFirstNotificationsCountCompleted);
             RISDataStore.getInstance().GetDrFirstNotificationsCountCompleted +=
                                                           new GetDrFirstNotificationsCountCompletedEventHandler(DrFirstIndicatorPanel_GetDrFirstNotificationsCountCompleted);
 
