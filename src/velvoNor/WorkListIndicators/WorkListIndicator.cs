@@ -70,7 +70,10 @@ namespace Velneto.RISr2.velvoNor.WorkListIndicators
             MemoryStream ms = new MemoryStream(aBytes);
             try
             {
-                return System.Drawing.Image.FromStream(ms);
+                using (System.Drawing.Image img = System.Drawing.Image.FromStream(ms))
+                {
+                    return new System.Drawing.Bitmap(img);
+                }
             }
             finally
             {
