@@ -105,6 +105,13 @@ namespace RIS.Tests.Worklist
             panel.WorklistIndicatorGroupClickedEvent += (s, e) => { Assert.Same(panel, s); action = e.RisAction; };
             Click(Shown(panel));
             Assert.Equal(new[] { "OpenWorklist", "WL=Unread;SORT=NAME" }, action);
+
+            // Panels of two sections wait for their counts at once; each shows its own section's.
+            WorklistIndicatorPanel second = new WorklistIndicatorPanel("5", 2);
+            WorklistIndicatorPanel first = new WorklistIndicatorPanel("5", 1);
+            WaitFor(() => Shown(first) != null && Shown(second) != null);
+            Assert.Equal("Unread studies : 3 rows", Shown(first).ToolTip);
+            Assert.Equal("Unread studies : 1 rows", Shown(second).ToolTip);
         }
 
         [Fact]

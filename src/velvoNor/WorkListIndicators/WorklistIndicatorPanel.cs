@@ -63,7 +63,7 @@ namespace Velneto.RISr2.velvoNor.WorkListIndicators
                 
 
                 // The data store is shared, so this handler also gets responses to requests other
-                // callers sent; the name join and mTaskList lookup in the handler keep only this
+                // callers sent; the name and section join and mTaskList lookup in the handler keep only this
                 // panel's requests.
                 RISDataStore.getInstance().getSiteWorklistsCountCompleted += new getSiteWorklistsCountCompletedEventHandler(WorklistIndicatorPanel_getSiteWorklistsCountCompletedEvent);
             }
@@ -248,6 +248,15 @@ namespace Velneto.RISr2.velvoNor.WorkListIndicators
                 WorklistIndicatorGroupClickedEvent(this, e);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && mTaskList != null)
+            {
+                RISDataStore.getInstance().getSiteWorklistsCountCompleted -= new getSiteWorklistsCountCompletedEventHandler(WorklistIndicatorPanel_getSiteWorklistsCountCompletedEvent);
+            }
+            base.Dispose(disposing);
+        }
+
         public void Dispose()
         {
             this.dsIndicatorSet.Dispose();
@@ -278,12 +287,12 @@ namespace Velneto.RISr2.velvoNor.WorkListIndicators
                 }
 
 
-                // Responses are matched to pending requests by worklist name only, since each
-                // response carries the name of the request it answers.
+                // Responses are matched to pending requests by worklist name and section, since each
+                // response carries the request it answers.
                 var taskResponse = from c in e.Result
                                    join t in mTaskList
-                                     on c.WorklistCountRequestForCurrentCount.WorkListName
-                                     equals t.Key.WorkListName
+                                     on new { c.WorklistCountRequestForCurrentCount.WorkListName, c.WorklistCountRequestForCurrentCount.section }
+                                     equals new { t.Key.WorkListName, t.Key.section }
                                    select new { Task = t, TaskResponseCount = c.WorklistCount };
                 bool anyChange = false;
                 foreach (var item in taskResponse)
