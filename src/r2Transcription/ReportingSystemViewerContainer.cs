@@ -120,7 +120,6 @@ namespace Velneto.RISr2.r2Transcription
             }
             set
             {
-                //#17131 %VIEW%
                 //Added Condition To avoid unRequired Logout for Transcriptionist and other role
                 if (AboutController.IsLoggedIn())
                 {
@@ -148,7 +147,7 @@ namespace Velneto.RISr2.r2Transcription
                     {
                         mReportingSystem = value;
 
-                        //#Task 71782: Valadtion changes for RTL in MSWord
+                        //Valadtion changes for RTL in MSWord
                         if (GUIConfiguration.getInstance().UserRTLSettingsOnReportLoad)
                         {
                             if (UserPreferenceContainer.getInstance().RightToLeftSetting && mReportingSystem != null)

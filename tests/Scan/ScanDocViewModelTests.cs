@@ -10,7 +10,7 @@ using Xunit;
 
 namespace RIS.Tests.Scan
 {
-    /// <summary>J13: the new viewer's view model over a patient's scan history, without a window.</summary>
+    /// <summary>The new viewer's view model over a patient's scan history, without a window.</summary>
     [Collection("RIS data folder")]
     public class ScanDocViewModelTests : IDisposable
     {

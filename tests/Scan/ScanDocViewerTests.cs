@@ -12,7 +12,7 @@ using Xunit;
 
 namespace RIS.Tests.Scan
 {
-    /// <summary>J12: the scanned-document viewer (Windows Forms) on the imaging stand-in.</summary>
+    /// <summary>The scanned-document viewer (Windows Forms) on the imaging stand-in.</summary>
     [Collection("RIS data folder")]
     public class ScanDocViewerTests : IDisposable
     {

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace RIS.Tests.Scan
 {
-    /// <summary>J11: scanning and importing documents through ScanningController, without a preview.</summary>
+    /// <summary>Scanning and importing documents through ScanningController, without a preview.</summary>
     [Collection("RIS data folder")]
     public class ScanningControllerTests : IDisposable
     {

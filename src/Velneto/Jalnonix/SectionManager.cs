@@ -286,7 +286,7 @@ namespace Velneto.Jalnonix
             {
                 foreach (DataRelation orgRelation in wOrgRow.Table.ChildRelations)
                 {
-                    //R1_16923 : Organization 'Inactivation' Improvement
+                    //Organization 'Inactivation' Improvement
                     if (orgRelation.RelationName == "ORG_STRUCT_X_PROV_TYPE_ID_FK1")
                     {
                         continue;
@@ -380,7 +380,7 @@ namespace Velneto.Jalnonix
                 {
                     OnSectionChanged(this, null);
                 }
-                //R1_16923 : Organization 'Inactivation' Improvement-- R2.9 task -- SectionChange event didn't fire for SMTP PDF's in R2.8, moved this stmt. to here.
+                //Organization 'Inactivation' Improvement -- SectionChange event didn't fire for SMTP PDF's, moved this stmt. to here.
                 if (UserContext.getInstance() != null)
                 {
                     UserContext.getInstance().CurrentOrganization = mSectionCode;

@@ -301,7 +301,7 @@ namespace Velneto.RISr2.velvoNor.ControlIntercept
                                 languageText = "*" + text + "*";
                             else
                             {
-                                // 12472 - Data store attempts to Multiplex custom tables game name for 'languageText'
+                                // Data store attempts to Multiplex custom tables game name for 'languageText'
                                 // here I will test to see if the text in languageText will be a singular word or a Proc - with names that contain spaces
 
                                 languageText = RISDataStore.getInstance().getLanguageTag(languageKey, text, (string)null, altLangLookup, false);

@@ -25,10 +25,10 @@ namespace Velneto.RISr2.velvoNor.Utils
     // Invoked on a new user load so we can load the names of the daily data from modalities.
     public void getModalityScheduleGroupInfo(Graphics g, decimal[] ModalityScheduleGroupKey, decimal personKey)
     {
-      #region RPR 765 - added RefreshDefaultModalityScheduleGroupName() method to refresh the combobox
+      #region Refresh the default modality schedule group combobox
       RefreshDefaultModalityScheduleGroupName();
 
-      #endregion RPR 765 - added RefreshDefaultModalityScheduleGroupName() method to refresh the combobox
+      #endregion Refresh the default modality schedule group combobox
 
       // Load datasets of modality schedule group and patient class
       mdsScheduleGroup = (ModalityScheduleGroup)RISDataStore.getInstance().getLookupTable(mdsScheduleGroup.DataSetName);
@@ -312,7 +312,7 @@ get
       {
         chkSmEnabled.Enabled = value;
 
-        // P1 defect 9714:  Speech Mike Login should not pe enabled when not allowed
+        // Speech Mike Login should not pe enabled when not allowed
         if (!value)
         {
           chkSmEnabled.Checked = false;
@@ -529,13 +529,12 @@ get
         scrl_NumRecentPatientItems.Value = mPreferences.MaxRecentPatientMenuItems;
 
         // changed background color to not use enum for easier support of hex rgb colors
-        // (<issue>v218656</issue>)
         txtBackgroundColor.BackColor = Color.FromArgb(mPreferences.BackgroundColor);
 
         // Verify if SM user values will be loaded into the preferences form
         if (mPreferences.SMEnabled)
         {
-          // verify if the user is in the external reporting or www:speechmike.com (P1 - defect 10424
+          // verify if the user is in the external reporting or www:speechmike.com
           if (GUIConfiguration.getInstance().UseExternalReporting != "Y")
           {
             // Check if the SM user name exist in the database; stored on WebMethod static text in proxy
@@ -596,13 +595,10 @@ get
         chkFullScreen.Checked = mPreferences.FullScreen;
 
         // changed background color to not use enum for easier support of hex rgb colors
-        // (<issue>v218656</issue>)
         txtBackgroundColor.BackColor = Color.FromArgb(mPreferences.BackgroundColor);
 
-        // defect 4513
         this.nmrUpDnDocumentZoom.Value = mPreferences.DocumentZoom;
 
-        // Bug no: 36412
         PopulateCmbFolderMode(g);
         cmbFolderMode.SelectedIndex = Convert.ToInt32(Enum.Parse(typeof(FOLDER_SELECTION_MODE), mPreferences.FolderSelectionMode)) - 1;
         // Invoked on a new user load so we can load the names of the daily data from modalities.
@@ -645,19 +641,15 @@ get
         chkRecordingIcon.Checked = mPreferences.ShowRecordingIcon;
         chk_Shortcuts.Checked = mPreferences.UseCustomShortcuts;
 
-        // Bug No. 36482
         PopulateCmbGroupStyle(g);
         cmbGroupStyle.SelectedIndex = Convert.ToInt32(System.Enum.Parse(typeof(NAVGROUPSTYLE), mPreferences.NavBarGroupStyle));
 
-        // Bug no: 36412
         // Film Management section
         chkDefaultToExamMode.Checked = mPreferences.FilmManagementDefaultToExamMode;
 
-        // Bug no: 36412
         // Film Management section
         chkShowProcedures.Checked = mPreferences.FilmManagementShowProcedures;
 
-        // Bug No:36412
         // Inventory Management section
         chkBoxShowNotice.Checked = mPreferences.InventoryItemsShowNotice;
         chkUsePrintRules.Checked = mPreferences.PrintRules;
@@ -684,11 +676,9 @@ get
           this.lblPrintRulesDisabled.Visible = true;
 
         }
-        // Bug No:36134
         // Scaning Configuration secton for doctors
         chkPerformDoubleClickAction.Checked = mPreferences.PerformDoubleClickActionOnScan;
 
-        // Bug no: 36412
         // Barcode Configuration section
         populateBarcodeScanColumns(g);
         cmbBarcodeScanColumn.SelectedIndex = cmbBarcodeScanColumn.FindString(GUIIntercept.ApplyTranslation(mPreferences.BarcodeScanColumn));
@@ -697,7 +687,6 @@ get
           cmbBarcodeScanColumn.SelectedIndex = 0;
         }
 
-        // Bug No: 36134       
         // SpeechMike Configuration
         populateSpeechMikeRisActions(g);
         cmbSpeechMikeF1.SelectedValue = mPreferences.SpeechMikeFunction1ActionKey;

@@ -14,7 +14,7 @@ namespace Velneto.RISr2.UI.Main_Components.DataWindowViewers
 {
     #region RIS Context value class
     /// <summary>
-    /// With the VWR-170466 story, we added the current chosen conference's name and key to the RIS Context.
+    /// The RIS Context also holds the current chosen conference's name and key.
     /// This will help help knowing what conference to assign the examination to when creating a new exam from the Downtime Inflow window.
     /// This Class holds the current user's RIS context. (i.e. current patient, dictation and report working on)
     /// </summary>
