@@ -1336,8 +1336,8 @@ namespace Velneto.RISr2.velvoNor.Scanning
             // in the continuation comes after the event has already returned.
             if (PaintModeActive && e.KeyCode == Keys.Escape)
             {
-                System.Threading.Tasks.Task test = new System.Threading.Tasks.Task(() => System.Threading.Thread.Sleep(200));
-                var task = test.ContinueWith(x =>
+                System.Threading.Tasks.Task delay = new System.Threading.Tasks.Task(() => System.Threading.Thread.Sleep(200));
+                delay.ContinueWith(x =>
                 {
                     FormClosedByControl = false;
                     this._DocumentViewer.ResetMouseTool();
@@ -1357,12 +1357,12 @@ namespace Velneto.RISr2.velvoNor.Scanning
                         this.btnApprove.PerformClick();
                     }
                 }, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
-                test.Start();
+                delay.Start();
             }
             else if (e.KeyCode == Keys.Escape && PaintModeActive == false)
             {
-                System.Threading.Tasks.Task test = new System.Threading.Tasks.Task(() => System.Threading.Thread.Sleep(200));
-                var task = test.ContinueWith(x =>
+                System.Threading.Tasks.Task delay = new System.Threading.Tasks.Task(() => System.Threading.Thread.Sleep(200));
+                delay.ContinueWith(x =>
                 {
                     FormClosedByControl = false;
                     PaintModeActive = false;
@@ -1377,7 +1377,7 @@ namespace Velneto.RISr2.velvoNor.Scanning
                         this.btnApprove.PerformClick();
                     }
                 }, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
-                test.Start();
+                delay.Start();
             }
             else if (ScanDocViewerKeyDown != null)
             {
@@ -1518,13 +1518,13 @@ namespace Velneto.RISr2.velvoNor.Scanning
         /// </summary>
         private void btnDropPage_Click(object sender, EventArgs e)
         {
-            int test = _DocumentViewer.DropCurrentPage(ImageIndex);
-            BitmapCount = test;
-            TotalCount = test;
+            int pageCount = _DocumentViewer.DropCurrentPage(ImageIndex);
+            BitmapCount = pageCount;
+            TotalCount = pageCount;
             MultiScanImageList.RemoveAt(ImageIndex);
-            if (ImageIndex >= test && test > 0)
+            if (ImageIndex >= pageCount && pageCount > 0)
             {
-                ImageIndex = test - 1;
+                ImageIndex = pageCount - 1;
             }
             SetFirstPrevNextLastButtons(ImageIndex);
         }

@@ -53,34 +53,34 @@ namespace Velneto.RISr2.velvoNor.Utils.DataSet
                 // determine if we have key in the cache
                 lock (selectResultsByKey)
                 {
-                if (selectResultsByKey.ContainsKey(key) && selectResultsByKey[key].IsAlive)
-                {
-                    // A changed last-updated time means the cached rows are stale, so they are
-                    // rebuilt below.
-                    if (updatedTime == lastUpdatedByKey[key])
+                    if (selectResultsByKey.ContainsKey(key) && selectResultsByKey[key].IsAlive)
                     {
-                        WeakReference wr = selectResultsByKey[key];
-                        if (wr.IsAlive)
+                        // A changed last-updated time means the cached rows are stale, so they are
+                        // rebuilt below.
+                        if (updatedTime == lastUpdatedByKey[key])
                         {
-                            // The target can be collected between the IsAlive check and this read,
-                            // so IsAlive is checked again before the rows are returned.
-                            results = (DataRow[])wr.Target;
+                            WeakReference wr = selectResultsByKey[key];
                             if (wr.IsAlive)
-                                return results;
-                            else
-                                results = null;
+                            {
+                                // The target can be collected between the IsAlive check and this read,
+                                // so IsAlive is checked again before the rows are returned.
+                                results = (DataRow[])wr.Target;
+                                if (wr.IsAlive)
+                                    return results;
+                                else
+                                    results = null;
+                            }
                         }
-                    }
-                    else 
-                    {
-                        WeakReference oldWr = selectResultsByKey[key];
-                        if (oldWr.IsAlive)
+                        else 
                         {
-                            // Lets go of the stale result so the memory hold stops pinning it.
-                            CacheImplementation.HoldObjectInMemory.Release(oldWr.Target);
+                            WeakReference oldWr = selectResultsByKey[key];
+                            if (oldWr.IsAlive)
+                            {
+                                // Lets go of the stale result so the memory hold stops pinning it.
+                                CacheImplementation.HoldObjectInMemory.Release(oldWr.Target);
+                            }
                         }
                     }
-                }
                 }
 
                 System.Data.DataSet ds = Datastore.RISDataStore.getInstance().getLookupTable(dt.DataSet.DataSetName);
@@ -91,29 +91,29 @@ namespace Velneto.RISr2.velvoNor.Utils.DataSet
                 // store it
                 lock (selectResultsByKey)
                 {
-                selectResultsByKey[key] = new WeakReference(results);
-                lastUpdatedByKey[key] = updatedTime;
+                    selectResultsByKey[key] = new WeakReference(results);
+                    lastUpdatedByKey[key] = updatedTime;
 
-                // remove dead references while we're here
-                try
-                {
-                    List<string> removeList = new List<string>();
-                    foreach (string k in selectResultsByKey.Keys)
+                    // remove dead references while we're here
+                    try
                     {
-                        if (!selectResultsByKey[k].IsAlive)
-                            removeList.Add(k);
-                    }
+                        List<string> removeList = new List<string>();
+                        foreach (string k in selectResultsByKey.Keys)
+                        {
+                            if (!selectResultsByKey[k].IsAlive)
+                                removeList.Add(k);
+                        }
 
-                    foreach (string k in removeList)
-                    {
-                        selectResultsByKey.Remove(k);
+                        foreach (string k in removeList)
+                        {
+                            selectResultsByKey.Remove(k);
+                        }
                     }
-                }
-                catch 
-                {
-                    // this is a cleanup method, no big if this fails due to changes in the collection
-                    Velneto.RISr2.r2Lib.util.VSDebug.WriteLine("Select helper cleanup delayed.");
-                }
+                    catch 
+                    {
+                        // this is a cleanup method, no big if this fails due to changes in the collection
+                        Velneto.RISr2.r2Lib.util.VSDebug.WriteLine("Select helper cleanup delayed.");
+                    }
                 }
 
                 // Pins the new result for at least minKeepAlive, so the weak reference survives
