@@ -43,6 +43,13 @@ namespace RIS.Tests.Platform
             Assert.Equal("14:15", InCulture("en-GB", () => DateTimeUtil.ConvertToLocalTime("2:15 PM")));
         }
 
+        private sealed class PostToControl : SynchronizationContext
+        {
+            private readonly Control control;
+            public PostToControl(Control control) { this.control = control; }
+            public override void Post(SendOrPostCallback d, object state) { control.BeginInvoke(d, state); }
+        }
+
         [Fact]
         public void ProgressBarTicksPerItemAndClosesWithItsArgumentOnceTheWorkIsDone()
         {
@@ -55,8 +62,10 @@ namespace RIS.Tests.Platform
             guard.Tick += delegate { guard.Stop(); bar.RunWorkerCompleted(true); };
             bar.Shown += delegate { done.Start(); guard.Start(); };
             // Shown as the host shows it, from a Windows Forms thread: the bar's worker reports back on it.
+            // (Mono's WindowsFormsSynchronizationContext posts to the first thread that made one, which
+            // need not be this test's, so the context here posts to the bar's own thread.)
             SynchronizationContext saved = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            SynchronizationContext.SetSynchronizationContext(new PostToControl(bar));
             try { bar.ShowDialog(); }
             finally { SynchronizationContext.SetSynchronizationContext(saved); guard.Dispose(); }
             Assert.Equal("batch 1", closedWith);
