@@ -296,7 +296,7 @@ namespace Velneto.RISr2.velvoNor.Controls
                 _dsConfigFiles.CONFIGURATION_FILE.LOCKED_BY_PERSON_KEYColumn.ColumnName,
                 velvoNor.Utils.UserContext.getInstance().userPersonKey);
 
-            DataRow[] rows =  ((Datastore.WebReference.ConfigurationFileList.CONFIGURATION_FILEDataTable)_dsConfigFiles.CONFIGURATION_FILE).Select(configFileFilter);
+            DataRow[] rows =  _dsConfigFiles.CONFIGURATION_FILE.Select(configFileFilter);
 
             isCnfgFileLocked = (rows.Length > 0) ? true : false;
             
@@ -512,13 +512,12 @@ namespace Velneto.RISr2.velvoNor.Controls
                 decimal nodeKey = ((TreeNodeInfo)ultraTree1.ActiveNode.Tag).Key;
                 string colName = _dsReports.MANAGMNT_REPORTS_X_USER_GROUP.REPORT_KEYColumn.ColumnName;
                 // delete the associated user groups
-                foreach (DataRow dr in ((Datastore.WebReference.ManagementReports.MANAGMNT_REPORTS_X_USER_GROUPDataTable)_dsReports.MANAGMNT_REPORTS_X_USER_GROUP).Select(colName + " = " + nodeKey))
+                foreach (DataRow dr in _dsReports.MANAGMNT_REPORTS_X_USER_GROUP.Select(colName + " = " + nodeKey))
                 {
                     dr.Delete();
                 }                
                 // delete the report node itself
-                ((Velneto.RISr2.Datastore.WebReference.ManagementReports.MANAGEMENT_REPORTSRow)
-                    _dsReports.MANAGEMENT_REPORTS.FindByREPORT_NODE_KEY(nodeKey)).Delete();
+                _dsReports.MANAGEMENT_REPORTS.FindByREPORT_NODE_KEY(nodeKey).Delete();
                 if (ReportRowDeleted != null)
                 {
                     ReportRowDeleted.Invoke(this, e);

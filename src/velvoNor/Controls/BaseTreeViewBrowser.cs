@@ -265,8 +265,7 @@ namespace Velneto.RISr2.velvoNor.Controls
             foreach (UltraTreeNode node in aCollection)
                 text = text + node.ToString() + "\r\n";
 
-            string debugings = text + "\r\nDecimal: " + aKey + "\r\nString: " + aIdentifier;
-            Logger.Log(100847, debugings);
+            Logger.Log(100847, text + "\r\nDecimal: " + aKey + "\r\nString: " + aIdentifier);
             // Searches depth-first and returns the children of the first node whose Identifier and
             // Key both match. The dump above is logged again at each level the recursion visits.
             foreach (UltraTreeNode node in aCollection)

@@ -28,8 +28,8 @@ namespace Velneto.RISr2.velvoNor.Controls
         /// finish.
         /// </summary>
         private ManualResetEvent mreProcessingTerminated = new ManualResetEvent(true);
-        private object _syncs = new object();
-        private object _synch = new object();
+        private object mShowLock = new object();
+        private object mHideLock = new object();
         private bool disposed = false;
 
         #endregion //Private Fields
@@ -99,7 +99,7 @@ namespace Velneto.RISr2.velvoNor.Controls
         /// <param name="peekLocation">Area of the owning control the Peek control will be displayed in.</param>
         public void Show(UIElement owningElement, PeekLocation peekLocation = PeekLocation.Automatic)
         {
-            lock (_syncs)
+            lock (mShowLock)
             {
                 // Pulsing the event wakes any Processing still waiting on an earlier popup, so
                 // that popup closes before the new one is scheduled.
@@ -291,7 +291,7 @@ namespace Velneto.RISr2.velvoNor.Controls
             }
             else
             {
-                lock (_synch)
+                lock (mHideLock)
                 {
                     if (IsDisplayed)
                     {
@@ -330,12 +330,10 @@ namespace Velneto.RISr2.velvoNor.Controls
                 lst.AddRange(new PeekLocation[] { PeekLocation == PeekLocation.AboveItem ? PeekLocation.BelowItem : PeekLocation.AboveItem, PeekLocation.RightOfItem, PeekLocation.LeftOfItem });
             }
 
-            bool isSpaceEnough = false;
-
             // If no side fits, PeekLocation keeps the first candidate.
             foreach (PeekLocation location in lst)
             {
-                if (isSpaceEnough = IsSpaceEnough(location))
+                if (IsSpaceEnough(location))
                 {
                     PeekLocation = location;
                     break;

@@ -112,7 +112,6 @@ namespace Velneto.RISr2.velvoNor.Controls
         {
             // Reading Timer_us also overwrites m_LastCount with the current counter value.
             double ts = this.Timer_us;
-            long lc = m_LastCount;
             System.Text.StringBuilder tts = new System.Text.StringBuilder();
             // Under 1000 us the value is shown in us, under 1,000,000 in ms, otherwise in s,
             // always with two decimals; 2500 us becomes "2.50 ms" and 1500000 us becomes "1.50 s".

@@ -340,9 +340,8 @@ namespace Velneto.RISr2.velvoNor.Utils
             else if (basisToken == "WeekStartSunday")
             {
                 result = DateTime.Today;
-                // Zero is DayOfWeek.Sunday; steps back at most six days, and a Sunday returns
-                // itself.
-                while ((int)(result.DayOfWeek) != 0)
+                // Steps back at most six days, and a Sunday returns itself.
+                while (result.DayOfWeek != DayOfWeek.Sunday)
                 {
                     result = result.AddDays(-1);
                 }

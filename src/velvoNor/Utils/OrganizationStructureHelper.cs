@@ -113,9 +113,7 @@ namespace Velneto.RISr2.velvoNor.Utils
             lstOrgStructureKeys.Add(decSonOrgStruchture.ToString());
             GetParentOrgStructure(decSonOrgStruchture, dsOrgStructure, ref lstOrgStructureKeys);
 
-            string strHeirarchyString = string.Join(", ", lstOrgStructureKeys.ToArray());
-
-            return strHeirarchyString;
+            return string.Join(", ", lstOrgStructureKeys.ToArray());
         }
 
         /// <summary>
@@ -153,7 +151,7 @@ namespace Velneto.RISr2.velvoNor.Utils
         /// <returns>Returns a list of organization structure keys</returns>
         public static List<decimal> GetChildAndParentOrgStructures(decimal orgStructureNode)
         {
-            int hash = Environment.TickCount;
+            int startTickCount = Environment.TickCount;
             if (perfLogger.IsInfoEnabled)
                 perfLogger.Info(String.Format("GetChildAndParentOrgStructures started with " +
                                                 "OrgStructureKey = {0},{1}",
@@ -193,9 +191,9 @@ namespace Velneto.RISr2.velvoNor.Utils
             {
                 // Elapsed milliseconds from Environment.TickCount; the subtraction stays correct
                 // across the tick counter wrapping.
-                int hash2 = Environment.TickCount;
+                int endTickCount = Environment.TickCount;
                 if (perfLogger.IsInfoEnabled)
-                    perfLogger.Info(String.Format("GetChildAndParentOrgStructures ended ,{0}", (hash2 - hash)));
+                    perfLogger.Info(String.Format("GetChildAndParentOrgStructures ended ,{0}", (endTickCount - startTickCount)));
             }
         }
 
@@ -214,9 +212,7 @@ namespace Velneto.RISr2.velvoNor.Utils
             lstOrgStructureKeys.Add(decParentOrgStruchture.ToString());
             GetSonsOrgStructures(decParentOrgStruchture, dsOrgStructure, ref lstOrgStructureKeys);
 
-            string strHeirarchyString = string.Join(", ", lstOrgStructureKeys.ToArray());
-
-            return strHeirarchyString;
+            return string.Join(", ", lstOrgStructureKeys.ToArray());
         }
 
         /// <summary>
@@ -359,7 +355,7 @@ namespace Velneto.RISr2.velvoNor.Utils
                                                                 decimal? aModalityKeyFromSPS,
                                                                 decimal? aModalityKeyFromPPS)
         {
-            int hash = Environment.TickCount;
+            int startTickCount = Environment.TickCount;
             if (perfLogger.IsInfoEnabled)
                 perfLogger.Info(String.Format("GetDefaultProtocolingOrgStructute started  ,{0}",
                                           0));
@@ -447,9 +443,9 @@ namespace Velneto.RISr2.velvoNor.Utils
             }
             finally
             {
-                int hash2 = Environment.TickCount;
+                int endTickCount = Environment.TickCount;
                 if (perfLogger.IsInfoEnabled)
-                    perfLogger.Info(String.Format("GetDefaultProtocolingOrgStructute ended ,{0}", (hash2 - hash)));
+                    perfLogger.Info(String.Format("GetDefaultProtocolingOrgStructute ended ,{0}", (endTickCount - startTickCount)));
             }
 
         }
@@ -463,7 +459,7 @@ namespace Velneto.RISr2.velvoNor.Utils
         /// <returns>The ORG_STRUCTURE_KEY of the 'root' or -1 if not found</returns>
         public static decimal GetOrgStructureByModalityKey(decimal aModalityKey)
         {
-            int hash = Environment.TickCount;
+            int startTickCount = Environment.TickCount;
             if (perfLogger.IsInfoEnabled)
                 perfLogger.Info(String.Format("GetOrgStructureByModalityKey started with " +
                                                 "ModalityKey = {0},{1}",
@@ -480,9 +476,9 @@ namespace Velneto.RISr2.velvoNor.Utils
             }
             finally
             {
-                int hash2 = Environment.TickCount;
+                int endTickCount = Environment.TickCount;
                 if (perfLogger.IsInfoEnabled)
-                    perfLogger.Info(String.Format("GetOrgStructureByModalityKey ended ,{0}", (hash2 - hash)));
+                    perfLogger.Info(String.Format("GetOrgStructureByModalityKey ended ,{0}", (endTickCount - startTickCount)));
             }
         }
 
@@ -520,7 +516,7 @@ namespace Velneto.RISr2.velvoNor.Utils
         /// <returns></returns>
         private static decimal GetParentAllowingProtocols(decimal aOrgKey)
         {
-            int hash = Environment.TickCount;
+            int startTickCount = Environment.TickCount;
             if (perfLogger.IsInfoEnabled)
                 perfLogger.Info(String.Format("GetParentAllowingProtocols started with OrgKey = {0},{1}"
                                                 , aOrgKey, 0));
@@ -548,9 +544,9 @@ namespace Velneto.RISr2.velvoNor.Utils
             }
             finally
             {
-                int hash2 = Environment.TickCount;
+                int endTickCount = Environment.TickCount;
                 if (perfLogger.IsInfoEnabled)
-                    perfLogger.Info(String.Format("GetParentAllowingProtocols ended ,{0}", (hash2 - hash)));
+                    perfLogger.Info(String.Format("GetParentAllowingProtocols ended ,{0}", (endTickCount - startTickCount)));
             }
 
         }

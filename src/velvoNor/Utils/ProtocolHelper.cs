@@ -219,8 +219,7 @@ namespace Velneto.RISr2.velvoNor.Utils
                 osLookup = (OrganizationStructure)(RISDataStore.getInstance().getLookupTable(osLookup.DataSetName));
                 // Keys are joined into an IN list, for example "ORG_STRUCTURE_KEY IN (3,8,11)".
                 // The input list always holds at least the node, so the IN list is never empty.
-                var filteredOS = (from p in (OrganizationStructure.ORG_STRUCTURERow[])osLookup.ORG_STRUCTURE.Select(string.Format("ORG_STRUCTURE_KEY IN ({0}) AND ALLOW_PROTOCOLS = 'Y'", string.Join(",", parentAndChildOrgStructureKeys))) select p.ORG_STRUCTURE_KEY).ToList();
-                parentAndChildOrgStructureKeys = filteredOS;
+                parentAndChildOrgStructureKeys = (from p in (OrganizationStructure.ORG_STRUCTURERow[])osLookup.ORG_STRUCTURE.Select(string.Format("ORG_STRUCTURE_KEY IN ({0}) AND ALLOW_PROTOCOLS = 'Y'", string.Join(",", parentAndChildOrgStructureKeys))) select p.ORG_STRUCTURE_KEY).ToList();
 
                 if (protHelperLogger.IsDebugEnabled)
                     protHelperLogger.Debug(
@@ -381,8 +380,8 @@ namespace Velneto.RISr2.velvoNor.Utils
                 protOrgStructure = DSC.protocolDetail.CURRENT_PROTOCOL_DATA[0].PROTOCOL_ORG_STRUCTURE_KEY;
                 if (protHelperLogger.IsDebugEnabled)
                 {
-                    string secOrgStr = (protOrgStructure.HasValue ? protOrgStructure.Value.ToString() : "NULL");
-                   protHelperLogger.Debug(string.Format("protOrgStructure = {0}", secOrgStr));
+                    string protOrgStr = (protOrgStructure.HasValue ? protOrgStructure.Value.ToString() : "NULL");
+                   protHelperLogger.Debug(string.Format("protOrgStructure = {0}", protOrgStr));
                 }
             }
 
@@ -403,8 +402,8 @@ namespace Velneto.RISr2.velvoNor.Utils
 
             if (protHelperLogger.IsDebugEnabled)
             {
-                string secOrgStr = (orderOrgStructure.HasValue ? orderOrgStructure.Value.ToString() : "NULL");
-                protHelperLogger.Debug(string.Format("orderOrgStructure = {0}", secOrgStr));
+                string orderOrgStr = (orderOrgStructure.HasValue ? orderOrgStructure.Value.ToString() : "NULL");
+                protHelperLogger.Debug(string.Format("orderOrgStructure = {0}", orderOrgStr));
             }
 
             //get modality from SPS
@@ -419,8 +418,8 @@ namespace Velneto.RISr2.velvoNor.Utils
             }
             if (protHelperLogger.IsDebugEnabled)
             {
-                string secOrgStr = (spsModalityKey.HasValue ? spsModalityKey.Value.ToString() : "NULL");
-                protHelperLogger.Debug(string.Format("spsModalityKey = {0}", secOrgStr));
+                string spsModalityStr = (spsModalityKey.HasValue ? spsModalityKey.Value.ToString() : "NULL");
+                protHelperLogger.Debug(string.Format("spsModalityKey = {0}", spsModalityStr));
             }
 
             //get modality from PPS
@@ -435,8 +434,8 @@ namespace Velneto.RISr2.velvoNor.Utils
             }
             if (protHelperLogger.IsDebugEnabled)
             {
-                string secOrgStr = (ppsModalityKey.HasValue ? ppsModalityKey.Value.ToString() : "NULL");
-                protHelperLogger.Debug(string.Format("ppsModalityKey = {0}", secOrgStr));
+                string ppsModalityStr = (ppsModalityKey.HasValue ? ppsModalityKey.Value.ToString() : "NULL");
+                protHelperLogger.Debug(string.Format("ppsModalityKey = {0}", ppsModalityStr));
             }
 
             return OrganizationStructureHelper.GetDefaultProtocolingOrgStructute(protOrgStructure, orderOrgStructure, spsModalityKey, ppsModalityKey);
@@ -569,7 +568,7 @@ namespace Velneto.RISr2.velvoNor.Utils
 
                 if (IsNewProtocolDataRow(wrkCurrentProtocolDataRow))
                 {
-                    ((System.Data.DataRow)wrkCurrentProtocolDataRow).Delete();
+                    wrkCurrentProtocolDataRow.Delete();
                     return;
                 }
                 else
@@ -932,7 +931,7 @@ namespace Velneto.RISr2.velvoNor.Utils
                 //delete row if possible (only if row is new)
                 if (IsNewProtocolDataRow(protocolDataRows[0]))
                 {
-                    ((System.Data.DataRow)protocolDataRows[0]).Delete();
+                    protocolDataRows[0].Delete();
                 }
                 else
                 {
@@ -1124,7 +1123,7 @@ namespace Velneto.RISr2.velvoNor.Utils
             int nStudiesInProtocol = aSPSIDs.Count;
 
             //Fetch linked studies
-            Velneto.RISr2.Datastore.WebReference.ServiceWse svcDictionaryService = (ServiceWse)RISDataStore.getInstance();
+            Velneto.RISr2.Datastore.WebReference.ServiceWse svcDictionaryService = RISDataStore.getInstance();
             var dsRelStudy = svcDictionaryService.getRelatedProtocolsBySpsIDs(aSPSIDs.ToArray());
 
             //Count all studies in protocol
@@ -1220,7 +1219,7 @@ namespace Velneto.RISr2.velvoNor.Utils
                 {
                     contextsWithHolds.Add(context);
 
-                    var procedure = GUIIntercept.ApplyTranslation("Another user");
+                    var holderName = GUIIntercept.ApplyTranslation("Another user");
                     
                     // The holder's name is shown only to users with ViewLockHolder; others see
                     // "Another user".
@@ -1228,7 +1227,7 @@ namespace Velneto.RISr2.velvoNor.Utils
                     {
                         var personKey = (decimal)siteWorklist.Tables[0].Rows[0]["PROT_HOLD_BY_PERSON_KEY"];
                         var person = lookupApplicationUser.PERSON.FindByPERSON_KEY(personKey);
-                        procedure = string.Format("{0}, {1}", person.LAST_NAME, person.FIRST_NAME);
+                        holderName = string.Format("{0}, {1}", person.LAST_NAME, person.FIRST_NAME);
                     }
 
                     var procedureDescription = "";
@@ -1270,7 +1269,7 @@ namespace Velneto.RISr2.velvoNor.Utils
                         procedureDescription = lookupSPSCodes.SPS_CODE.FindBySPS_CODE_KEY(spsCodeKey).DESCRIPTION;
                     }
 
-                    heldUsers.Add(string.Format("{0}, {1} - {2}", procedureDescription, GUIIntercept.ApplyTranslation("Held by"), procedure));
+                    heldUsers.Add(string.Format("{0}, {1} - {2}", procedureDescription, GUIIntercept.ApplyTranslation("Held by"), holderName));
                 }
             }
 
@@ -1431,13 +1430,13 @@ namespace Velneto.RISr2.velvoNor.Utils
                 {
                     contextsWithHolds.Add(context);
 
-                    var procedure = GUIIntercept.ApplyTranslation("Another user");
+                    var holderName = GUIIntercept.ApplyTranslation("Another user");
 
                     if (canViewLockHolder)
                     {
                         var personKey = (decimal)siteWorklist.Tables[0].Rows[0]["PROT_HOLD_BY_PERSON_KEY"];
                         var person = lookupApplicationUser.PERSON.FindByPERSON_KEY(personKey);
-                        procedure = string.Format("{0}, {1}", person.LAST_NAME, person.FIRST_NAME);
+                        holderName = string.Format("{0}, {1}", person.LAST_NAME, person.FIRST_NAME);
                     }
 
                     var procedureDescription = "";
@@ -1460,7 +1459,7 @@ namespace Velneto.RISr2.velvoNor.Utils
                         procedureDescription = lookupSPSCodes.SPS_CODE.FindBySPS_CODE_KEY(spsCodeKey).DESCRIPTION;
                     }
 
-                    heldUsers.Add(string.Format("{0}, {1} - {2}", procedureDescription, GUIIntercept.ApplyTranslation("Held by"), procedure));
+                    heldUsers.Add(string.Format("{0}, {1} - {2}", procedureDescription, GUIIntercept.ApplyTranslation("Held by"), holderName));
                 }
             }
 

@@ -34,7 +34,7 @@ namespace Velneto.RISr2.velvoNor.Utils
         public static void setLastReportPrinter(string reportFile, string printer)
         {
             Logger.Log(102380, "reportFile: " + reportFile + " printer: " + printer);
-            bool b = RegistryUtils.WriteToRegistry_FailSafe(RISRegistryPath + "ReportPrinters\\", reportFile, printer);
+            RegistryUtils.WriteToRegistry_FailSafe(RISRegistryPath + "ReportPrinters\\", reportFile, printer);
         }
 
         public static string getLastReportPrinter(string reportFile)
@@ -495,8 +495,7 @@ namespace Velneto.RISr2.velvoNor.Utils
         /// </summary>
         public static string getConfigStringFromRegistry(string aNode, string aKeyName)
         {
-            string lString = "Node: " + aNode + " - KeyName: " + aKeyName;
-            Logger.Log(102090, lString);
+            Logger.Log(102090, "Node: " + aNode + " - KeyName: " + aKeyName);
             return RegistryUtils.ReadRegistry_FailSafe(RISRegistryPath + "Config\\" + aNode + "\\", aKeyName);
         }
         #endregion

@@ -85,7 +85,7 @@ namespace Velneto.RISr2.velvoNor.Utils
                 {
                     // When called from sc_SplitterMoving, sender is null, so this line throws and
                     // the catch skips repositioning. Only visibility is updated while dragging.
-                    if(((int)((Control)sender).RightToLeft) != (int)(RightToLeft.No))
+                    if(((Control)sender).RightToLeft != RightToLeft.No)
                     {
                         Location = new Point(30, mY);
                     }

@@ -433,27 +433,25 @@ namespace Velneto.RISr2.velvoNor.Utils
 		{
 			// getting ResourceRoles from the DataSet i.e. an already_downloaded lookup table, 
 			// vs. making a new ResourceRoleDataTable() (which sends the appserver out looking for the related configs)
-			ResourceRole u = new ResourceRole();
-			u = (ResourceRole) RISDataStore.getInstance().getLookupTable(u.DataSetName);
-			OrganizationStructure o = new OrganizationStructure();
-			o = (OrganizationStructure) RISDataStore.getInstance().getLookupTable(o.DataSetName);
+			ResourceRole resourceRoles = new ResourceRole();
+			resourceRoles = (ResourceRole) RISDataStore.getInstance().getLookupTable(resourceRoles.DataSetName);
+			OrganizationStructure orgStructures = new OrganizationStructure();
+			orgStructures = (OrganizationStructure) RISDataStore.getInstance().getLookupTable(orgStructures.DataSetName);
 
-			string w = u.RESOURCE_ROLE.FindByRESOURCE_ROLE_KEY(wAppUser.RESOURCE_ID.FindByRESOURCE_ID_KEY(wI).RESOURCE_ROLE_KEY).DESCRIPTION.ToString();
-			string x = o.ORG_STRUCTURE.FindByORG_STRUCTURE_KEY(wAppUser.RESOURCE_ID.FindByRESOURCE_ID_KEY(wI).ORG_STRUCTURE_KEY).DESCRIPTION.ToString();
-			string s = wAppUser.RESOURCE_ID.FindByRESOURCE_ID_KEY(wI).RESOURCE_ID.ToString() + " " + w + "@" + x;
-			return s;
+			string wResourceRoleName = resourceRoles.RESOURCE_ROLE.FindByRESOURCE_ROLE_KEY(wAppUser.RESOURCE_ID.FindByRESOURCE_ID_KEY(wI).RESOURCE_ROLE_KEY).DESCRIPTION.ToString();
+			string wOrgStructure = orgStructures.ORG_STRUCTURE.FindByORG_STRUCTURE_KEY(wAppUser.RESOURCE_ID.FindByRESOURCE_ID_KEY(wI).ORG_STRUCTURE_KEY).DESCRIPTION.ToString();
+			return wAppUser.RESOURCE_ID.FindByRESOURCE_ID_KEY(wI).RESOURCE_ID.ToString() + " " + wResourceRoleName + "@" + wOrgStructure;
 		}
 
 		public static string GetResourceNiceName(int wI, ApplicationUser wAppUser)
 		{
-			ResourceRole u = new ResourceRole();
-			u = (ResourceRole) RISDataStore.getInstance().getLookupTable(u.DataSetName);
-			OrganizationStructure o = new OrganizationStructure();
-			o = (OrganizationStructure) RISDataStore.getInstance().getLookupTable(o.DataSetName);
-			string wResourceRoleName = u.RESOURCE_ROLE.FindByRESOURCE_ROLE_KEY(wAppUser.RESOURCE_ID[wI].RESOURCE_ROLE_KEY).DESCRIPTION.ToString();
-			string wOrgStructure = o.ORG_STRUCTURE.FindByORG_STRUCTURE_KEY(wAppUser.RESOURCE_ID[wI].ORG_STRUCTURE_KEY).DESCRIPTION.ToString();
-			string s = wAppUser.RESOURCE_ID[wI].RESOURCE_ID.ToString() + " " + wResourceRoleName + "@" + wOrgStructure;
-			return s;
+			ResourceRole resourceRoles = new ResourceRole();
+			resourceRoles = (ResourceRole) RISDataStore.getInstance().getLookupTable(resourceRoles.DataSetName);
+			OrganizationStructure orgStructures = new OrganizationStructure();
+			orgStructures = (OrganizationStructure) RISDataStore.getInstance().getLookupTable(orgStructures.DataSetName);
+			string wResourceRoleName = resourceRoles.RESOURCE_ROLE.FindByRESOURCE_ROLE_KEY(wAppUser.RESOURCE_ID[wI].RESOURCE_ROLE_KEY).DESCRIPTION.ToString();
+			string wOrgStructure = orgStructures.ORG_STRUCTURE.FindByORG_STRUCTURE_KEY(wAppUser.RESOURCE_ID[wI].ORG_STRUCTURE_KEY).DESCRIPTION.ToString();
+			return wAppUser.RESOURCE_ID[wI].RESOURCE_ID.ToString() + " " + wResourceRoleName + "@" + wOrgStructure;
 		}
 
 		// there are corresponding constants declared in the form using this method
@@ -467,23 +465,23 @@ namespace Velneto.RISr2.velvoNor.Utils
 
 		public static void GetResourceNiceNameAsDataRow(int wI, ApplicationUser wAppUser, DataRow wRowToEdit)
 		{
-			ResourceRole u = new ResourceRole();
-			u = (ResourceRole) RISDataStore.getInstance().getLookupTable(u.DataSetName);
-			OrganizationStructure o = new OrganizationStructure();
-			o = (OrganizationStructure) RISDataStore.getInstance().getLookupTable(o.DataSetName);
+			ResourceRole resourceRoles = new ResourceRole();
+			resourceRoles = (ResourceRole) RISDataStore.getInstance().getLookupTable(resourceRoles.DataSetName);
+			OrganizationStructure orgStructures = new OrganizationStructure();
+			orgStructures = (OrganizationStructure) RISDataStore.getInstance().getLookupTable(orgStructures.DataSetName);
 	
 			string resourceId = wAppUser.RESOURCE_ID[wI].RESOURCE_ID.ToString();
-			string w = u.RESOURCE_ROLE.FindByRESOURCE_ROLE_KEY(wAppUser.RESOURCE_ID[wI].RESOURCE_ROLE_KEY).DESCRIPTION.ToString();
-			string x = o.ORG_STRUCTURE.FindByORG_STRUCTURE_KEY(wAppUser.RESOURCE_ID[wI].ORG_STRUCTURE_KEY).DESCRIPTION.ToString();
+			string wResourceRoleName = resourceRoles.RESOURCE_ROLE.FindByRESOURCE_ROLE_KEY(wAppUser.RESOURCE_ID[wI].RESOURCE_ROLE_KEY).DESCRIPTION.ToString();
+			string wOrgStructName = orgStructures.ORG_STRUCTURE.FindByORG_STRUCTURE_KEY(wAppUser.RESOURCE_ID[wI].ORG_STRUCTURE_KEY).DESCRIPTION.ToString();
 			string resourceIdKey = wAppUser.RESOURCE_ID[wI].RESOURCE_ID_KEY.ToString();
 
-			string resourceNiceName  = resourceId + " " + w + "@" + x;
+			string resourceNiceName  = resourceId + " " + wResourceRoleName + "@" + wOrgStructName;
 			string resourceRoleKey = wAppUser.RESOURCE_ID[wI].RESOURCE_ROLE_KEY.ToString();
 			
 			wRowToEdit[0] = resourceNiceName;  
 			wRowToEdit[1] = resourceId;
-			wRowToEdit[2] = w;
-			wRowToEdit[3] = x;
+			wRowToEdit[2] = wResourceRoleName;
+			wRowToEdit[3] = wOrgStructName;
 			wRowToEdit[4] = resourceIdKey;
 			wRowToEdit[5] = resourceRoleKey;
 		}

@@ -83,19 +83,13 @@ namespace Velneto.RISr2.velvoNor.Utils {
         #region Scanning
         private void LoadScanningPreferences() {
             ScanDocTypeDetail ds = new ScanDocTypeDetail();
-            ScanDocTypeDetail SavedScanTypeZoomDS =
+            ScanDocTypeDetail scanDocTypes =
                 (ScanDocTypeDetail)Velneto.RISr2.Datastore.RISDataStore.getInstance().getLookupTable(ds.DataSetName);
 
-            DataView mScandoctypeView = new DataView();
-            mScandoctypeView.Table = SavedScanTypeZoomDS.SCAN_DOC_TYPES;
-            String ScanViewRowFilterString = SavedScanTypeZoomDS.SCAN_DOC_TYPES.ACTIVEColumn.ColumnName + " = 'Y'";
-            mScandoctypeView.RowFilter = ScanViewRowFilterString;
-
-
             List<string> scanNamesFromDB = new List<string>();
-            for (int i = 0; i < SavedScanTypeZoomDS.SCAN_DOC_TYPES.Rows.Count; i++)
+            for (int i = 0; i < scanDocTypes.SCAN_DOC_TYPES.Rows.Count; i++)
             {
-                scanNamesFromDB.Add((string)SavedScanTypeZoomDS.SCAN_DOC_TYPES.Rows[i][SavedScanTypeZoomDS.SCAN_DOC_TYPES.SCAN_DOC_TYPE_NAMEColumn.ColumnName]);
+                scanNamesFromDB.Add((string)scanDocTypes.SCAN_DOC_TYPES.Rows[i][scanDocTypes.SCAN_DOC_TYPES.SCAN_DOC_TYPE_NAMEColumn.ColumnName]);
             }
 
             UserPreferencesDS.ScanDeviceDataTable SavedScanTypeZoom =
@@ -107,16 +101,16 @@ namespace Velneto.RISr2.velvoNor.Utils {
                 scanNamesFromUP.Add((string)SavedScanTypeZoom.Rows[i][SavedScanTypeZoom.SCAN_DOC_TYPE_NAMEColumn]);
             }
 
-            foreach (ScanDocTypeDetail.SCAN_DOC_TYPESRow row in SavedScanTypeZoomDS.SCAN_DOC_TYPES.Rows)
+            foreach (ScanDocTypeDetail.SCAN_DOC_TYPESRow row in scanDocTypes.SCAN_DOC_TYPES.Rows)
             {
-                string scanName = (string)row[SavedScanTypeZoomDS.SCAN_DOC_TYPES.SCAN_DOC_TYPE_NAMEColumn.ColumnName];
+                string scanName = (string)row[scanDocTypes.SCAN_DOC_TYPES.SCAN_DOC_TYPE_NAMEColumn.ColumnName];
                 // Falls back to "100" when the lookup default is blank. A default of "  " gives
                 // 100, while "150" is kept as the text "150".
                 string zoom = "100";
-                if (row[SavedScanTypeZoomDS.SCAN_DOC_TYPES.DEFAULT_ZOOMColumn.ColumnName] != null
-                    && row[SavedScanTypeZoomDS.SCAN_DOC_TYPES.DEFAULT_ZOOMColumn.ColumnName].ToString().Trim() != string.Empty)
+                if (row[scanDocTypes.SCAN_DOC_TYPES.DEFAULT_ZOOMColumn.ColumnName] != null
+                    && row[scanDocTypes.SCAN_DOC_TYPES.DEFAULT_ZOOMColumn.ColumnName].ToString().Trim() != string.Empty)
                 {
-                    zoom = row[SavedScanTypeZoomDS.SCAN_DOC_TYPES.DEFAULT_ZOOMColumn.ColumnName].ToString();
+                    zoom = row[scanDocTypes.SCAN_DOC_TYPES.DEFAULT_ZOOMColumn.ColumnName].ToString();
                 }
 
                 // Adds a row only for types the user has no saved zoom for yet, so existing
@@ -301,7 +295,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
         {
             // Index 2 is the web preview layout. Choosing any other layout clears web preview, so
             // the two controls never disagree.
-            if (this.cbxWordDocumentLayout.SelectedIndex != 2)
+            if (this.cbxWordDocumentLayout.SelectedIndex != (int)WordDocumentLayoutTypes.WebPreview)
             {
                 this.chkWebPreview.Checked = false;
             }
@@ -316,7 +310,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
                 {
                     // Setting index 2 raises SelectedIndexChanged, which leaves the checkbox
                     // checked because the index is 2.
-                    this.cbxWordDocumentLayout.SelectedIndex = 2;
+                    this.cbxWordDocumentLayout.SelectedIndex = (int)WordDocumentLayoutTypes.WebPreview;
                     this.cbxWordDocumentLayout.SelectedItem = WordDocumentLayoutTypes.WebPreview.ToString();
                 }
             }

@@ -614,7 +614,7 @@ get
 
         // load recorder preferences
         scrl_WindingSpeed.Value = Convert.ToInt32(mPreferences.GetRecorderSettings.WindingSpeed);
-        scrl_DoubleClickSpeed.Value = Convert.ToInt32(mPreferences.DoubleClickSpeed);
+        scrl_DoubleClickSpeed.Value = mPreferences.DoubleClickSpeed;
         scrl_AutoBackspaceIntrevalSpeed.Value = mPreferences.AutoBackspaceInterval;
 
         chk_ResumePlayOnSeek.Checked = mPreferences.ResumePlayOnSeeks;

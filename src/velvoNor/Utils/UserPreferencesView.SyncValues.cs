@@ -7,7 +7,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
             if (mPreferences.mStoredDS.APPLICATION_USER[0].IsSM_USERNull()) {
                 return false;
             }
-            Velneto.RISr2.Datastore.WebReference.SMSERVERVALUES smserver = ((Datastore.WebReference.ServiceWse)Datastore.RISDataStore.getInstance()).getSMRemoteServerValues();
+            Velneto.RISr2.Datastore.WebReference.SMSERVERVALUES smserver = Datastore.RISDataStore.getInstance().getSMRemoteServerValues();
             foreach (string userName in smserver.strarUsers) {
                 if (String.Equals(userName, mPreferences.mStoredDS.APPLICATION_USER[0].SM_USER, StringComparison.CurrentCultureIgnoreCase)) {
                     return true;
@@ -16,7 +16,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
             return false;
         }
         private void SelectDefaultPatientClass() {
-            decimal patientClassKey = new decimal(-1, -1, -1, true, 0);
+            decimal patientClassKey = decimal.MinValue;
             String patientClassKeyString = mPreferences.DefaultPatientClass.ToString();
             foreach (System.Data.DataRowView comboBoxItem in cmbDefaultPatientClass.Items) {
                 if (comboBoxItem[mdsPatientClass.PATIENT_CLASS.PATIENT_CLASS_KEYColumn.ColumnName].ToString() == patientClassKeyString) {
@@ -24,10 +24,10 @@ namespace Velneto.RISr2.velvoNor.Utils {
                     break;
                 }
             }
-            if (patientClassKey != new decimal(-1, -1, -1, true, 0)) {
+            if (patientClassKey != decimal.MinValue) {
                 cmbDefaultPatientClass.SelectedValue = patientClassKey.ToString();
             } else {
-                System.Data.DataRow[] defaultPatClassRows = ((System.Data.DataTable)mdsScheduleGroup.MOD_SCHED_GRP_X_PAT_CLASS).Select(mdsScheduleGroup.MOD_SCHED_GRP_X_PAT_CLASS.MODALITY_SCHEDULE_GROUP_KEYColumn.ColumnName
+                System.Data.DataRow[] defaultPatClassRows = mdsScheduleGroup.MOD_SCHED_GRP_X_PAT_CLASS.Select(mdsScheduleGroup.MOD_SCHED_GRP_X_PAT_CLASS.MODALITY_SCHEDULE_GROUP_KEYColumn.ColumnName
                     + " = " + DefaultModalityScheduleGroupKey + " AND " + mdsScheduleGroup.MOD_SCHED_GRP_X_PAT_CLASS.ISDEFAULTColumn.ColumnName + " = 'Y'");
 
                 if (defaultPatClassRows.Length > 0) {
@@ -232,7 +232,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
             if (cmbDefaultPatientClass.SelectedValue != null) {
                 mPreferences.DefaultPatientClass = decimal.Parse(this.cmbDefaultPatientClass.SelectedValue.ToString());
             } else {
-                mPreferences.DefaultPatientClass = new decimal(-1, -1, -1, true, 0);    //Set it to null
+                mPreferences.DefaultPatientClass = decimal.MinValue;    //Set it to null
             }
 
 

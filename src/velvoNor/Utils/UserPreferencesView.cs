@@ -125,12 +125,12 @@ namespace Velneto.RISr2.velvoNor.Utils
             mdsApplicationUser = (ApplicationUser) RISDataStore.getInstance().getLookupTable(mdsApplicationUser.DataSetName);
             ApplicationUser.USER_X_MOD_SCHED_GROUPDataTable dt1 = mdsApplicationUser.USER_X_MOD_SCHED_GROUP;
 
-            IEnumerable<decimal> OrgNamesByTypeQuery = from ApplicationUser.USER_X_MOD_SCHED_GROUPRow modrow in dt1
-                                                       where modrow.APPLICATION_USER_KEY == personKey
-                                                       select (modrow.MODALITY_SCHEDULE_GROUP_KEY);
+            IEnumerable<decimal> groupKeys = from ApplicationUser.USER_X_MOD_SCHED_GROUPRow modrow in dt1
+                                             where modrow.APPLICATION_USER_KEY == personKey
+                                             select (modrow.MODALITY_SCHEDULE_GROUP_KEY);
             // The user can have several rows for the same group, so the keys are made distinct. A
             // user with no rows gets an empty array.
-            return OrgNamesByTypeQuery.Distinct().ToArray(); ;
+            return groupKeys.Distinct().ToArray(); ;
         }
 
         private string[] preconfiguredZoomModes = new string[]{"Fit To Width", "Fit To Screen",
@@ -339,9 +339,6 @@ namespace Velneto.RISr2.velvoNor.Utils
             modalityScheduloingGroupsTable = UserContext.getInstance().userDetail.USER_X_MOD_SCHED_GROUP.Copy() as ApplicationUser.USER_X_MOD_SCHED_GROUPDataTable;
 
             mdsScheduleGroup = (ModalityScheduleGroup)RISDataStore.getInstance().getLookupTable(mdsScheduleGroup.DataSetName);
-            DataRow[] vRows = mdsScheduleGroup.MOD_SCHED_GRP_X_PAT_CLASS.Select(
-                mdsScheduleGroup.MOD_SCHED_GRP_X_PAT_CLASS.MODALITY_SCHEDULE_GROUP_KEYColumn.ColumnName + "=" +
-                UserContext.getInstance().ModalityScheduleGroupKey);
 
             mdsPatientClass = (PatientClass)RISDataStore.getInstance().getLookupTable(mdsPatientClass.DataSetName);
             // The Graphics object is disposed as soon as both fill methods return, so neither may
@@ -439,20 +436,20 @@ namespace Velneto.RISr2.velvoNor.Utils
 
         private void PopulateCbxStudyQuickSearchOption()
         {
-            //Create estimate_study dataset
-            DataTable estimate_table = new DataTable();
-            estimate_table.Columns.Add("VALUE", typeof(string));
-            estimate_table.Columns.Add("DESCRIPTION", typeof(string));
+            //Create the quick search options
+            DataTable quickSearchOptions = new DataTable();
+            quickSearchOptions.Columns.Add("VALUE", typeof(string));
+            quickSearchOptions.Columns.Add("DESCRIPTION", typeof(string));
 
             //Add values to the datatable.
-            estimate_table.Rows.Add(new object[] { string.Empty, "" });
-            estimate_table.Rows.Add(new object[] { "SPSID", GUIIntercept.ApplyTranslation("SPS_ID") });
-            estimate_table.Rows.Add(new object[] { "ACCESSION", GUIIntercept.ApplyTranslation("PACS_SPS_ID") });
-            estimate_table.Rows.Add(new object[] { "PPSKEY", GUIIntercept.ApplyTranslation("PPS_KEY") });
-            estimate_table.Rows.Add(new object[] { "ORDERKEY", GUIIntercept.ApplyTranslation("ORDER_KEY") });
+            quickSearchOptions.Rows.Add(new object[] { string.Empty, "" });
+            quickSearchOptions.Rows.Add(new object[] { "SPSID", GUIIntercept.ApplyTranslation("SPS_ID") });
+            quickSearchOptions.Rows.Add(new object[] { "ACCESSION", GUIIntercept.ApplyTranslation("PACS_SPS_ID") });
+            quickSearchOptions.Rows.Add(new object[] { "PPSKEY", GUIIntercept.ApplyTranslation("PPS_KEY") });
+            quickSearchOptions.Rows.Add(new object[] { "ORDERKEY", GUIIntercept.ApplyTranslation("ORDER_KEY") });
 
-            //Add estimate_table to combobox.
-            cbxStudyQuickSearchOption.DataSource = estimate_table;
+            //Add the quick search options to the combobox.
+            cbxStudyQuickSearchOption.DataSource = quickSearchOptions;
             cbxStudyQuickSearchOption.DisplayMember = "DESCRIPTION";
             cbxStudyQuickSearchOption.ValueMember = "VALUE";
         }
