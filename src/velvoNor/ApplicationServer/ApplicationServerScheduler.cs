@@ -164,8 +164,8 @@ namespace Velneto.RISr2.velvoNor.ApplicationServer
         public bool ValidateScheduleData(bool blnShowMsg)
         {
             // The date comes from dpStart and the time from tpStart.
-            DateTime dtNow = new DateTime(dpStart.Value.Year, dpStart.Value.Month, dpStart.Value.Day, tpStart.Value.Hour, tpStart.Value.Minute, tpStart.Value.Second, tpStart.Value.Millisecond);
-            if (dtNow < DateTime.Now)
+            DateTime startTime = new DateTime(dpStart.Value.Year, dpStart.Value.Month, dpStart.Value.Day, tpStart.Value.Hour, tpStart.Value.Minute, tpStart.Value.Second, tpStart.Value.Millisecond);
+            if (startTime < DateTime.Now)
             {
                 if(blnShowMsg) MessageBoxCS.Show("The start time can not be in the past.", "Create\\Edit Schedule", MessageBoxButtons.OK, global::Utils.MessageBoxExLib.MessageBoxExIcon.Exclamation);
                 dpStart.Focus();

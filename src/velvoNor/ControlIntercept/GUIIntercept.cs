@@ -279,9 +279,9 @@ namespace Velneto.RISr2.velvoNor.ControlIntercept
                     {
                         //Translations are kept in the text property for most controls.
                         //But other objects like menu items, ultraListBox, Ultraprintpreview are treated differently
-                        PropertyInfo iACA = GetAccessibleDescriptionProperty(guiObject);
-                        if (iACA != null && iACA.GetValue(guiObject, null) != null)
-                            accessibleDescriptionProp = iACA.GetValue(guiObject, null).ToString();
+                        PropertyInfo accessibleDescriptionPI = GetAccessibleDescriptionProperty(guiObject);
+                        if (accessibleDescriptionPI != null && accessibleDescriptionPI.GetValue(guiObject, null) != null)
+                            accessibleDescriptionProp = accessibleDescriptionPI.GetValue(guiObject, null).ToString();
 
                         if (textPI.GetValue(guiObject, null) != null)
                         {
@@ -357,7 +357,7 @@ namespace Velneto.RISr2.velvoNor.ControlIntercept
                         if (guiObject is ToolBase)
                             ((ToolBase)guiObject).SharedProps.AccessibleDescription = "localized";
                         if (guiObject is PopupToolBase)
-                            ((ToolBase)(PopupToolBase)guiObject).SharedProps.AccessibleDescription = "localized";
+                            ((PopupToolBase)guiObject).SharedProps.AccessibleDescription = "localized";
                     }
                 }
 
@@ -697,7 +697,7 @@ namespace Velneto.RISr2.velvoNor.ControlIntercept
             {
                 // A non-empty alternate lookup takes the key from its first LANGUAGE row.
                 // Otherwise the key comes from user preferences.
-                if (altLangLookup == (Language)null || altLangLookup.LANGUAGE.Count == 0)
+                if (altLangLookup == null || altLangLookup.LANGUAGE.Count == 0)
                 {
                     // This overwrites the static languageKey shared by the control-translation
                     // path and the tooltip popups. The last caller's key wins for both.
@@ -741,7 +741,6 @@ namespace Velneto.RISr2.velvoNor.ControlIntercept
                 }
                 // If there are escape characters we need to put them back otherwise the MessageBox's
                 // will be consolidated to the end of the message.
-                restoredControlCharacters = languageString;
 
                 // Turns literal backslash sequences from the language table into control
                 // characters, for example "Line1\\nLine2" into "Line1" newline "Line2". This keeps
@@ -894,18 +893,14 @@ namespace Velneto.RISr2.velvoNor.ControlIntercept
         {
             // Read fresh from preferences on every call, so a preference change applies to the
             // next screen shown.
-            decimal language = UserPreferenceContainer.getInstance().LocalizationLanguageKey;
-
-            return language;
+            return UserPreferenceContainer.getInstance().LocalizationLanguageKey;
         }
 
         //The RTL code is really system wide, but this is the closest we can get
         //to the application until the factory implementation becomes singleton
         public static bool getRightToLeft()
         {
-            bool rightToLeftCode = UserPreferenceContainer.getInstance().RightToLeftSetting;
-
-            return rightToLeftCode;
+            return UserPreferenceContainer.getInstance().RightToLeftSetting;
         }
     }
 }

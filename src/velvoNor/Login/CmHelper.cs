@@ -191,7 +191,6 @@ namespace Velneto.RISr2.velvoNor.Login
             Control ctr = obj as Control;
             ToolStripItem tsi = obj as ToolStripItem;
             ToolStripMenuItem tsmi = obj as ToolStripMenuItem;
-            UltraExplorerBarGroup ueg = obj as UltraExplorerBarGroup;
             if (ctr != null)
             {
                 ctr.EnabledChanged -= new EventHandler(ctr_KeepDisabled);
@@ -250,7 +249,7 @@ namespace Velneto.RISr2.velvoNor.Login
         /// </summary>
         internal static void resetControl(object ct)
         {
-            if (ct is Control && prevState.Contains((Control)ct))
+            if (ct is Control && prevState.Contains(ct))
             {
                 RemoveListners(ct);
                 PrevState ps = (PrevState)prevState[ct];

@@ -378,7 +378,7 @@ namespace Velneto.RISr2.velvoNor.Login
                                 Delegate del = (Delegate)obj;
                                 if (del is EventHandler)
                                 {
-                                    EventHandler ev = ((EventHandler)(((Delegate)del)));
+                                    EventHandler ev = (EventHandler)del;
                                     foreach (var evHandler in ev.GetInvocationList())
                                     {
                                         // This removes handlers from the local copy ev only; the
@@ -388,7 +388,7 @@ namespace Velneto.RISr2.velvoNor.Login
                                 }
                                 else if (del is Infragistics.Shared.SubObjectPropChangeEventHandler)
                                 {
-                                    Infragistics.Shared.SubObjectPropChangeEventHandler ev = ((Infragistics.Shared.SubObjectPropChangeEventHandler)(((Delegate)del)));
+                                    Infragistics.Shared.SubObjectPropChangeEventHandler ev = (Infragistics.Shared.SubObjectPropChangeEventHandler)del;
                                     foreach (var evHandler in ev.GetInvocationList())
                                     {
                                         ev -= (Infragistics.Shared.SubObjectPropChangeEventHandler)evHandler;
@@ -597,14 +597,14 @@ namespace Velneto.RISr2.velvoNor.Login
                     }
                     if (fi.FieldType.IsArray)
                     {
-                        Array allPathOptionsForReq = (Array)fi.GetValue(rootObjToSearch);
-                        if (allPathOptionsForReq != null)
-                            for (int intItem = 0; intItem < allPathOptionsForReq.Length; intItem++)
+                        Array arrayValue = (Array)fi.GetValue(rootObjToSearch);
+                        if (arrayValue != null)
+                            for (int intItem = 0; intItem < arrayValue.Length; intItem++)
                             {
                                 // Each array element becomes its own entry named field name plus
                                 // index, e.g. "items0", "items1", so referrers stored in arrays
                                 // can be found.
-                                allFieldVals[fi.Name + intItem.ToString()] = (allPathOptionsForReq.GetValue(intItem));
+                                allFieldVals[fi.Name + intItem.ToString()] = (arrayValue.GetValue(intItem));
                             }
                     }
                     else if (!fi.FieldType.IsPrimitive && !fi.FieldType.IsPointer)   // reading a pointer field (void*) crashes Mono

@@ -95,7 +95,6 @@ namespace Velneto.RISr2.velvoNor.Login
         private bool CheckForUserGroups()
         {
             var user = UserContext.getInstance().userDetail;
-            var userGroup = new UserGroup();
             if (user.USER_X_USER_GROUP.Count == 0)
                 return false;
             return true;
@@ -108,7 +107,6 @@ namespace Velneto.RISr2.velvoNor.Login
             if (LoginSucceded!=null)
                 LoginSucceded();
             string sEncryptedPassword = "";
-            string appdDirectory = AppDomain.CurrentDomain.BaseDirectory;
             NetworkCredential newUserNetworkCredentials = null;
             CredentialCache credentialCache = null; ;
             if (((sDomainLDAP == "") || (sDomainLDAP == "NONE")) || sDomainLDAP == null)
@@ -202,7 +200,7 @@ namespace Velneto.RISr2.velvoNor.Login
                 newUserContext.userIDOriginalCase = sUserID;
                 newUserContext.userDetail = user;
                 newUserContext.PlainTextPassword = sPassword;
-                UserPreferenceContainer upc = UserPreferenceContainer.getInstance(user);
+                UserPreferenceContainer.getInstance(user);
                 UserContext.getInstance().LoginState = LoginState.Successful;
                 Application.ApplicationExit += new EventHandler(Application_ApplicationExit);
                 mView.Invoke((Action)(() => mView.DialogResult = DialogResult.OK));

@@ -67,10 +67,10 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts {
         /// </summary>
         /// <returns></returns>
         public string getUserName() {
-            string up = getLoggedUser();
+            string userId = getLoggedUser();
             ApplicationUser dsApplicationUser = new ApplicationUser();
             RISDataStore.getInstance().getLookupTable(dsApplicationUser, dsApplicationUser.APPLICATION_USER,
-                                                      dsApplicationUser.APPLICATION_USER.USERIDColumn, up);
+                                                      dsApplicationUser.APPLICATION_USER.USERIDColumn, userId);
             // Expects the lookup to fill at least one PERSON row for the logged user.
             return dsApplicationUser.PERSON[0].FIRST_NAME + " " + dsApplicationUser.PERSON[0].LAST_NAME;
 
@@ -156,10 +156,10 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts {
         private void baseManagementReportBrowser1_ReportNodeDoubleClick(object sender, NodeEventArgs e) {
             // The setting is compared case-sensitively with "PDF" and "CRV"; any other value makes
             // a double-click do nothing.
-            string selnode = config.ManagementReportDefualtDoubleClick;
-            if (selnode.Equals("PDF"))
+            string doubleClickAction = config.ManagementReportDefualtDoubleClick;
+            if (doubleClickAction.Equals("PDF"))
                 cmnuReportsPDFView_Click(sender, e);
-            else if (selnode.Equals("CRV"))
+            else if (doubleClickAction.Equals("CRV"))
                 cmnuReportsPreview_Click(sender, e);
         }
 
@@ -258,10 +258,10 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts {
             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
             // Tab keys come from tabCount, which only ever increases, so a closed tab's key is
             // never reused; the third tab opened gets key "2".
-            UltraTab tabDiagnostics = this.utcReportView.Tabs.Add(tabCount.ToString(), caption);
+            UltraTab reportTab = this.utcReportView.Tabs.Add(tabCount.ToString(), caption);
             tabCount++;
-            this.utcReportView.SelectedTab = tabDiagnostics;
-            tabDiagnostics.TabPage.Controls.Add(crystalReportViewer);
+            this.utcReportView.SelectedTab = reportTab;
+            reportTab.TabPage.Controls.Add(crystalReportViewer);
             crystalReportViewer.Dock = System.Windows.Forms.DockStyle.Fill;
             crystalReportViewer.Focus();
             System.Windows.Forms.Cursor.Current = Cursors.Default;

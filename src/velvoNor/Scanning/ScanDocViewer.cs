@@ -712,8 +712,7 @@ namespace Velneto.RISr2.velvoNor.Scanning
             #region Scan Files
             if (aBitmap is List<Bitmap_With_ScanDocKey>)
             {
-                List<Bitmap_With_ScanDocKey> _xBitmap = new List<Bitmap_With_ScanDocKey>();
-                _xBitmap = (List<Bitmap_With_ScanDocKey>)aBitmap;
+                List<Bitmap_With_ScanDocKey> _xBitmap = (List<Bitmap_With_ScanDocKey>)aBitmap;
 
                 // The DPI is only applied when one of the device names matches the controller's
                 // default device.
@@ -739,8 +738,7 @@ namespace Velneto.RISr2.velvoNor.Scanning
             #region Stored Files
             else if (aBitmap is List<KeyValuePair<string, MemoryStream_With_ScanDocKey>>)
             {
-                List<KeyValuePair<string, MemoryStream_With_ScanDocKey>> _xBitmap = new List<KeyValuePair<string, MemoryStream_With_ScanDocKey>>();
-                _xBitmap = (List<KeyValuePair<string, MemoryStream_With_ScanDocKey>>)aBitmap;
+                List<KeyValuePair<string, MemoryStream_With_ScanDocKey>> _xBitmap = (List<KeyValuePair<string, MemoryStream_With_ScanDocKey>>)aBitmap;
                 OriginalFileList = _xBitmap;
                 FileCount = _xBitmap.Count;
             }

@@ -22,7 +22,7 @@ namespace Velneto.RISr2.velvoNor.Scanning
 {
 	public class ScanningController
 	{
-        public static readonly ILog perfLogger = (ILog)Lib.LogWriter.LogManager.GetCachedLogger("RISActions");
+        public static readonly ILog perfLogger = Lib.LogWriter.LogManager.GetCachedLogger("RISActions");
         DataSetContainer _Context;
 		private static ScanningController _instance;
 		private IScanningSystem _scanningSystem;
@@ -520,8 +520,8 @@ namespace Velneto.RISr2.velvoNor.Scanning
                                 viewModel = new NewScanDocViewer.ViewModel.ScanDocViewModel(_Context.patientDetail, _scanningSystem.AllImages, OrderKey, SPSID, _docType, _documentDescription, _lstDocTypes.Find(d => d.NAME == _docType).Key);
                                 scanDocViewer = new NewScanDocViewer.View.NewScanDocViewerWPF(viewModel);
 
-                                var interopHelperDuality = new System.Windows.Interop.WindowInteropHelper(scanDocViewer);
-                                interopHelperDuality.Owner = GlobalEventHandler.GetGUIShell().Handle;
+                                var interopHelper = new System.Windows.Interop.WindowInteropHelper(scanDocViewer);
+                                interopHelper.Owner = GlobalEventHandler.GetGUIShell().Handle;
                             }
                             else
                             {
@@ -553,16 +553,16 @@ namespace Velneto.RISr2.velvoNor.Scanning
                                     viewModel = new NewScanDocViewer.ViewModel.ScanDocViewModel(_Context.patientDetail, bmpz, OrderKey, SPSID, _docType, _documentDescription, _lstDocTypes.Find(d => d.NAME == _docType).Key);
                                     scanDocViewer = new NewScanDocViewer.View.NewScanDocViewerWPF(viewModel);
 
-                                    var interopHelperDuality = new System.Windows.Interop.WindowInteropHelper(scanDocViewer);
-                                    interopHelperDuality.Owner = GlobalEventHandler.GetGUIShell().Handle;
+                                    var interopHelper = new System.Windows.Interop.WindowInteropHelper(scanDocViewer);
+                                    interopHelper.Owner = GlobalEventHandler.GetGUIShell().Handle;
                                 }
                                 else if (bmpz.Count > 0)
                                 {
                                     viewModel = new NewScanDocViewer.ViewModel.ScanDocViewModel(_Context.patientDetail, bmpz, OrderKey, SPSID, _docType, _documentDescription, _lstDocTypes.Find(d => d.NAME == _docType).Key);
                                     scanDocViewer = new NewScanDocViewer.View.NewScanDocViewerWPF(viewModel);
 
-                                    var interopHelperDuality = new System.Windows.Interop.WindowInteropHelper(scanDocViewer);
-                                    interopHelperDuality.Owner = GlobalEventHandler.GetGUIShell().Handle;
+                                    var interopHelper = new System.Windows.Interop.WindowInteropHelper(scanDocViewer);
+                                    interopHelper.Owner = GlobalEventHandler.GetGUIShell().Handle;
                                 }
                             }
 
@@ -660,8 +660,8 @@ namespace Velneto.RISr2.velvoNor.Scanning
                             viewModel = new NewScanDocViewer.ViewModel.ScanDocViewModel(_Context.patientDetail, pdfByteData, OrderKey, SPSID, _docType, _documentDescription, _lstDocTypes.Find(d => d.NAME == _docType).Key);
 
                             scanDocViewer = new NewScanDocViewer.View.NewScanDocViewerWPF(viewModel);
-                            var interopHelperDuality = new System.Windows.Interop.WindowInteropHelper(scanDocViewer);
-                            interopHelperDuality.Owner = GlobalEventHandler.GetGUIShell().Handle;
+                            var interopHelper = new System.Windows.Interop.WindowInteropHelper(scanDocViewer);
+                            interopHelper.Owner = GlobalEventHandler.GetGUIShell().Handle;
 
                             var result = scanDocViewer.ShowDialog();
 
@@ -764,7 +764,7 @@ namespace Velneto.RISr2.velvoNor.Scanning
 
 
 
-            int _low_count = 0;
+            int oversizedCount = 0;
 
             foreach (Bitmap wBmp in bitmaps)
             {
@@ -797,7 +797,7 @@ namespace Velneto.RISr2.velvoNor.Scanning
                     wSCANDOCUMENT.DOC_EXTENSION = _docExtension;
                     if (warningLimit > 0 && byteStream.Length / 1024 > warningLimit)
                     {
-                        ++_low_count;
+                        ++oversizedCount;
                     }
                     wSCANDOCUMENT.CONTENTS = byteStream;
                     wSCANDOCUMENT.DESCRIPTION = _documentDescription;
@@ -881,9 +881,9 @@ namespace Velneto.RISr2.velvoNor.Scanning
                 }
             }
 
-            if (_low_count > 0)
+            if (oversizedCount > 0)
             {
-                MessageBoxCS.Show(string.Format(ControlIntercept.GUIIntercept.ApplyTranslation("Note: Operation completed successfully but {0} of the {1} scanned/uploaded document/s have exceeded the size limit. Please contact system administrator."), _low_count, bitmaps.Count), ControlIntercept.GUIIntercept.ApplyTranslation("Scanned document size limit exceeded"), MessageBoxButtons.OK, global::Utils.MessageBoxExLib.MessageBoxExIcon.Warning, false);
+                MessageBoxCS.Show(string.Format(ControlIntercept.GUIIntercept.ApplyTranslation("Note: Operation completed successfully but {0} of the {1} scanned/uploaded document/s have exceeded the size limit. Please contact system administrator."), oversizedCount, bitmaps.Count), ControlIntercept.GUIIntercept.ApplyTranslation("Scanned document size limit exceeded"), MessageBoxButtons.OK, global::Utils.MessageBoxExLib.MessageBoxExIcon.Warning, false);
             }
             Logger.Log(101350, "Saving Finished:" + DateTime.Now.TimeOfDay);
             return null;
@@ -907,8 +907,8 @@ namespace Velneto.RISr2.velvoNor.Scanning
 			try
 			{
 				int warningLimit = GUIConfiguration.getInstance().ScanDocSizeWarningLimit;
-				int _low_count = 0;
-				if (warningLimit > 0 && wbyteData.Length / 1024 > warningLimit) _low_count++;
+				int oversizedCount = 0;
+				if (warningLimit > 0 && wbyteData.Length / 1024 > warningLimit) oversizedCount++;
 				ScanDocumentDetail.SCAN_DOCUMENTRow wSCANDOCUMENT = _Context.scanDocumentDetail.SCAN_DOCUMENT.NewSCAN_DOCUMENTRow();
 				wSCANDOCUMENT.DOC_EXTENSION = _docExtension;
 				wSCANDOCUMENT.CONTENTS = wbyteData;
@@ -985,9 +985,9 @@ namespace Velneto.RISr2.velvoNor.Scanning
 				_Context.scanDocumentList.SCAN_DOCUMENT.AddSCAN_DOCUMENTRow(wSCANDOCUMENT_EXTENSION);
 
 				_Context.scanDocumentList.AcceptChanges();
-				if (_low_count > 0)
+				if (oversizedCount > 0)
 				{ 
-					MessageBoxCS.Show(string.Format(ControlIntercept.GUIIntercept.ApplyTranslation("Note: Operation completed successfully but {0} of the {1} scanned/uploaded document/s have exceeded the size limit. Please contact system administrator."), _low_count, 1), ControlIntercept.GUIIntercept.ApplyTranslation("Scanned document size limit exceeded"), MessageBoxButtons.OK, global::Utils.MessageBoxExLib.MessageBoxExIcon.Warning, false);
+					MessageBoxCS.Show(string.Format(ControlIntercept.GUIIntercept.ApplyTranslation("Note: Operation completed successfully but {0} of the {1} scanned/uploaded document/s have exceeded the size limit. Please contact system administrator."), oversizedCount, 1), ControlIntercept.GUIIntercept.ApplyTranslation("Scanned document size limit exceeded"), MessageBoxButtons.OK, global::Utils.MessageBoxExLib.MessageBoxExIcon.Warning, false);
 				}
 			}
 			catch (Exception wEx)

@@ -148,8 +148,8 @@ namespace Velneto.RISr2.velvoNor.WorkListIndicators
                     {
                         WorkListIndicator numOfRenewalRequestsIndicator = new WorkListIndicator(string.Empty,
                                                                               string.Empty,
-                                                                             (decimal)min,
-                                                                             (decimal)max,
+                                                                             min,
+                                                                             max,
                                                                               _numOfRenewalRequestsIndicatorDefault,
                                                                               strDrFirstIndicatorTitle);
                         numOfRenewalRequestsIndicator.Name = "numOfRenewalRequests";

@@ -26,7 +26,6 @@ namespace Velneto.RISr2.velvoNor.Peripherals.Printing
         /// GMEM_MOVEABLE | GMEM_ZEROINIT is 2 | 64 = 66.
         /// </summary>
         private const int GMEM_MOVEABLE = 2;
-        private const int GMEM_ZEROPOINT = 64;
         private const int GMEM_ZEROINIT = 64;
         System.IntPtr lpDevMode;
         System.IntPtr lpDevNames;

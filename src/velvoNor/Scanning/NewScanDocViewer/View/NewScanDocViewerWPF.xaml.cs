@@ -105,7 +105,7 @@ namespace Velneto.RISr2.velvoNor.Scanning.NewScanDocViewer.View
                     Thread.Sleep(200);
                 });
 
-                Task t = timerTask.ContinueWith((x) =>
+                timerTask.ContinueWith((x) =>
                 {
                     // These flags are set after the global key handler has already returned.
                     e.Handled = true;

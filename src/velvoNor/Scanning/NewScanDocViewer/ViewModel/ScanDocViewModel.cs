@@ -101,8 +101,7 @@ namespace Velneto.RISr2.velvoNor.Scanning.NewScanDocViewer.ViewModel
                 // The incoming value must be non-null and have at least one page once LoadPages
                 // has run. A null value or an empty Pages list throws here or just above, even
                 // after the load failure was reported.
-                DisplayedPageVM firstPage = selectedScanDocListByType.Pages[0];
-                CurrentlyDisplayedPage = firstPage;
+                CurrentlyDisplayedPage = selectedScanDocListByType.Pages[0];
                 CurrentlyDisplayedPageNumber = 1;
 
                 if (!CurrentlyDisplayedPage.IsPDF)
@@ -740,8 +739,8 @@ namespace Velneto.RISr2.velvoNor.Scanning.NewScanDocViewer.ViewModel
                 {
                     filteredScanDocList = ScanDocList.SCAN_DOCUMENT.AsEnumerable().Where(scanDoc => scanDoc.RowState != DataRowState.Deleted && !scanDoc.IsNull("ORDER_KEY") && scanDoc.Field<decimal>("ORDER_KEY") == ORDER_KEY &&
                         (scanDoc.IsNull("SPS_ID") || scanDoc.Field<decimal>("SPS_ID") == SPS_ID));
-                    ObservableCollection<ScanDocListByTypeVM> orderOnlyCollection = getScanDocListByType(filteredScanDocList);
-                    foreach (ScanDocListByTypeVM collectionVM in orderOnlyCollection)
+                    ObservableCollection<ScanDocListByTypeVM> orderAndStudyCollection = getScanDocListByType(filteredScanDocList);
+                    foreach (ScanDocListByTypeVM collectionVM in orderAndStudyCollection)
                     {
                         newCollection.Add(collectionVM);
                     }
@@ -1062,7 +1061,7 @@ namespace Velneto.RISr2.velvoNor.Scanning.NewScanDocViewer.ViewModel
                         }
                         if (pageDisplayedVM == null)
                         {
-                            IEnumerable<ScanDocListByTypeVM> defaultPageList = studyGroup.AttachedScanDocListByTypes.Where(scanDocTypeFromSelectedGroup => scanDocTypeFromSelectedGroup.ScanDocTypeKey == (decimal)GUIConfiguration.getInstance().ScannedOrderDocumentTypeKey && scanDocTypeFromSelectedGroup.PassFilter);
+                            IEnumerable<ScanDocListByTypeVM> defaultPageList = studyGroup.AttachedScanDocListByTypes.Where(scanDocTypeFromSelectedGroup => scanDocTypeFromSelectedGroup.ScanDocTypeKey == GUIConfiguration.getInstance().ScannedOrderDocumentTypeKey && scanDocTypeFromSelectedGroup.PassFilter);
                             if (defaultPageList.Count() > 0)
                             {
                                 pageDisplayedVM = defaultPageList.First();
@@ -1470,8 +1469,7 @@ namespace Velneto.RISr2.velvoNor.Scanning.NewScanDocViewer.ViewModel
 
         private void OnFirstPageClicked()
         {
-            DisplayedPageVM firstPage = SelectedScanDocListByType.Pages[0];
-            CurrentlyDisplayedPage = firstPage;
+            CurrentlyDisplayedPage = SelectedScanDocListByType.Pages[0];
             CurrentlyDisplayedPageNumber = 1;
         }
 
