@@ -454,7 +454,7 @@ namespace Velneto.RISr2.DictationControl
             set
             {
                 System.Xml.Serialization.XmlSerializer lRecorderSettingsSerializer;
-                RecorderSettings lRecorderSettings = new RecorderSettings();
+                RecorderSettings lRecorderSettings;
                 lRecorderSettingsSerializer = new System.Xml.Serialization.XmlSerializer(typeof(RecorderSettings));
                 // The string is turned into UTF-8 bytes for the serializer. A null value throws
                 // from GetBytes before the try block is reached.

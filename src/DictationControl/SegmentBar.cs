@@ -177,9 +177,7 @@ namespace Velneto.RISr2.DictationControl
             // position 15000 gives 50. Minimum is not subtracted, and truncation can lose up to a
             // pixel.
             float positionPercentage = ((float)aMSPosition / (float)range);
-            int PicBoxWidth = mPictureBox.Width;
-            int x = (int)(PicBoxWidth * positionPercentage);
-            return x;
+            return (int)(mPictureBox.Width * positionPercentage);
         }
 
         private int calculatePosition(int aPosition)
@@ -188,8 +186,7 @@ namespace Velneto.RISr2.DictationControl
             // Inverse of calculateXPosition. With x 50, width 200 and range 60000, it gives 15000.
             float positionPercentage = ((float)aPosition / (float)PicBoxWidth);
             int range = Maximum - Minimum;
-            int x = (int)(range * positionPercentage);
-            return x;
+            return (int)(range * positionPercentage);
         }
 
         private void segmentBar_Invalidated(object sender, InvalidateEventArgs e)

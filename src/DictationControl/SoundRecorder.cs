@@ -438,10 +438,8 @@ namespace Velneto.RISr2.DictationControl
 		public void open(string aFilename, string aAlias)
 		{
 
-            string traceMessage = "FileName: " + aFilename + Environment.NewLine +
-                            "Alias: " + aAlias;
-             
-            Logger.Log(102054, traceMessage);
+            Logger.Log(102054, "FileName: " + aFilename + Environment.NewLine +
+                            "Alias: " + aAlias);
 
  
 			mAlias = aAlias;
@@ -709,9 +707,9 @@ namespace Velneto.RISr2.DictationControl
 					}
 				}
 			}
-            int sum = System.Environment.TickCount;
+            int end = System.Environment.TickCount;
             if (CDPerformanceLogger.IsDebugEnabled)
-                CDPerformanceLogger.Debug(string.Format("SoundRecorder.record ended. elapsed: {0} ms", sum - start));
+                CDPerformanceLogger.Debug(string.Format("SoundRecorder.record ended. elapsed: {0} ms", end - start));
 		}
 
 
@@ -740,10 +738,8 @@ namespace Velneto.RISr2.DictationControl
 		public bool save(ref long errorCode, ref string errorString)
         {
 
-             string traceMessage = "ErrorCode: " + errorCode.ToString() + Environment.NewLine +
-                             "ErrorString: " + errorString;
-
-            Logger.Log(102058, traceMessage);
+            Logger.Log(102058, "ErrorCode: " + errorCode.ToString() + Environment.NewLine +
+                             "ErrorString: " + errorString);
  
 
 			try
@@ -1368,9 +1364,6 @@ namespace Velneto.RISr2.DictationControl
 
             isOpened = true;
 
-            // to capture time it takes to get stream length and stream position
-            Stopwatch watch = new Stopwatch();
-            watch.Start();
             streamLength = mRecordingSystem.getStreamLength(mAlias);
             position = mRecordingSystem.getStreamPosition(mAlias);
         }

@@ -71,11 +71,11 @@ namespace RoboEngine
             m_cTypes.Clear();
             m_cImages.Clear();
             m_cFrames.Clear();
-            XmlDocument item = new XmlDocument();
-            item.LoadXml("<Data>" + strXML + "</Data>");
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml("<Data>" + strXML + "</Data>");
             // This matches SearchResults two levels below a top-level element of strXML, e.g.
             // <A><B><SearchResults>.
-            XmlNodeList itemList = item.SelectNodes("/*/*/*/SearchResults");
+            XmlNodeList itemList = doc.SelectNodes("/*/*/*/SearchResults");
             for (int i = 0, n = itemList.Count; i < n; i++)
             {
                 XmlNode node = itemList.Item(i);

@@ -87,11 +87,11 @@ namespace RoboEngine
         // @since 2.0
         public bool SetData(string strXML)
         {
-            XmlDocument item = new XmlDocument();
-            item.LoadXml("<Data>" + strXML + "</Data>");
-            XmlNode root = item.SelectSingleNode("/*/Window");
-            XmlNode item2 = root.SelectSingleNode("Style");
-            XmlNode item3 = root.SelectSingleNode("Location");
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml("<Data>" + strXML + "</Data>");
+            XmlNode root = doc.SelectSingleNode("/*/Window");
+            XmlNode style = root.SelectSingleNode("Style");
+            XmlNode location = root.SelectSingleNode("Location");
             // Window, Style, Location and every attribute read below must be present, or the call
             // throws. Fields are set one by one, so a throw part way leaves earlier fields already
             // overwritten.
@@ -99,24 +99,24 @@ namespace RoboEngine
             // Only the exact text "1" gives true; "true", "yes" or "" give false.
             m_bUseProp = root.Attributes["UseProp"].InnerText == "1";
             m_strHelpURL = root.Attributes["URL"].InnerText;
-            m_bToolbar = item2.Attributes["Toolbar"].InnerText == "1";
-            m_bLocation = item2.Attributes["Location"].InnerText == "1";
-            m_bDirectories = item2.Attributes["Directories"].InnerText == "1";
-            m_bStatus = item2.Attributes["Status"].InnerText == "1";
-            m_bScrollbars = item2.Attributes["Scrollbars"].InnerText == "1";
-            m_bMenubar = item2.Attributes["Menubar"].InnerText == "1";
-            m_bResizable = item2.Attributes["Resizable"].InnerText == "1";
+            m_bToolbar = style.Attributes["Toolbar"].InnerText == "1";
+            m_bLocation = style.Attributes["Location"].InnerText == "1";
+            m_bDirectories = style.Attributes["Directories"].InnerText == "1";
+            m_bStatus = style.Attributes["Status"].InnerText == "1";
+            m_bScrollbars = style.Attributes["Scrollbars"].InnerText == "1";
+            m_bMenubar = style.Attributes["Menubar"].InnerText == "1";
+            m_bResizable = style.Attributes["Resizable"].InnerText == "1";
             // int.Parse throws FormatException on text that is not an integer, e.g. "90%".
-            m_nLeft = int.Parse(item3.Attributes["Left"].InnerText);
-            m_nTop = int.Parse(item3.Attributes["Top"].InnerText);
-            m_nWidth = int.Parse(item3.Attributes["Width"].InnerText);
-            m_nHeight = int.Parse(item3.Attributes["Height"].InnerText);
+            m_nLeft = int.Parse(location.Attributes["Left"].InnerText);
+            m_nTop = int.Parse(location.Attributes["Top"].InnerText);
+            m_nWidth = int.Parse(location.Attributes["Width"].InnerText);
+            m_nHeight = int.Parse(location.Attributes["Height"].InnerText);
             // A type of "0" means percent and any other value means pixels. For example, Left="5"
             // with LeftType="0" gives 5% of screen width.
-            m_bLeftPercent = item3.Attributes["LeftType"].InnerText == "0";
-            m_bTopPercent = item3.Attributes["TopType"].InnerText == "0";
-            m_bWidthPercent = item3.Attributes["WidthType"].InnerText == "0";
-            m_bHeightPercent = item3.Attributes["HeightType"].InnerText == "0";
+            m_bLeftPercent = location.Attributes["LeftType"].InnerText == "0";
+            m_bTopPercent = location.Attributes["TopType"].InnerText == "0";
+            m_bWidthPercent = location.Attributes["WidthType"].InnerText == "0";
+            m_bHeightPercent = location.Attributes["HeightType"].InnerText == "0";
             // Never returns false; failures surface only as exceptions.
             return true;
         }

@@ -57,8 +57,7 @@ namespace WordProxyInf
 
         private List<String> GetNodesInDocument()
         {
-            List<String> retList = new List<string>();
-            return retList;
+            return new List<string>();
         }
         #endregion
 

@@ -114,8 +114,8 @@ namespace Velneto.RISr2.UI.Utils
 			for( int i = 1; i < m.Groups.Count; i++ )
 			{
 				Group octet = m.Groups[i];
-				int testNum = int.Parse(octet.ToString());
-				if ( (testNum < 0) || (testNum > 255) )
+				int octetValue = int.Parse(octet.ToString());
+				if ( (octetValue < 0) || (octetValue > 255) )
 					return false;
 			}
 
@@ -153,15 +153,14 @@ namespace Velneto.RISr2.UI.Utils
 			{
 				if (aBand.Columns[x].Key.Contains("_KEY"))
 					aBand.Columns[x].Hidden = true;
-				string keyValue = (aBand.Columns[x].Key).ToString();
+				string keyValue = aBand.Columns[x].Key;
 				// This literal matches the leading-space output of ChangeCase for a START_DATETIME
 				// key.
 				if (keyValue == " Start Datetime")
 				{
 					keyValue = "Start time";
 				}
-				string translatedHeader = GUIIntercept.ApplyTranslation(keyValue);
-				aBand.Columns[x].Header.Caption = translatedHeader;
+				aBand.Columns[x].Header.Caption = GUIIntercept.ApplyTranslation(keyValue);
 
 				if (aBand.Columns[x].DataType == typeof(System.DateTime))
 				{
@@ -208,8 +207,7 @@ namespace Velneto.RISr2.UI.Utils
 						{
 							keyValue = "Start time";
 						}
-						string translatedHeader = GUIIntercept.ApplyTranslation(keyValue);
-						aGrid.DisplayLayout.Bands[i].Columns[j].Header.Caption = translatedHeader;
+						aGrid.DisplayLayout.Bands[i].Columns[j].Header.Caption = GUIIntercept.ApplyTranslation(keyValue);
 
 						if (aGrid.DisplayLayout.Bands[i].Columns[j].DataType == typeof(System.DateTime))
 						{
@@ -232,7 +230,7 @@ namespace Velneto.RISr2.UI.Utils
 		{
 			bool bItems = cbo.DataSource != null && cbo.DisplayMember != null && cbo.DisplayMember != "";
 			int width =  cbo.DropDownWidth;
-			int temp;
+			int itemWidth;
 			// The scroll bar width is added only when the list has more items than it shows at
 			// once.
 			int vertScrollBarWidth =
@@ -258,10 +256,10 @@ namespace Velneto.RISr2.UI.Utils
 				else
 					s = cbo.Items[i].ToString();
 
-				temp = (int) g.MeasureString(s, cbo.Font).Width + vertScrollBarWidth;
-				if (temp > width)
+				itemWidth = (int) g.MeasureString(s, cbo.Font).Width + vertScrollBarWidth;
+				if (itemWidth > width)
 				{
-					width = temp;
+					width = itemWidth;
 				}
 			}
 			// The drop-down is never narrower than the combo box itself, nor narrower than its
@@ -487,9 +485,9 @@ namespace Velneto.RISr2.UI.Utils
 					// configured format can carry a date format after a colon, as in
 					// "{START_DATE:d}" giving "{0:d}". The plain "{START_DATE}" form is replaced
 					// first.
-					string originalStartDateString = stringFormatVariables[i].Substring(0, stringFormatVariables[i].Length - 1) + ":";
+					string tokenWithFormat = stringFormatVariables[i].Substring(0, stringFormatVariables[i].Length - 1) + ":";
 					str = str.Replace(stringFormatVariables[i], "{" + i + "}");
-					str = str.Replace(originalStartDateString, "{" + i + ":");
+					str = str.Replace(tokenWithFormat, "{" + i + ":");
 
 				}
 				else

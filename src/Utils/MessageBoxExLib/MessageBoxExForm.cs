@@ -11,7 +11,7 @@ namespace Utils.MessageBoxExLib
     /// </summary>
     internal class MessageBoxExForm : Form
     {
-        private const int Margin8 = 12;
+        private const int Spacing = 12;
         private const int DetailsHeight = 160;
 
         private readonly List<RadioButton> mRadios = new List<RadioButton>();
@@ -31,12 +31,12 @@ namespace Utils.MessageBoxExLib
             ToolTip tips = new ToolTip();
 
             Icon icon = MessageBoxEx.SystemIconFor(box.Icon);
-            int textLeft = Margin8;
+            int textLeft = Spacing;
             if (icon != null)
             {
-                PictureBox pic = new PictureBox { Image = icon.ToBitmap(), Location = new Point(Margin8, Margin8), Size = new Size(32, 32), Name = "picIcon" };
+                PictureBox pic = new PictureBox { Image = icon.ToBitmap(), Location = new Point(Spacing, Spacing), Size = new Size(32, 32), Name = "picIcon" };
                 Controls.Add(pic);
-                textLeft += 32 + Margin8;
+                textLeft += 32 + Spacing;
             }
 
             // Buttons first: their widths, measured in the box's font that they are drawn in, set the least width of the box.
@@ -59,17 +59,17 @@ namespace Utils.MessageBoxExLib
             foreach (Button btn in btns)
                 buttonsWidth += btn.PreferredSize.Width + 6;
             if (btnDetails != null)
-                buttonsWidth += btnDetails.PreferredSize.Width + Margin8;
+                buttonsWidth += btnDetails.PreferredSize.Width + Spacing;
 
             int clientWidth = width > 0 ? width - (Width - ClientSize.Width) : 0;
-            int maxText = (width > 0 ? clientWidth : 520) - textLeft - Margin8;
+            int maxText = (width > 0 ? clientWidth : 520) - textLeft - Spacing;
             Size textSize = TextRenderer.MeasureText(box.Text ?? "", Font, new Size(maxText, 0), TextFormatFlags.WordBreak);
-            Label lbl = new Label { Text = box.Text ?? "", Name = "lblText", Location = new Point(textLeft, Margin8), Size = new Size(Math.Min(maxText, textSize.Width + 4), textSize.Height + 4) };
+            Label lbl = new Label { Text = box.Text ?? "", Name = "lblText", Location = new Point(textLeft, Spacing), Size = new Size(Math.Min(maxText, textSize.Width + 4), textSize.Height + 4) };
             Controls.Add(lbl);
             if (width <= 0)
-                clientWidth = Math.Max(Math.Max(textLeft + lbl.Width + Margin8, buttonsWidth + 2 * Margin8), 240);
+                clientWidth = Math.Max(Math.Max(textLeft + lbl.Width + Spacing, buttonsWidth + 2 * Spacing), 240);
 
-            int y = Math.Max(lbl.Bottom, icon != null ? Margin8 + 32 : 0) + Margin8;
+            int y = Math.Max(lbl.Bottom, icon != null ? Spacing + 32 : 0) + Spacing;
             foreach (string r in radios)
             {
                 RadioButton rb = new RadioButton { Text = r, AutoSize = true, Location = new Point(textLeft, y), Checked = mRadios.Count == 0 };
@@ -78,9 +78,9 @@ namespace Utils.MessageBoxExLib
                 y += rb.PreferredSize.Height + 4;
             }
             if (radios.Count > 0)
-                y += Margin8 - 4;
+                y += Spacing - 4;
 
-            int x = clientWidth - Margin8;
+            int x = clientWidth - Spacing;
             for (int i = btns.Count - 1; i >= 0; i--)
             {
                 x -= btns[i].PreferredSize.Width;
@@ -90,14 +90,14 @@ namespace Utils.MessageBoxExLib
             }
             if (btnDetails != null)
             {
-                btnDetails.Location = new Point(Margin8, y);
+                btnDetails.Location = new Point(Spacing, y);
                 Controls.Add(btnDetails);
                 mDetails = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false, Name = "txtDetails",
                     Text = box.ExceptionData.ToString(), Visible = false,
-                    Location = new Point(Margin8, y + 25 + Margin8), Size = new Size(clientWidth - 2 * Margin8, DetailsHeight) };
+                    Location = new Point(Spacing, y + 25 + Spacing), Size = new Size(clientWidth - 2 * Spacing, DetailsHeight) };
                 Controls.Add(mDetails);
             }
-            ClientSize = new Size(clientWidth, y + 25 + Margin8);
+            ClientSize = new Size(clientWidth, y + 25 + Spacing);
 
             // Esc and the close box stand for the cancel button; with a single button, for it.
             foreach (MessageBoxExCustomButton b in buttons)
@@ -122,7 +122,7 @@ namespace Utils.MessageBoxExLib
         {
             mDetails.Visible = !mDetails.Visible;
             btnDetails.Text = mDetails.Visible ? "Details <<" : "Details >>";
-            ClientSize = new Size(ClientSize.Width, ClientSize.Height + (mDetails.Visible ? DetailsHeight + Margin8 : -(DetailsHeight + Margin8)));
+            ClientSize = new Size(ClientSize.Width, ClientSize.Height + (mDetails.Visible ? DetailsHeight + Spacing : -(DetailsHeight + Spacing)));
         }
 
         private void Finish(MessageBoxExCustomButton button)

@@ -136,8 +136,7 @@ namespace Velneto.Jalnonix
             List<string> lstOrgKeysOfAllRolesAndChildren = new List<string>();
             List<string> pWorklistOrgs = new List<string>();
 
-            ApplicationUser lApplicationUser = new ApplicationUser();
-            lApplicationUser = UserContext.getInstance().userDetail;
+            ApplicationUser lApplicationUser = UserContext.getInstance().userDetail;
 
             OrganizationStructure lOrganizationStructure = new OrganizationStructure();
             RISDataStore.getInstance().loadLookupTable(lOrganizationStructure);
@@ -160,9 +159,9 @@ namespace Velneto.Jalnonix
                         // A blank or non-numeric entry, such as one left by a trailing comma,
                         // throws here and sends the whole method to the role-only path in the
                         // catch.
-                        decimal resultSet = Decimal.Parse(orgKey);
+                        decimal orgStructureKey = Decimal.Parse(orgKey);
                         // An unknown key gives null, and the helper then adds nothing for it.
-                        OrganizationStructure.ORG_STRUCTURERow structureRow = lOrganizationStructure.ORG_STRUCTURE.FindByORG_STRUCTURE_KEY(resultSet);
+                        OrganizationStructure.ORG_STRUCTURERow structureRow = lOrganizationStructure.ORG_STRUCTURE.FindByORG_STRUCTURE_KEY(orgStructureKey);
                         lstUserPrefWorkListsAndChildren.AddRange(getAllOrgKeyAndChildrenForUserPref(structureRow));
                     }
 

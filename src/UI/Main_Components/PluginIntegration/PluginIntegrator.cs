@@ -122,7 +122,7 @@ namespace Velneto.RISr2.UI.Main_Components.PluginIntegration
 
                     for (int i = 0; i < dllFileNames.Length; i++)
                     {
-                        Assembly wAssembly = Assembly.LoadFrom((string)(dllFileNames[i]));
+                        Assembly wAssembly = Assembly.LoadFrom(dllFileNames[i]);
 
                         foreach (Type wType in wAssembly.GetTypes())
                         {
@@ -155,8 +155,7 @@ namespace Velneto.RISr2.UI.Main_Components.PluginIntegration
                 }
                 catch (Exception ex)
                 {
-                    string message = ex.Message;
-                    MessageBoxCS.Show(string.Format("Could not load plugins from {0}", subDir.FullName) + Environment.NewLine + message, false);
+                    MessageBoxCS.Show(string.Format("Could not load plugins from {0}", subDir.FullName) + Environment.NewLine + ex.Message, false);
                 }
             }
 
@@ -379,14 +378,13 @@ namespace Velneto.RISr2.UI.Main_Components.PluginIntegration
         private string downloadAndExtractPlugin(string wPluginName)
         {
             string wPath = DownloadPlugin(wPluginName);
-            string wDownloadedPluginPath = ExtractPlugin(wPluginName, wPath);
-            return wDownloadedPluginPath;
+            return ExtractPlugin(wPluginName, wPath);
         }
 
 
-        private void RunUninstallScript(string wStr, string uninstallFile)
+        private void RunUninstallScript(string pluginName, string uninstallFile)
         {
-            string wPath = pluginDir + @"\" + wStr;
+            string wPath = pluginDir + @"\" + pluginName;
             try
             {
                 System.Diagnostics.Process wUninstallProcess = new System.Diagnostics.Process();
@@ -399,14 +397,14 @@ namespace Velneto.RISr2.UI.Main_Components.PluginIntegration
             catch (Win32Exception)
             {
                  MessageBox.Show(new Form { TopMost = true},
-                    @"Uninstallation file for " + wStr + @" plugin is not a valid Win32 application. This plugin may not be installed properly. Please contact the plugin vendor.",
+                    @"Uninstallation file for " + pluginName + @" plugin is not a valid Win32 application. This plugin may not be installed properly. Please contact the plugin vendor.",
                     @"Plugin Installation Error", MessageBoxButtons.OK);
             }
         }
 
-        private void RunInstallScript(string wStr, string installFile)
+        private void RunInstallScript(string pluginName, string installFile)
         {
-            string wPath = pluginDir + @"\" + wStr;
+            string wPath = pluginDir + @"\" + pluginName;
             try
             {
                 System.Diagnostics.Process wInstallProcess = new System.Diagnostics.Process();
@@ -419,7 +417,7 @@ namespace Velneto.RISr2.UI.Main_Components.PluginIntegration
             catch (Win32Exception)
             {
                  MessageBox.Show(new Form { TopMost = true},
-                    @"Installation file for " + wStr + @" plugin is not a valid Win32 application. This plugin may not be installed properly. Please contact you system administrator.",
+                    @"Installation file for " + pluginName + @" plugin is not a valid Win32 application. This plugin may not be installed properly. Please contact you system administrator.",
                     @"Plugin Installation Error", MessageBoxButtons.OK);
             }
         }
@@ -447,7 +445,7 @@ namespace Velneto.RISr2.UI.Main_Components.PluginIntegration
                 WebReference.Plugin wDBPluginList = new WebReference.Plugin();
                 RISDataStore.getInstance().loadLookupTable(wDBPluginList);
                 DataRow[] wPluginsRow = wDBPluginList.PLUGIN.Select(
-                                            wDBPluginList.PLUGIN.NAMEColumn.ColumnName + " = '" + Velneto.RISr2.UI.Utils.UtilsLib.EscapeChars(wPluginName.ToString()) +
+                                            wDBPluginList.PLUGIN.NAMEColumn.ColumnName + " = '" + Velneto.RISr2.UI.Utils.UtilsLib.EscapeChars(wPluginName) +
                                             "' AND " + wDBPluginList.PLUGIN.ACTIVEColumn.ColumnName + " = 'Y'");
 
 
@@ -463,7 +461,7 @@ namespace Velneto.RISr2.UI.Main_Components.PluginIntegration
                 {
                     wConfigFileList.Clear();
                     wConfigFileList.Merge(
-                        ((WebReference.ServiceWse)RISDataStore.getInstance()).getConfigurationFileHistory(wPluginName + ".zip"));
+                        RISDataStore.getInstance().getConfigurationFileHistory(wPluginName + ".zip"));
                     wDBConfigFileRow =
                         wConfigFileList.CONFIGURATION_FILE.FindByCONFIGURATION_FILE_KEY(
                         Convert.ToDecimal(wPluginsRow[0][wConfigFileList.CONFIGURATION_FILE.CONFIGURATION_FILE_KEYColumn.ColumnName]));
