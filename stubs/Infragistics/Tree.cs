@@ -336,8 +336,7 @@ namespace Infragistics.Win.UltraWinTree
 
         protected override void OnBeforeSelect(TreeViewCancelEventArgs e)
         {
-            UltraTreeNode node = e.Node as UltraTreeNode;
-            CancelableNodeEventArgs args = new CancelableNodeEventArgs(node);
+            CancelableNodeEventArgs args = new CancelableNodeEventArgs(e.Node as UltraTreeNode);
             BeforeActivate?.Invoke(this, args);
             e.Cancel = args.Cancel;
             base.OnBeforeSelect(e);

@@ -219,9 +219,8 @@ namespace Velneto.RISr2.Datastore.WebReference
         /// <summary>The matching rows of the ConfigurationFileList lookup, without their contents.</summary>
         private static ConfigurationFileList ConfigurationFiles(string filter)
         {
-            ConfigurationFileList all = (ConfigurationFileList)ReadLookup("ConfigurationFileList");
             ConfigurationFileList result = new ConfigurationFileList();
-            CopyRows(all, result, "CONFIGURATION_FILE", filter);
+            CopyRows(ReadLookup("ConfigurationFileList"), result, "CONFIGURATION_FILE", filter);
             foreach (var f in result.CONFIGURATION_FILE)
                 f.SetCONTENTSNull();
             result.AcceptChanges();
@@ -320,9 +319,8 @@ namespace Velneto.RISr2.Datastore.WebReference
         /// <summary>The procedure step with its protocol data (Server/PPSDetail.xml).</summary>
         public PPSDetail getPPSDetails(decimal ppsKey)
         {
-            PPSDetail all = (PPSDetail)ReadServer("PPSDetail");
             PPSDetail result = new PPSDetail();
-            CopyRows(all, result, "PPS", "PPS_KEY = " + Quote(ppsKey));
+            CopyRows(ReadServer("PPSDetail"), result, "PPS", "PPS_KEY = " + Quote(ppsKey));
             result.AcceptChanges();
             return result;
         }

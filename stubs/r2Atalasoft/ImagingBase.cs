@@ -22,7 +22,6 @@ namespace r2Atalasoft
         protected int current;
         protected double zoom = 1.0;
         protected ImageFormat sourceFormat = ImageFormat.Png;
-        private ScanDevice device;
         private float deviceDPI = 300;
 
         public event ScanPrintedHandler ScanPrinted;
@@ -127,7 +126,7 @@ namespace r2Atalasoft
             CurrentPage.Save(aFile);
         }
 
-        public void SetCurrentDevice(ScanDevice dev) { device = dev; }
+        public void SetCurrentDevice(ScanDevice dev) { }
         public void SetCurrentDeviceDPI(float DPI) { deviceDPI = DPI; }
         public float GetCurrentDeviceDPI() { return deviceDPI; }
 

@@ -73,9 +73,7 @@ namespace RIS.Tests.Clinical
             noStudy.PROTOCOL_KEY = 11;
             pd.CURRENT_PROTOCOL_DATA.AddCURRENT_PROTOCOL_DATARow(noStudy);
             ProtocolHelper.UpdateProtocolDataRow(pd, 1, 60, null, null, null, null, 9, 100, null, null, 11, 3, null);
-            SPSDetail sps = new SPSDetail();
-
-            ProtocolHelper.DeleteDetachedProtocolDataRows(pd, sps);
+            ProtocolHelper.DeleteDetachedProtocolDataRows(pd, new SPSDetail());
             Assert.Same(noStudy, pd.CURRENT_PROTOCOL_DATA.Select().Single());
         }
     }

@@ -103,11 +103,11 @@ namespace RIS.Tests.Dictation
                 Assert.True(r.streamLength > appended);
                 Assert.Equal(r.streamLength, r.position);
                 Application.DoEvents();
-                Assert.Equal("00:0" + r.streamLength / 1000 + "." + (r.streamLength % 1000 / 10).ToString("00"), SoundRecorderUI_Label(ui, "lblTimeLength"));
+                Assert.Equal("00:0" + r.streamLength / 1000 + "." + (r.streamLength % 1000 / 10).ToString("00"), LabelText(ui, "lblTimeLength"));
             }
         }
 
-        static string SoundRecorderUI_Label(Control c, string name) => c.Controls.Find(name, true).Single().Text;
+        static string LabelText(Control c, string name) => c.Controls.Find(name, true).Single().Text;
 
         [Fact]
         public void HeldRewindWindsStepByStepUntilReleasedAndThenStops()
@@ -171,8 +171,8 @@ namespace RIS.Tests.Dictation
         {
             var remote = new SoundRecorderRemote();
             remote.RefreshRemote(true, true, true, true, true, false, 3723450, 59990, RecordMode.Insert);
-            Assert.Equal("01:02:03.45", SoundRecorderUI_Label(remote, "lblTimePos"));
-            Assert.Equal("00:59.99", SoundRecorderUI_Label(remote, "lblTimeLength"));
+            Assert.Equal("01:02:03.45", LabelText(remote, "lblTimePos"));
+            Assert.Equal("00:59.99", LabelText(remote, "lblTimeLength"));
         }
 
         [Fact]

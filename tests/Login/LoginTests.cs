@@ -50,7 +50,7 @@ namespace RIS.Tests.Login
             FormCS open = new FormCS();
             open.Show();
 
-            LoginView declined = LogInModal("carol", "Secret1", "btnCancel");
+            LogInModal("carol", "Secret1", "btnCancel");
             Assert.Contains("The following user will be logged out: Ann Lee.", Seen.Single());
             Assert.Equal(LoginState.Aborted, UserContext.getInstance().LoginState);
             Assert.False(open.IsDisposed);

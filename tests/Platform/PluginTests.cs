@@ -34,8 +34,7 @@ namespace RIS.Tests.Platform
             Directory.CreateDirectory(dir);
             string source = "public class " + name + "Plugin : RISPlugin.IRISPlugin { public void Start() { System.AppDomain.CurrentDomain.SetData(\"" + name + "\", \"started\"); } }";
             var options = new CompilerParameters(new[] { typeof(IRISPlugin).Assembly.Location }, Path.Combine(dir, name + ".dll"));
-            CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(options, source);
-            Assert.Empty(built.Errors);
+            Assert.Empty(new CSharpCodeProvider().CompileAssemblyFromSource(options, source).Errors);
             File.WriteAllText(Path.Combine(dir, "manifest.xml"),
                 "<PluginConfiguration><Name>" + name + "</Name><Description>Test</Description><VersionNumber>1.0</VersionNumber>" +
                 "<InstallFile>" + installFile + "</InstallFile><UninstallFile></UninstallFile></PluginConfiguration>");

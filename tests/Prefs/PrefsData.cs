@@ -37,8 +37,7 @@ namespace RIS.Tests.Prefs
             Store(Table(new Language(), "LANGUAGE", "LANGUAGE_KEY,LANGUAGE,ACTIVE,RIGHT_TO_LEFT", 0m, "English", "Y", "N", 1m, "Français", "Y", "N"));
             Store(Table(new ModalityScheduleGroup(), "MODALITY_SCHEDULE_GROUP", "MODALITY_SCHEDULE_GROUP_KEY,NAME", 1m, "CT", 2m, "MR", 3m, "US"));
             Store(Table(new PatientClass(), "PATIENT_CLASS", "PATIENT_CLASS_KEY,DESCRIPTION,ACTIVE", 10m, "Inpatient", "Y", 11m, "Outpatient", "Y", 12m, "Emergency", "Y", 13m, "Retired", "N"));
-            DataSet links = Table(ReadLookup("ModalityScheduleGroup"), "MOD_SCHED_GRP_X_PAT_CLASS", "MODALITY_SCHEDULE_GROUP_KEY,PATIENT_CLASS_KEY,ISDEFAULT", 1m, 10m, "Y", 1m, 13m, "N", 2m, 10m, "N", 2m, 11m, "N", 3m, 12m, "Y");
-            Store(links);
+            Store(Table(ReadLookup("ModalityScheduleGroup"), "MOD_SCHED_GRP_X_PAT_CLASS", "MODALITY_SCHEDULE_GROUP_KEY,PATIENT_CLASS_KEY,ISDEFAULT", 1m, 10m, "Y", 1m, 13m, "N", 2m, 10m, "N", 2m, 11m, "N", 3m, 12m, "Y"));
             Store(Table(new GuiScreenDetail(), "GUI_ACTION", "GUI_ACTION_KEY,SHELL_ACTION,ACTIVE,DESCRIPTION", 1m, "SpeechMikeButtonAction", "Y", "Open next", 2m, "SpeechMikeButtonAction", "Y", "Sign report"));
             Store(Table(new OrganizationStructure(), "ORG_STRUCTURE", "ORG_STRUCTURE_KEY,CODE,DESCRIPTION", 5m, "NH", "North Hospital", 6m, "SC", "South Clinic"));
             Store(Table(new UserGroup(), "USER_GROUP", "USER_GROUP_KEY,NAME", 3m, "Radiologists"));
@@ -76,7 +75,7 @@ namespace RIS.Tests.Prefs
         /// <summary>The user's stored row as the server has it now.</summary>
         protected static ApplicationUser Stored(string userId)
         {
-            return ((ServiceWse)RISDataStore.getInstance()).getUserDetailByUserID(userId);
+            return RISDataStore.getInstance().getUserDetailByUserID(userId);
         }
     }
 }

@@ -59,8 +59,7 @@ namespace RIS.Tests.Reports
         [Fact]
         public void TheScheduleLogShowsRunsAndAudit()
         {
-            var ds = ReportsData.Schedules();
-            var log = new ScheduleReportsLogCtl(ds);
+            var log = new ScheduleReportsLogCtl(ReportsData.Schedules());
             var form = new Form();
             form.Controls.Add(log);
             form.Show();

@@ -29,8 +29,6 @@ namespace RIS.Tests.Reports
 
     internal static class ReportsData
     {
-        public static readonly object Lock = new object();
-
         public static string LogOn()
         {
             string dir = Path.Combine(Path.GetTempPath(), "ris-reports-" + Guid.NewGuid().ToString("N"));
