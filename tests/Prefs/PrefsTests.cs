@@ -29,12 +29,19 @@ namespace RIS.Tests.Prefs
             return v;
         }
 
+        /// <summary>Whether the control shows with its tab on top.</summary>
+        private static bool Shown(Control c)
+        {
+            Control page = c;
+            while (!(page is TabPage)) page = page.Parent;
+            ((TabControl)page.Parent).SelectedTab = (TabPage)page;
+            return c.Visible;
+        }
+
         /// <summary>Clicks the button with its tab on top.</summary>
         private static void Click(Button b)
         {
-            Control page = b;
-            while (!(page is TabPage)) page = page.Parent;
-            ((TabControl)page.Parent).SelectedTab = (TabPage)page;
+            Shown(b);
             b.PerformClick();
         }
 
@@ -64,6 +71,10 @@ namespace RIS.Tests.Prefs
         {
             UserPreferencesView v = Host(new UserPreferencesView());
             Assert.True(Ctl<CheckBox>(v, "chk_MenuBarVisible").Checked);
+            // The LFH3300 (listed with trailing spaces) has no F4 button to map.
+            ComboBox model = Ctl<ComboBox>(v, "cmbSpeechMikeModel");
+            model.SelectedItem = model.Items.Cast<string>().Single(m => m.Trim() == "PHILIPS_LFH3300");
+            Assert.False(Shown(Ctl<ComboBox>(v, "cmbSpeechMikeF4")));
             Edit(v);
             Dialogs.Answer(v.saveValues);
 
@@ -87,6 +98,14 @@ namespace RIS.Tests.Prefs
         {
             UserPreferencesView byId = Host(new UserPreferencesView("BOB"));
             byId.getModalityScheduleGroupInfo(null, byId.modSchedGroupPerUser(8), 8);
+            Assert.False(Shown(Ctl<Button>(byId, "btnAppStylist")));
+            // Clicking online sync leaves Speech Magic on; a theme group or quick-search value no
+            // longer listed leaves its box empty, and the rest still saves.
+            Ctl<CheckBox>(byId, "chkSmEnabled").Checked = true;
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Ctl<CheckBox>(byId, "chkSmOnlineSync"), new object[] { System.EventArgs.Empty });
+            Assert.True(Ctl<CheckBox>(byId, "chkSmEnabled").Checked);
+            Ctl<ComboBox>(byId, "cbxOverrideThemeAndStyle").SelectedIndex = -1;
+            Ctl<ComboBox>(byId, "cbxStudyQuickSearchOption").SelectedIndex = -1;
             Edit(byId);
             Dialogs.Answer(byId.saveValues);
             AssertEdited(UserPreferenceContainer.getInstance(Stored("BOB")));
@@ -96,6 +115,7 @@ namespace RIS.Tests.Prefs
             ApplicationUser bob = Stored("BOB");
             UserPreferencesView byUser = Host(new UserPreferencesView(bob));
             byUser.getModalityScheduleGroupInfo(null, byUser.modSchedGroupPerUser(8), 8);
+            Assert.False(Shown(Ctl<Button>(byUser, "btnAppStylist")));
             Assert.False(Ctl<CheckBox>(byUser, "chk_MenuBarVisible").Checked);
             Assert.Equal((int)AppointmentCalendarSortType.SortByModalityType, Ctl<ComboBox>(byUser, "cbxAppointmentCalendarSortOrder").SelectedValue);
             Ctl<CheckBox>(byUser, "chk_MenuBarVisible").Checked = true;
@@ -175,7 +195,7 @@ namespace RIS.Tests.Prefs
         [Fact]
         public void MovingAUserToExternalReportingIsCheckedWithTheServerAndSaved()
         {
-            Store(Table(new Configuration(), "CONFIGURATION", "NAME,VALUE", "PasswordMinLength", "6", "UseExternalReporting", "P"));
+            Store(Table(new Configuration(), "CONFIGURATION", "NAME,VALUE", "PasswordMinLength", "6", "UseExternalReporting", "P", "AllowSideBySideReporting", "Y"));
             UserPreferencesView v = Host(new UserPreferencesView("BOB"));
             v.getModalityScheduleGroupInfo(null, v.modSchedGroupPerUser(8), 8);
             var seen = Dialogs.Answer(() => Ctl<CheckBox>(v, "chkExternalReporting").Checked = true, "Yes");
@@ -183,6 +203,8 @@ namespace RIS.Tests.Prefs
             Assert.False(Ctl<CheckBox>(v, "chkSmEnabled").Enabled);
             Dialogs.Answer(v.saveValues);
             Assert.True(UserPreferenceContainer.getInstance(Stored("BOB")).UseExternalReporting);
+            // Side by side, the dictation tab goes, whichever way the user is opened.
+            Assert.Null(Ctl<TabPage>(new UserPreferencesView("BOB"), "tabPage1").Parent);
         }
 
         [Fact]

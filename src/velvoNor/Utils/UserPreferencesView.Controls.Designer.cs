@@ -1241,7 +1241,6 @@ namespace Velneto.RISr2.velvoNor.Utils
             this.chkSmOnlineSync.TabIndex = 5;
             this.chkSmOnlineSync.Text = "Speech Magic online synchronization";
             this.chkSmOnlineSync.UseVisualStyleBackColor = true;
-            this.chkSmOnlineSync.Click += new System.EventHandler(this.chkSmEnabled_Click);
             // 
             // chkSmEnabled
             // 

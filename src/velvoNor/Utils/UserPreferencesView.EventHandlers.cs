@@ -445,7 +445,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
             }
 
             // This model hides the F4 mapping controls, and every other model shows them.
-            if(cmbSpeechMikeModel.Text == "PHILIPS_LFH3300")
+            if(cmbSpeechMikeModel.Text.Trim() == "PHILIPS_LFH3300")
             {
                 this.cmbSpeechMikeF4.Visible = false;
                 this.labelF4.Visible = false;

@@ -146,6 +146,11 @@ namespace Velneto.RISr2.velvoNor.Utils
 
         Initialize();
 
+        if (ReportingModeHelper.IsSideBySideReportingAvailableForUser(mPreferences.UseExternalReporting))
+        {
+          RemoveSelfFromParent(tabPage1);
+        }
+
         scrl_WindingSpeed.KeyPress += scrl_WindingSpeed_KeyPress;
         scrl_DoubleClickSpeed.KeyPress += scrl_DoubleClickSpeed_KeyPress;
         cbxAppointmentCalendarSortOrder.SelectionChangeCommitted += cbxAppointmentCalendarSortOrder_SelectionChangeCommitted;

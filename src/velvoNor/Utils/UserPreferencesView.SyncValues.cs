@@ -362,13 +362,13 @@ namespace Velneto.RISr2.velvoNor.Utils {
 
             mPreferences.ShowProcedurePickerImage = chkShowProcedurePickerImage.Checked;
 
-            if (mPreferences.OverrideThemeUserGroupKey != (decimal)cbxOverrideThemeAndStyle.SelectedValue) {
+            if (cbxOverrideThemeAndStyle.SelectedValue != null && mPreferences.OverrideThemeUserGroupKey != (decimal)cbxOverrideThemeAndStyle.SelectedValue) {
                 infrastructureRestart = true;
             }
-            mPreferences.OverrideThemeUserGroupKey = (decimal)cbxOverrideThemeAndStyle.SelectedValue;
+            if (cbxOverrideThemeAndStyle.SelectedValue != null) mPreferences.OverrideThemeUserGroupKey = (decimal)cbxOverrideThemeAndStyle.SelectedValue;
 
             //Study Quick Search Default Options
-            mPreferences.StudyQuickSearchDefaultOption = this.cbxStudyQuickSearchOption.SelectedValue.ToString();
+            if (cbxStudyQuickSearchOption.SelectedValue != null) mPreferences.StudyQuickSearchDefaultOption = this.cbxStudyQuickSearchOption.SelectedValue.ToString();
 
             if (mCustomizeReportHelper != null && mCustomizeReportHelper.OK) {
                 mPreferences.ShowReportHelper = mCustomizeReportHelper.ReportHelper;
@@ -410,7 +410,7 @@ namespace Velneto.RISr2.velvoNor.Utils {
             cbxTopPedal.DataSource = Enum.GetNames(typeof(PEDAL_FUNCTIONS));
             cbxRightPedal.DataSource = Enum.GetNames(typeof(PEDAL_FUNCTIONS));
 
-            if (DesignMode) { btnAppStylist.Visible = false; }
+            if (!r2Lib.util.VSDebug.AttachedToVS()) { btnAppStylist.Visible = false; }
 
             loadValues();
 
