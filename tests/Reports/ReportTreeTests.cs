@@ -1,8 +1,10 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinTree;
 using Velneto.RISr2.velvoNor.Controls;
+using Velneto.RISr2.velvoNor.Utils;
 using Xunit;
 using Id = Velneto.RISr2.velvoNor.Controls.BaseManagementReportBrowser.NodeIdentifier;
 
@@ -30,6 +32,22 @@ namespace RIS.Tests.Reports
             Assert.Equal(new[] { "Alpha" }, Texts(b.GetNodeByKey(Id.Folder, 1).Nodes));
             Assert.False(b.IsNodeLocked(b.GetNodeByKey(Id.Report, 2)));
             Assert.Same(b.ReportsDataset, b.Datasets["MANAGEMENT_REPORTS"]);
+
+            // The menu texts are translated once, not again on each later layout (translated as
+            // at run time, marked by deLocalize).
+            var add = (ToolStripMenuItem)typeof(BaseTreeViewBrowser).GetField("addToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(b);
+            string text = add.Text;
+            FieldInfo designTime = typeof(DesignTime).GetField("mDesignTime", BindingFlags.Static | BindingFlags.NonPublic);
+            object wasDesignTime = designTime.GetValue(null);
+            designTime.SetValue(null, false);
+            UserPreferenceContainer.getInstance().deLocalize = true;
+            try { b.PerformLayout(); }
+            finally
+            {
+                UserPreferenceContainer.getInstance().deLocalize = false;
+                designTime.SetValue(null, wasDesignTime);
+            }
+            Assert.Equal(text, add.Text);
         }
 
         [Fact]

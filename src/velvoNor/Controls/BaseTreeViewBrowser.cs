@@ -466,6 +466,7 @@ namespace Velneto.RISr2.velvoNor.Controls
 
         private void BaseTreeViewBrowser_Layout(object sender, LayoutEventArgs e)
         {
+            this.Layout -= new LayoutEventHandler(this.BaseTreeViewBrowser_Layout);
             addToolStripMenuItem.Text = GUIIntercept.ApplyTranslation(addToolStripMenuItem.Text);
             deleteToolStripMenuItem.Text = GUIIntercept.ApplyTranslation(deleteToolStripMenuItem.Text);
             modalityAssignmentsToolStripMenuItem.Text = GUIIntercept.ApplyTranslation(modalityAssignmentsToolStripMenuItem.Text);
