@@ -37,6 +37,15 @@ namespace RIS.Tests.Login
             Assert.Contains("Please check your username and password.  (401)", Seen.Single());
             Assert.Equal(LoginState.Failed, UserContext.getInstance().LoginState);
 
+            // A server address without http(s) stops the login at its message.
+            LoginView noScheme = new LoginView();
+            noScheme.Show();
+            noScheme.txtUserID.Text = "ann";
+            noScheme.txtPassword.Text = "Secret1";
+            noScheme.txtWebServer.Text = "risserver:8080/RIS/WS/Service.asmx";
+            Assert.Contains("not been properly configured with a valid URL", Dialogs.Answer(() => noScheme.btn_Login.PerformClick()).Single());
+            Assert.Equal(LoginState.Failed, UserContext.getInstance().LoginState);
+
             LoginView view = LogIn("bob", "Secret1");
             Assert.Contains("There is no User Group defined for your Login ID", Seen.Single());
             Assert.Equal(DialogResult.Retry, view.DialogResult);

@@ -70,7 +70,11 @@ namespace Velneto.RISr2.velvoNor.Login
             Application.DoEvents();
 
             // we have to set the connection URL here (since we might be changing it by another login )
-            setMyConnectionURL(sWebService);
+            if (!setMyConnectionURL(sWebService))
+            {
+                mView.Cursor = Cursors.Default;
+                return;
+            }
 
             var loginStatus = new AuthServer.Proxy.LoginStatus(false, -1, "");
             Task.Run(async () => loginStatus = await AuthServer.Proxy.AuthServerProxy.Instance.doLogin(sUserID, sPassword, sDomainLDAP)).Wait();
