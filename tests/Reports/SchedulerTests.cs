@@ -88,6 +88,13 @@ namespace RIS.Tests.Reports
             Assert.True(s.ValidateScheduleData(false));
             Find<DateTimePicker>(s, "dpStart").Value = DateTime.Now.AddDays(-2);
             Assert.False(s.ValidateScheduleData(false)); // start in the past
+
+            // A stored schedule's past start rolls forward, keeping its time of day.
+            s.LoadFromString("Daily|2020-01-05T09:30:00|2");
+            Find<NumericUpDown>(s, "numInterval").Value = 3;
+            DateTime next = AppServTriggerFactory.FromString(s.ToString()).Time;
+            Assert.Equal(new TimeSpan(9, 30, 0), next.TimeOfDay);
+            Assert.InRange(next, DateTime.Now, DateTime.Now.AddDays(1));
         }
     }
 }

@@ -165,7 +165,8 @@ namespace Velneto.RISr2.velvoNor.ApplicationServer
         {
             // The date comes from dpStart and the time from tpStart.
             DateTime startTime = new DateTime(dpStart.Value.Year, dpStart.Value.Month, dpStart.Value.Day, tpStart.Value.Hour, tpStart.Value.Minute, tpStart.Value.Second, tpStart.Value.Millisecond);
-            if (startTime < DateTime.Now)
+            // A stored schedule's past start is rolled forward by SetupTheTrigger.
+            if (startTime < DateTime.Now && !m_blnIsInUpdateMode)
             {
                 if(blnShowMsg) MessageBoxCS.Show("The start time can not be in the past.", "Create\\Edit Schedule", MessageBoxButtons.OK, global::Utils.MessageBoxExLib.MessageBoxExIcon.Exclamation);
                 dpStart.Focus();
