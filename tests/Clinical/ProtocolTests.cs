@@ -63,6 +63,15 @@ namespace RIS.Tests.Clinical
             Assert.Same(saved, pd.CURRENT_PROTOCOL_DATA.Single());
             Assert.True(saved.IsPROTOCOL_KEYNull());
             Assert.Equal(51, saved.SPS_ID);
+
+            ProtocolHelper.UpdateSPSIDInProtocolDataRows(pd, 52, 1, 9, 100, 0, 0);
+            Assert.Equal(52, saved.SPS_ID);
+            Rows(pd.HISTORY_PROTOCOL_DATA, "ORDER_KEY,SPS_ID,RP_CODE_KEY,SPS_CODE_KEY,STUDY_SERIES_KEY,SERIES_SEQUENCE_ID", 1m, -3m, 9m, 100m, 0m, 0m);
+            var od = new OrderDetail();
+            Rows(od.ORDERED_PROCEDURE_ITEM, "ORDERED_PROCEDURE_KEY,ORDER_KEY,RP_CODE_KEY,SPS_CODE_KEY,STUDY_SERIES_KEY,SERIES_SEQUENCE_ID", 1m, 1m, 9m, 100m, 0m, 0m);
+            ProtocolHelper.DeleteProtocolDataRow(pd, od.ORDERED_PROCEDURE_ITEM[0], od, "Procedure removed");
+            Assert.True(pd.HISTORY_PROTOCOL_DATA[0].IsSPS_IDNull());
+            Assert.Equal("Procedure removed", saved.REASON_FOR_PROTOCOL_CHANGE);
         }
 
         [Fact]
