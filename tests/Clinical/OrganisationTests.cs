@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Velneto.Jalnonix;
+using Velneto.RISr2.Datastore.WebReference;
 using Velneto.RISr2.velvoNor.DataSetItems;
 using Velneto.RISr2.velvoNor.Utils;
 using Velneto.RISr2.velvoNor.Utils.DataSet;
@@ -30,6 +31,13 @@ namespace RIS.Tests.Clinical
             Assert.Equal(-1, OrganizationStructureHelper.GetDefaultProtocolingOrgStructute(null, null, null, null));
             Assert.Equal(3, OrganizationStructureHelper.GetDefaultProtocolingOrgStructute(null, null, 30, null));
             Assert.Equal(3, OrganizationStructureHelper.GetDefaultProtocolingOrgStructute(null, 3, null, null));
+            var dsc = new DataSetContainer { spsDetail = new SPSDetail(), ppsDetail = new PPSDetail() };
+            Rows(dsc.spsDetail.SPS, "SPS_ID,MODALITY_KEY", 1m, 30m);
+            Rows(dsc.ppsDetail.PPS, "PPS_KEY", 1m);
+            Assert.Equal(3, ProtocolHelper.GetDefaultProtocolOrg(dsc));   // the performed step has no modality
+            dsc.ppsDetail.AcceptChanges();
+            dsc.ppsDetail.PPS[0].Delete();
+            Assert.Equal(3, ProtocolHelper.GetDefaultProtocolOrg(dsc));
             UserPreferenceContainer.getInstance().ProtocolingDefaultOrgStructure = 4;
             Assert.Equal(4, OrganizationStructureHelper.GetDefaultProtocolingOrgStructute(null, 3, 30, null));
             Assert.Equal(3, OrganizationStructureHelper.GetDefaultProtocolingOrgStructute(3, null, null, null));

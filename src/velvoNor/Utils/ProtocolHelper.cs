@@ -426,10 +426,10 @@ namespace Velneto.RISr2.velvoNor.Utils
             decimal? ppsModalityKey = null;
 
             if ((DSC.ppsDetail != null) &&
-                (DSC.ppsDetail.PPS.Rows.Count > 0))
+                (DSC.ppsDetail.PPS.Rows.Count > 0) &&
+                (DSC.ppsDetail.PPS[0].RowState != DataRowState.Deleted) &&
+                (!DSC.ppsDetail.PPS[0].IsMODALITY_KEYNull()))
             {
-                // The PPS row is not checked for a Deleted RowState, unlike the order and SPS rows
-                // above.
                 ppsModalityKey = DSC.ppsDetail.PPS[0].MODALITY_KEY;
             }
             if (protHelperLogger.IsDebugEnabled)
