@@ -72,6 +72,12 @@ namespace RIS.Tests.Clinical
             ProtocolHelper.DeleteProtocolDataRow(pd, od.ORDERED_PROCEDURE_ITEM[0], od, "Procedure removed");
             Assert.True(pd.HISTORY_PROTOCOL_DATA[0].IsSPS_IDNull());
             Assert.Equal("Procedure removed", saved.REASON_FOR_PROTOCOL_CHANGE);
+            ProtocolHelper.DeleteProtocolDataRow(pd, od.ORDERED_PROCEDURE_ITEM[0], od, null);
+            Assert.Equal("", saved.REASON_FOR_PROTOCOL_CHANGE);
+            UserPreferenceContainer.getInstance().deLocalize = true;   // each translation wraps the text in *
+            ProtocolHelper.DeleteProtocolDataRow(pd, od.ORDERED_PROCEDURE_ITEM[0], od, "Procedure removed");
+            UserPreferenceContainer.getInstance().deLocalize = false;
+            Assert.Equal("*Procedure removed*", saved.REASON_FOR_PROTOCOL_CHANGE);
         }
 
         [Fact]

@@ -791,8 +791,7 @@ namespace Velneto.RISr2.velvoNor.Utils
                                         studySeriesKey,
                                         seriesSequenceId);
 
-            // The reason is translated here, while the other overloads pass it through as given.
-            DeleteProtocolData(protocolDetail, filterExpression, GUIIntercept.ApplyTranslation(reasonForChange));
+            DeleteProtocolData(protocolDetail, filterExpression, reasonForChange);
         }
 
         /// <summary>
