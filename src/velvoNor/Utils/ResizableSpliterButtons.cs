@@ -143,7 +143,7 @@ namespace Velneto.RISr2.velvoNor.Utils
                 scDist = sc.Panel1MinSize;
 
             if (scDist < Height)
-                scDist = sc.Panel1MinSize;
+                scDist = Height;
 
             //makes sure Panel2 (append type two here) don't go to big
             if (scDist > sc.Height - sc.Panel2MinSize - MARGIN)
