@@ -69,6 +69,10 @@ namespace RIS.Tests.Scan
             Assert.True(Field<Button>(viewer, "btnPrev").Enabled);
             Click(viewer, "btnDropPage");
             Assert.Equal(new[] { cropped, new Size(100, 100) }, viewer.GetBitmaps().Select(b => b.Size));
+            // Revert goes back to page 1, so the next drop takes page 1.
+            Click(viewer, "btnRevertImage");
+            Click(viewer, "btnDropPage");
+            Assert.Equal(new[] { new Size(100, 100) }, viewer.GetBitmaps().Select(b => b.Size));
 
             // Dropping the last page moves to the page before it, so a second drop takes that one.
             viewer = new ScanDocViewer(true, new List<Bitmap> { ScanData.Page(300, 200), ScanData.Page(200, 300), ScanData.Page(100, 100) }, requisition, false, 200);
@@ -142,6 +146,8 @@ namespace RIS.Tests.Scan
             ScanDocViewer.ScanDocViewerAfterDeleteImage += onAfter;
             try
             {
+                Click(viewer, "btnNext");
+                Click(viewer, "btnRevertImage");   // back on the first document
                 ScanUi.Answer(() => Click(viewer, "btnDeleteScan"), "Yes");
             }
             finally

@@ -771,7 +771,8 @@ namespace Velneto.RISr2.velvoNor.Scanning
                 CenterToScreen();
             }
 
-            SetFirstPrevNextLastButtons(0);
+            ImageIndex = 0;
+            SetFirstPrevNextLastButtons(ImageIndex);
 
             Velneto.RISr2.Logging.Logger.Log(103387, "ScanDocView Load End: " + DateTime.Now.ToString());
 
