@@ -160,6 +160,11 @@ namespace RIS.Tests.Scan
             Assert.Equal(1, after);
             Assert.Equal(60, viewer.GetBitmaps().Single().Width);
             Assert.Equal(2, viewer.OriginalFileList.Count);
+
+            // Revert counts the two documents left.
+            Click(viewer, "btnRevertImage");
+            Click(viewer, "btnNext");
+            Assert.False(Field<Button>(viewer, "btnNext").Enabled);
         }
 
         [Fact]

@@ -1551,6 +1551,7 @@ namespace Velneto.RISr2.velvoNor.Scanning
         private void DropImageFromMemory(int img)
         {
             OriginalFileList.Remove(OriginalFileList[img]);
+            FileCount--;
             TotalCount--;
 
             if (this.btnNext.Enabled)
