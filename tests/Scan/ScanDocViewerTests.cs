@@ -178,10 +178,19 @@ namespace RIS.Tests.Scan
             first.Close();
             Assert.Equal(new Point(40, 30), ScanDocTypeHelper.scanDocTypeToLocation[ScanData.Requisition]);
 
-            ScanDocViewer second = new ScanDocViewer(true, new List<Bitmap> { ScanData.Page(300, 200) }, requisition, false, 200);
+            ScanDocViewer second = new ScanDocViewer(false, new List<Bitmap> { ScanData.Page(300, 200) }, requisition, false, 200);
             second.Show();
             Assert.Equal(new Point(40, 30), second.Location);
             Assert.Equal(new Size(700, 500), second.Size);
+
+            // Closed with the title-bar X in new-acquire mode, the scan is cancelled and the closing told once.
+            int closings = 0;
+            ScanDocViewerClosingEventHandler onClosing = (s, e) => closings++;
+            ScanDocViewer.ScanDocViewerClosing += onClosing;
+            second.inNewAcquireMode = true;
+            try { second.Close(); }
+            finally { ScanDocViewer.ScanDocViewerClosing -= onClosing; }
+            Assert.Equal(1, closings);
         }
     }
 }

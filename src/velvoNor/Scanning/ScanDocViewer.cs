@@ -911,13 +911,10 @@ namespace Velneto.RISr2.velvoNor.Scanning
             if (!_ViewDoc_NoEdit && inNewAcquireMode)
             {
                 // A close that did not come from OK or Cancel, while the auto controls are hidden,
-                // is treated as a cancel without asking the user. FireFormClosingDelegateEvent
-                // also runs again at the end of this method, so listeners get the event twice in
-                // that case.
+                // is treated as a cancel without asking the user.
                 if (!FormClosedByControl && !gbAutoControls.Visible)
                 {
                     DialogResult = DialogResult.Cancel;
-                    FireFormClosingDelegateEvent(e);
                 }
                 else
                 {
