@@ -133,7 +133,7 @@ namespace RIS.Tests.Scan
             viewer._ScanDocTypeKey = ScanData.Requisition;
             var files = new List<KeyValuePair<string, MemoryStream_With_ScanDocKey>>();
             foreach (var doc in new[] { Tuple.Create(11m, 50), Tuple.Create(12m, 60), Tuple.Create(13m, 70) })
-                files.Add(new KeyValuePair<string, MemoryStream_With_ScanDocKey>("img", new MemoryStream_With_ScanDocKey(doc.Item1, new MemoryStream(ScanData.Png(doc.Item2, 40)))));
+                files.Add(new KeyValuePair<string, MemoryStream_With_ScanDocKey>(doc.Item1 == 13m ? "pdf" : "img", new MemoryStream_With_ScanDocKey(doc.Item1, new MemoryStream(ScanData.Png(doc.Item2, 40)))));
             viewer.open(files);
             viewer.Show();
             Application.DoEvents();
@@ -161,10 +161,13 @@ namespace RIS.Tests.Scan
             Assert.Equal(60, viewer.GetBitmaps().Single().Width);
             Assert.Equal(2, viewer.OriginalFileList.Count);
 
-            // Revert counts the two documents left.
+            // Revert counts the two documents left; Previous from the PDF closes the PDF viewer.
             Click(viewer, "btnRevertImage");
             Click(viewer, "btnNext");
             Assert.False(Field<Button>(viewer, "btnNext").Enabled);
+            Field<ToolStripMenuItem>(viewer, "previousToolStripMenuItem").PerformClick();
+            Assert.Null(Field<Velneto.RISr2.velvoNor.Reporting.PlainPDFViewer>(viewer, "_pdfReportViewer").FileName);
+            Assert.Equal(60, viewer.GetBitmaps().Single().Width);
         }
 
         [Fact]

@@ -1400,11 +1400,8 @@ namespace Velneto.RISr2.velvoNor.Scanning
 
         private void previousToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            // The index goes down before ReleasePdfControl, so the PDF check looks at the target
-            // entry and not the one being left. Next, First and Last check the current entry
-            // instead.
-            ImageIndex--;
             ReleasePdfControl();
+            ImageIndex--;
             if (BitmapCount > 0)
             {
                 _DocumentViewer.MoveToPreviousImage();
