@@ -247,9 +247,9 @@ namespace Velneto.RISr2.velvoNor.Scanning
                 {
                     if (aDev.IsActive)
                     {
-                        if (Device != aDev.DeviceName)
+                        if (_device != aDev.DeviceName)
                         {
-                            this.SetSourceDevice(Device);
+                            this.SetSourceDevice(_device);
                         }
                     }
                 }
