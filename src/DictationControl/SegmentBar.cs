@@ -285,6 +285,9 @@ namespace Velneto.RISr2.DictationControl
                     else if (e.X > calculateXPosition(mSegments[0].end) && calculatePosition(e.X + 2) < mSegments[1].end)
                     {
                         mSegments[1].start = calculatePosition(e.X);
+                        Value = mSegments[1].start;
+                        if (OnSegment_Resize != null)
+                            OnSegment_Resize(mSegments[1], e);
                     }
                 }
                 else
