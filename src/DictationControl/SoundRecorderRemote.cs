@@ -107,9 +107,9 @@ namespace Velneto.RISr2.DictationControl
       {
         // Maximum is set before Value because TrackBar rejects a Value outside Minimum..Maximum.
         // For example, with length 5000 and position 6200, the slider stops at 5000 and is
-        // disabled when the length is 0.
+        // disabled when the length is 0 or while speech recording.
         trackBar1.Maximum = aLenght;
-        trackBar1.Enabled = aLenght > 0;
+        trackBar1.Enabled = aLenght > 0 && !IsSpeechRecording;
         if (aLenght == 0)
           trackBar1.Value = 0;
         else if (aPosition > trackBar1.Maximum)

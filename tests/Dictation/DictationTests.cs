@@ -163,6 +163,9 @@ namespace RIS.Tests.Dictation
                 Btn("btnPlay").PerformClick();
                 r.update();
                 Assert.True(r.isPlaying);
+                remote.DisableTrckBar();             // speech recording
+                r.update();
+                Assert.False(remote.Controls.Find("trackBar1", true).Single().Enabled);
             }
         }
 
