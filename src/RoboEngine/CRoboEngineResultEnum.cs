@@ -63,7 +63,9 @@ namespace RoboEngine
 
         public bool SetData(string strXML)
         {
-            // All the lists are cleared together to keep their indexes aligned.
+            // All the lists are cleared together to keep their indexes aligned, and the index
+            // starts over with them.
+            m_nIndex = -1;
             m_cRanks.Clear();
             m_cTitles.Clear();
             m_cURLs.Clear();

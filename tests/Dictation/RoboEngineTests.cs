@@ -37,6 +37,11 @@ namespace RIS.Tests.Dictation
             results.SetData("<Search><Found>" + Result(1, "A") + "</Found></Search>");
             results.SetData("<Search>" + Result(2, "Shallow") + "</Search>");
             Assert.Null(results.Next());
+
+            results.SetData("<S><F>" + Result(1, "A") + Result(2, "B") + "</F></S>");
+            results.Next(); results.Next();
+            results.SetData("<S><F>" + Result(3, "C") + Result(4, "D") + Result(5, "E") + "</F></S>");
+            Assert.Equal("C", results.Next().m_strTitle);
         }
 
         [Fact]
