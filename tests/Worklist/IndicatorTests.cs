@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Velneto.RISr2.Datastore;
 using Velneto.RISr2.Datastore.WebReference;
 using Velneto.RISr2.velvoNor.Utils;
 using Velneto.RISr2.velvoNor.WorkListIndicators;
@@ -30,18 +31,21 @@ namespace RIS.Tests.Worklist
 
         /// <summary>Role 5 watches "Unread studies" (icons for 0, 1-3 and 4 or more rows); person 77 watches
         /// "My drafts" filtered on its DICTATED_BY column. The server holds 3 unread rows in section 1, 1 in
-        /// section 2, and drafts dictated by 77 (two) and 78 (one).</summary>
+        /// section 2, and drafts dictated by 77 (two) and 78 (one). Role 6 watches "My drafts" unfiltered.</summary>
         public static void UseIndicatorData()
         {
             IndicatorSet ind = new IndicatorSet();
             ind.INDICATOR_SET.AddINDICATOR_SETRow(1, 5, -1).SetPERSON_KEYNull();
             ind.INDICATOR_SET.AddINDICATOR_SETRow(2, -1, 77).SetUSER_GROUP_KEYNull();
+            ind.INDICATOR_SET.AddINDICATOR_SETRow(3, 6, -1).SetPERSON_KEYNull();
             ind.INDICATOR_GROUP.AddINDICATOR_GROUPRow(10, 1, 1, 100, 1, -1).SetUSER_SPECIFIC_COLUMN_KEYNull();
             ind.INDICATOR_GROUP.AddINDICATOR_GROUPRow(20, 2, 1, 100, 2, 12);
+            ind.INDICATOR_GROUP.AddINDICATOR_GROUPRow(30, 3, 1, 100, 2, -1).SetUSER_SPECIFIC_COLUMN_KEYNull();
             ind.INDICATOR.AddINDICATORRow(101, 10, 0, 0, Icon(Color.Green));
             ind.INDICATOR.AddINDICATORRow(102, 10, 1, 3, Icon(Color.Yellow));
             ind.INDICATOR.AddINDICATORRow(103, 10, 4, -1, Icon(Color.Red)).SetMAX_VALUENull();
             ind.INDICATOR.AddINDICATORRow(201, 20, 1, -1, Icon(Color.Blue)).SetMAX_VALUENull();
+            ind.INDICATOR.AddINDICATORRow(301, 30, 1, -1, Icon(Color.Blue)).SetMAX_VALUENull();
             GuiScreenDetail gui = new GuiScreenDetail();
             gui.GUI_ACTION.AddGUI_ACTIONRow(100, "OpenWorklist", "WL=Unread;SORT=DATE", "SORT=NAME", "Y", "Y", "Open");
 
@@ -123,6 +127,29 @@ namespace RIS.Tests.Worklist
             WaitFor(() => Shown(panel) != null);
             Assert.Equal("My drafts for ANN: 2 rows", Shown(panel).ToolTip);
             Assert.False(new UserWorklistIndicatorPanel(78, null).HasUserWorklistIndicators);
+
+            // Panels waiting at once each take their own answer: 77's in all sections and in section 1, and role 6's
+            // (sent once the section 1 answer is in) beside them.
+            UserWorklistIndicatorPanel all = new UserWorklistIndicatorPanel(77, null), first = new UserWorklistIndicatorPanel(77, 1);
+            System.Threading.Thread.Sleep(500);
+            WorklistIndicatorPanel role = new WorklistIndicatorPanel("6", 1);
+            WaitFor(() => Shown(all) != null && Shown(first) != null && Shown(role) != null);
+            Assert.Equal("My drafts for ANN: 2 rows", Shown(all).ToolTip);
+            Assert.Equal("My drafts for ANN: 1 rows", Shown(first).ToolTip);
+            Assert.Equal("My drafts : 2 rows", Shown(role).ToolTip);
+
+            // Updated to user 78 (given 77's set here), the panel counts 78's rows.
+            ((IndicatorSet)RISDataStore.getInstance().getLookupTable("IndicatorSet")).INDICATOR_SET.FindByINDICATOR_SET_KEY(2).PERSON_KEY = 78;
+            all.updateUserWorklistIndicatorPanel(78, -1);
+            WaitFor(() => Shown(all) != null);
+            Assert.Equal("My drafts for ANN: 1 rows", Shown(all).ToolTip);
+
+            // Disposing its form lets go of the data store's event.
+            Form form = new Form();
+            form.Controls.Add(all);
+            form.Dispose();
+            var handlers = (Delegate)typeof(ServiceWse).GetField("getSiteWorklistsCountCompleted", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(RISDataStore.getInstance());
+            Assert.DoesNotContain(handlers.GetInvocationList(), d => d.Target == all);
         }
 
         [Fact]

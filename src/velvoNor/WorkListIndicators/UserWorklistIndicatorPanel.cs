@@ -80,6 +80,7 @@ namespace Velneto.RISr2.velvoNor.WorkListIndicators
                 // freshly loaded lookup tables.
                 ReflectionHelper.ClearControlsWithDispose(mWorklistIndicatorGroupsList);
                 mSectionCode = aSectionCode;
+                mUserKey = aUserKey;
                 
                 IndicatorSet.INDICATOR_SETRow[] foundRIndSetRows;
                 foundRIndSetRows = (IndicatorSet.INDICATOR_SETRow[])dsIndicatorSet.INDICATOR_SET.Select(dsIndicatorSet.INDICATOR_SET.PERSON_KEYColumn.ColumnName + "= '" + aUserKey.ToString() + "'");
@@ -289,6 +290,15 @@ namespace Velneto.RISr2.velvoNor.WorkListIndicators
             this.dsGUIScreenDetail.Dispose();
             base.Dispose();
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && mTaskList != null)
+            {
+                RISDataStore.getInstance().getSiteWorklistsCountCompleted -= new getSiteWorklistsCountCompletedEventHandler(UserWorklistIndicatorPanel_getSiteWorklistsCountCompletedEvent);
+            }
+            base.Dispose(disposing);
+        }
         #endregion
 
         void UserWorklistIndicatorPanel_getSiteWorklistsCountCompletedEvent(object sender, getSiteWorklistsCountCompletedEventArgs e)
@@ -316,12 +326,12 @@ namespace Velneto.RISr2.velvoNor.WorkListIndicators
                     }
                 }
 
-                // Responses are matched to pending requests by worklist name only, so two groups
-                // on the same worklist name both match every response for that name; the
-                // ContainsKey check below keeps a request from being applied twice.
+                // Responses are matched to pending requests by worklist name, section and filter,
+                // since each response carries the request it answers; the ContainsKey check below
+                // keeps a request from being applied twice.
                 var completedTasks = e.Result.Join(mTaskList
-                                    , c => c.WorklistCountRequestForCurrentCount.WorkListName
-                                    , t => t.Key.WorkListName
+                                    , c => new { c.WorklistCountRequestForCurrentCount.WorkListName, c.WorklistCountRequestForCurrentCount.section, c.WorklistCountRequestForCurrentCount.FilterColumnName, c.WorklistCountRequestForCurrentCount.FilterColumnValue }
+                                    , t => new { t.Key.WorkListName, t.Key.section, t.Key.FilterColumnName, t.Key.FilterColumnValue }
                                     , (c, t) => new { Task = t, TaskResponseCount = c.WorklistCount });
 
                 bool _somethingNew = false;

@@ -63,7 +63,7 @@ namespace Velneto.RISr2.velvoNor.WorkListIndicators
                 
 
                 // The data store is shared, so this handler also gets responses to requests other
-                // callers sent; the name and section join and mTaskList lookup in the handler keep only this
+                // callers sent; the request join and mTaskList lookup in the handler keep only this
                 // panel's requests.
                 RISDataStore.getInstance().getSiteWorklistsCountCompleted += new getSiteWorklistsCountCompletedEventHandler(WorklistIndicatorPanel_getSiteWorklistsCountCompletedEvent);
             }
@@ -287,12 +287,12 @@ namespace Velneto.RISr2.velvoNor.WorkListIndicators
                 }
 
 
-                // Responses are matched to pending requests by worklist name and section, since each
+                // Responses are matched to pending requests by worklist name, section and filter, since each
                 // response carries the request it answers.
                 var taskResponse = from c in e.Result
                                    join t in mTaskList
-                                     on new { c.WorklistCountRequestForCurrentCount.WorkListName, c.WorklistCountRequestForCurrentCount.section }
-                                     equals new { t.Key.WorkListName, t.Key.section }
+                                     on new { c.WorklistCountRequestForCurrentCount.WorkListName, c.WorklistCountRequestForCurrentCount.section, c.WorklistCountRequestForCurrentCount.FilterColumnName, c.WorklistCountRequestForCurrentCount.FilterColumnValue }
+                                     equals new { t.Key.WorkListName, t.Key.section, t.Key.FilterColumnName, t.Key.FilterColumnValue }
                                    select new { Task = t, TaskResponseCount = c.WorklistCount };
                 bool anyChange = false;
                 foreach (var item in taskResponse)
