@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -43,12 +44,14 @@ namespace RIS.Tests.Worklist
             // The click opens a modal window whose browser is sent to the portal page the server gives.
             string page = Path.Combine(folder, "Server", "DrFirst", "ann_RefillRequests.html");
             string title = null;
+            Size gap = Size.Empty;
             EventHandler idle = null;
             idle = (s, e) =>
             {
                 Form popup = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
                 if (popup == null || !File.Exists(page)) return;
                 title = popup.Text;
+                gap = popup.Size - popup.Controls.OfType<WebBrowser>().Single().Size;
                 Application.Idle -= idle;
                 popup.Close();
             };
@@ -56,6 +59,14 @@ namespace RIS.Tests.Worklist
             IndicatorTests.Click(panel.Controls["numOfRenewalRequests"]);
             Assert.Equal("Refill Requests", title);
             Assert.Equal(2, File.ReadAllText(page).Split(new[] { "<li>" }, StringSplitOptions.None).Length - 1);
+            Assert.Equal(new Size(15, 83), gap);
+
+            // With no size given the popup keeps its own, and the browser fills it above the Close button all the same.
+            DrFirstIndicatorPanel unsized = new DrFirstIndicatorPanel("ANN", "Physicians,Nurses", "3", 0, 0);
+            IndicatorTests.WaitFor(() => unsized.Controls.Count == 2);
+            Application.Idle += idle;
+            IndicatorTests.Click(unsized.Controls["numOfRenewalRequests"]);
+            Assert.Equal(new Size(15, 83), gap);
 
             // A role outside the named groups shows nothing.
             panel.refreshDrFirstIndicatorPanel("4");

@@ -269,7 +269,7 @@ namespace Velneto.RISr2.velvoNor.WorkListIndicators
             closeBtn.BringToFront();
             closeBtn.Click += new EventHandler(closeBtn_Click);
 
-            _webBrowser.Size = new System.Drawing.Size(_formWidth - 15, _formHeight - closeBtn.Size.Height - 60);
+            _webBrowser.Size = new System.Drawing.Size(_form.Size.Width - 15, _form.Size.Height - closeBtn.Size.Height - 60);
 
             _form.Controls.Add(closeBtn);
             _form.Controls.Add(_webBrowser);
