@@ -54,6 +54,15 @@ namespace RIS.Tests.Reports
             Assert.Equal(MRParameterValueType.DateTimeDuration, p.ValueType);
             Assert.Equal(new DateTime(1, 1, 1).AddDays(35), ((MRDiscreteParameterValue)p.Values[0]).Value);
 
+            // The preview still shows after a save: Last 1 month on 31 March is February, Last 1 year on 31 December the year before.
+            c.FutureParamGenerateDateTime = new DateTime(2026, 3, 31, 10, 0, 0);
+            Find<ComboBox>(c, "cbLast").SelectedItem = DateType.Month;
+            Find<NumericUpDown>(c, "numLast").Value = 1;
+            Assert.Contains("Start: " + new DateTime(2026, 2, 1).ToShortDateString() + " End: " + new DateTime(2026, 2, 28).ToShortDateString(), Find<Label>(c, "lblLastSim").Text);
+            c.FutureParamGenerateDateTime = new DateTime(2025, 12, 31, 10, 0, 0);
+            Find<ComboBox>(c, "cbLast").SelectedItem = DateType.Year;
+            Assert.Contains("Start: " + new DateTime(2024, 1, 1).ToShortDateString() + " End: " + new DateTime(2024, 12, 31).ToShortDateString(), Find<Label>(c, "lblLastSim").Text);
+
             // Relative: starting 3 days ago, lasting 2 days.
             Find<RadioButton>(c, "rbRelative").Checked = true;
             Find<ComboBox>(c, "cbDateStarting").SelectedItem = DateType.Day;
@@ -75,6 +84,17 @@ namespace RIS.Tests.Reports
             c.inputSaved();
             Assert.Equal(MRParameterValueType.DateRange, p.ValueType);
             Assert.Equal(new DateTime(2026, 5, 2), ((MRRangeParameterValue)p.Values[0]).StartValue);
+
+            // An extended range keeps each unit box's own unit: starting 3 days ago, lasting 2 hours.
+            var x = new MRParameter { Name = "Times", PromptText = "Exam times", ValueType = MRParameterValueType.DateTimeRangeExtended, PromptingType = MRParameterPromptingType.Range };
+            var xc = Shown(new ParmDateRangeCtrl(x) { ShowScheduleParameterTypes = true, FutureParamGenerateDateTime = run });
+            Find<RadioButton>(xc, "rbRelative").Checked = true;
+            Find<ComboBox>(xc, "cbDateStarting").SelectedItem = "Day";
+            Find<ComboBox>(xc, "cbDateDuration").SelectedItem = "Hour";
+            Find<NumericUpDown>(xc, "numDateStarting").Value = 3;
+            Find<NumericUpDown>(xc, "numDateDuration").Value = 2;
+            xc.inputSaved();
+            Assert.Equal(new DateTime(1, 1, 4), ((MRRangeParameterValue)x.Values[0]).StartValue);
         }
 
         [Fact]

@@ -130,8 +130,8 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
                 list.AddRange(Enum.GetNames(typeof(TimeType)));
 
                 this.cbDateDuration.DataSource = list;
-                this.cbDateStarting.DataSource = list;
-                this.cbLast.DataSource = list;
+                this.cbDateStarting.DataSource = new List<string>(list);
+                this.cbLast.DataSource = new List<string>(list);
             }
                 //MRParameterValueType.DateRange
             else
@@ -411,7 +411,7 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
                     {
                         // Example for Last 1 Month with a run on 15 March: the start is 1 February
                         // and the end is the last day of February.
-                        dtStart = dtStart.AddMonths((dtFactorRange.Month - 1) * -1).AddDays((FutureParamGenerateDateTime.Day - 1) * -1);
+                        dtStart = dtStart.AddDays((FutureParamGenerateDateTime.Day - 1) * -1).AddMonths((dtFactorRange.Month - 1) * -1);
                         dtEnd = dtEnd.AddDays(FutureParamGenerateDateTime.Day * -1);
                     }
                 }
@@ -424,7 +424,7 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
                 {
                     // Example for Last 1 Year: the start is 1 January of the previous year and the
                     // end is 31 December of that year.
-                    dtStart = dtStart.AddYears((dtFactorRange.Year - 1) * -1).AddDays((FutureParamGenerateDateTime.DayOfYear - 1) * -1);
+                    dtStart = dtStart.AddDays((FutureParamGenerateDateTime.DayOfYear - 1) * -1).AddYears((dtFactorRange.Year - 1) * -1);
                     dtEnd = dtEnd.AddDays(FutureParamGenerateDateTime.DayOfYear * -1);
                 }
             }
@@ -499,19 +499,19 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
             string startTime = string.Empty;
             string endTime = string.Empty;
 
-            // Any other value type leaves start and end blank in the preview. This includes the
-            // relative and duration types that inputSaved switches to.
-            if (this.Parameter.ValueType == MRParameterValueType.DateTimeRange)
+            // The parameter's own range type picks the format, whatever type inputSaved switched
+            // it to; any other type leaves start and end blank in the preview.
+            if (m_rangeType == MRParameterValueType.DateTimeRange)
             {
                 startTime = start.ToShortTimeString();
                 endTime = end.ToShortTimeString();
             }
-            else if (this.Parameter.ValueType == MRParameterValueType.DateRange)
+            else if (m_rangeType == MRParameterValueType.DateRange)
             {
                 startTime = start.ToShortDateString();
                 endTime = end.ToShortDateString();
             }
-            else if (this.Parameter.ValueType == MRParameterValueType.DateTimeRangeExtended)
+            else if (m_rangeType == MRParameterValueType.DateTimeRangeExtended)
             {
                 startTime = start.ToShortDateString() + " " + start.ToShortTimeString();
                 endTime = end.ToShortDateString() + " " + end.ToShortTimeString();
