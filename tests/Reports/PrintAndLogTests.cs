@@ -71,6 +71,7 @@ namespace RIS.Tests.Reports
             Assert.True(runs.DisplayLayout.Bands[0].Columns["SCHEDULE_MGMT_REPORTS_KEY"].Hidden);
             Assert.Single(((DataView)audit.DataSource).Cast<DataRowView>());
             Assert.Equal("User", audit.DisplayLayout.Bands[0].Columns["MODIFIED_BY_PERSON"].Header.Caption);
+            Assert.Equal(new[] { 1, 2 }, new[] { "REPORT_NAME", "SCHEDULE_NAME" }.Select(n => audit.DisplayLayout.Bands[0].Columns[n].Header.VisiblePosition));
             form.Close();
         }
     }

@@ -86,9 +86,9 @@ namespace Velneto.RISr2.velvoNor.MgmtRpts
 
             FormatUltraGridColumn(ultraGridAudit, m_dsSMR.SCHEDULE_MGMT_RPT_AUDIT.EVENTColumn.ColumnName,          "Event",            0);
             FormatUltraGridColumn(ultraGridAudit, m_dsSMR.SCHEDULE_MGMT_RPT_AUDIT.REPORT_NAMEColumn.ColumnName,     "Report Name",      1);
-            FormatUltraGridColumn(ultraGridAudit, m_dsSMR.SCHEDULE_MGMT_RPT_AUDIT.SCHEDULE_NAMEColumn.ColumnName,   "Schedule Name",    1);
-            FormatUltraGridColumn(ultraGridAudit, m_dsSMR.SCHEDULE_MGMT_RPT_AUDIT.LAST_UPDATEDColumn.ColumnName,    "Date & Time",      2);
-            FormatUltraGridColumn(ultraGridAudit, m_dsSMR.SCHEDULE_MGMT_RPT_AUDIT.MODIFIED_BY_PERSONColumn.ColumnName,  "User",           3);
+            FormatUltraGridColumn(ultraGridAudit, m_dsSMR.SCHEDULE_MGMT_RPT_AUDIT.SCHEDULE_NAMEColumn.ColumnName,   "Schedule Name",    2);
+            FormatUltraGridColumn(ultraGridAudit, m_dsSMR.SCHEDULE_MGMT_RPT_AUDIT.LAST_UPDATEDColumn.ColumnName,    "Date & Time",      3);
+            FormatUltraGridColumn(ultraGridAudit, m_dsSMR.SCHEDULE_MGMT_RPT_AUDIT.MODIFIED_BY_PERSONColumn.ColumnName,  "User",           4);
         }
 
         /// <summary>
