@@ -70,6 +70,10 @@ namespace RIS.Tests.Platform
             actions.PluginActions.Clear();
             actions.PluginActions.AddPluginActionsRow("Remove", "Regular", old, "Old", "");
             actions.PluginActions.AddPluginActionsRow("Install", "Regular", staged, "Fresh", "/bin/true");
+            // A Server plug-in's manifest needs no install or uninstall file, and is left alone.
+            string server = Directory.CreateDirectory(PluginDir("Served")).FullName;
+            File.WriteAllText(Path.Combine(server, "manifest.xml"), "<PluginConfiguration><Name>Served</Name><Description>Test</Description><VersionNumber>1.0</VersionNumber><Type>Server</Type></PluginConfiguration>");
+            actions.PluginActions.AddPluginActionsRow("Install", "Server", server, "Served", "");
             PreLoadConfigurationHelper.saveNewPreLoadActionsFile(actions);
 
             PluginIntegrator.Instance.PreLoadCleanup();

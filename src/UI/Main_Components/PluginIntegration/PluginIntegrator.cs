@@ -640,8 +640,6 @@ namespace Velneto.RISr2.UI.Main_Components.PluginIntegration
             wPluginData.Name = wManifestFile.SelectSingleNode(@"/PluginConfiguration/Name").InnerText;
             wPluginData.Description = wManifestFile.SelectSingleNode(@"/PluginConfiguration/Description").InnerText;
             wPluginData.VersionNumber = wManifestFile.SelectSingleNode(@"/PluginConfiguration/VersionNumber").InnerText;
-            wPluginData.InstallFile = wManifestFile.SelectSingleNode(@"/PluginConfiguration/InstallFile").InnerText;
-            wPluginData.UninstallFile = wManifestFile.SelectSingleNode(@"/PluginConfiguration/UninstallFile").InnerText;
             XmlNode wTypeNode = wManifestFile.SelectSingleNode(@"/PluginConfiguration/Type");
             string wType = (wTypeNode == null) ? "Regular" : wTypeNode.InnerText; //i.e no type attribute in the XML - default type -> Regular
             pluginType wCurrentPluginType = PluginIntegrator.pluginType.Regular;
