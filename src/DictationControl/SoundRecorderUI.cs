@@ -114,21 +114,15 @@ namespace Velneto.RISr2.DictationControl
 			get { return this._SoundRecorder; }
 		}
 		/// <summary>
-		/// Assigning a remote subscribes onUpdatedAction to the recorder's Updated event, and the
-		/// old subscription is removed before the swap. Assigning null only unsubscribes.
+		/// Assigning a remote, or null, keeps onUpdatedAction subscribed once to the recorder's
+		/// Updated event, as Load does, since the panel itself refreshes from it too.
 		/// </summary>
 		public SoundRecorderRemote SoundRecorderRemote
 		{
 			set {
-				if (_RemoteControl != null)
-				{
-					EventHelper.UnRegisterEvent(_SoundRecorder, "Updated", new SoundRecorder.UpdateEventHandler(onUpdatedAction));
-				}
+				EventHelper.UnRegisterEvent(_SoundRecorder, "Updated", new SoundRecorder.UpdateEventHandler(onUpdatedAction));
 				_RemoteControl = value;
-				if (_RemoteControl != null)
-				{
-					EventHelper.RegisterEvent(_SoundRecorder, "Updated", new SoundRecorder.UpdateEventHandler(onUpdatedAction));
-				}
+				EventHelper.RegisterEvent(_SoundRecorder, "Updated", new SoundRecorder.UpdateEventHandler(onUpdatedAction));
 			}
 			get { return _RemoteControl; }
 		}

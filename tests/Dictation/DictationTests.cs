@@ -166,6 +166,11 @@ namespace RIS.Tests.Dictation
                 remote.DisableTrckBar();             // speech recording
                 r.update();
                 Assert.False(remote.Controls.Find("trackBar1", true).Single().Enabled);
+
+                remote.DictationControl = null;      // the panel keeps refreshing without a remote
+                r.stop();
+                r.update();
+                Assert.True(ui.Controls.Find("btnPlay", true).Single().Enabled);
             }
         }
 
